@@ -1,0 +1,12 @@
+using Composition = System.ComponentModel.Composition;
+using RalnoVan.Leanalytics.Interfaces;
+
+namespace RalnoVan.Analyzer.Services
+{
+    [Composition.Export]
+    class AnalyzerService2
+    {
+        private readonly AnalyzerStore _store;
+        private readonly ILeanalyticsLogger _logger;
+    }
+}

@@ -1,0 +1,13 @@
+namespace RalnoVan.Analyzer.Models
+{
+    public class ObservationSolutionReport : ObservationReport
+    {
+        private ObservationReport issue;
+
+        public ObservationReport ItsIssue
+        {
+            get { return this.issue; }
+            set { this.issue = value; }
+        }
+    }
+}

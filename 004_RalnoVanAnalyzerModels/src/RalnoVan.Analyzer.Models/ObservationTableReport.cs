@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+namespace RalnoVan.Analyzer.Models
+{
+    public class ObservationTableReport : ObservationReport
+    {
+        private IList<string> rows;
+
+        public IList<string> ItsRows
+        {
+            get { return this.rows; }
+            set { this.rows = value; }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace PacketEngine.Interfaces
+{
+    public interface IPacketCollector
+    {
+        Task CollectFromFileAsync(string capturefilePath, string databasePath, IDatabase database = null);
+    }
+}

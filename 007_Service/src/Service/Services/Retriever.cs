@@ -1,0 +1,18 @@
+using System;
+using PacketData.Utility;
+using PacketEngine.Interfaces;
+using PacketData.Model;
+using RalnoVan.Infrastructure.PropertySystem.Configuration;
+using Message = PacketData.Model.Message;
+
+namespace PacketEngine.Services
+{
+    /// <summary>
+    /// Wrapper around the database.
+    /// </summary>
+    public partial class Retriever : IRetriever
+    {
+        readonly IDatabase _database;
+        static Func<Bssid, ulong> _knownBssidSelector = b => b.bssid;
+    }
+}

@@ -1,0 +1,4 @@
+internal struct IdRange {
+    public int Start;
+    public int End;
+}

@@ -1,0 +1,6 @@
+internal sealed class SlotPair {
+    internal Link Left;
+    internal Link Right;
+    public SlotPair() {
+    }
+}

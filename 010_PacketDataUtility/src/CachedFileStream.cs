@@ -1,0 +1,213 @@
+namespace PacketData.Utility
+{
+    using PacketData.Model.Interface;
+    using PacketData.Utility.Interface;
+    using Microsoft.FSharp.Collections;
+    using Microsoft.FSharp.Core;
+    using System;
+    using System.Runtime;
+    using System.Runtime.CompilerServices;
+    using System.IO;
+    using System.Threading;
+
+    [Serializable]
+    [CompilationMapping(SourceConstructFlags.ObjectType)]
+    public partial class CachedFileStream : FileStream, IFileStream
+    {
+        internal FSharpRef<CachedFileStream> @this;
+        internal double MAX_PROGRESS_MODIFIER;
+        internal long READ_AHEAD_SIZE;
+        internal long totalBytes;
+        internal long remaining;
+        internal bool peekFlag;
+        internal SwingBuffer active;
+        internal SwingBuffer inactive;
+        internal int initCounter;
+
+        internal int NextChunkSize()
+        {
+            if (Volatile.Read(ref this.initCounter) < 1)
+            {
+                LanguagePrimitives.IntrinsicFunctions.FailInit();
+            }
+            long num1 = this.remaining;
+            long num = this.READ_AHEAD_SIZE;
+            return (((int) ((num1 < num) ? num1 : num)));
+        }
+
+        internal SwingBuffer ReadAheadBuffer()
+        {
+            if (Volatile.Read(ref this.initCounter) < 1)
+            {
+                LanguagePrimitives.IntrinsicFunctions.FailInit();
+            }
+            if (this.peekFlag)
+            {
+                return new SwingBuffer(new byte[0]);
+            }
+            byte[] buffer = ArrayModule.ZeroCreate<byte>(this.NextChunkSize());
+            int num = base.Read(buffer, 0, buffer.Length);
+            this.ConsumeRemaining(num);
+            return new SwingBuffer(buffer);
+        }
+
+        [SpecialName]
+        internal void SwapBuffers()
+        {
+            if (Volatile.Read(ref this.initCounter) < 1)
+            {
+                LanguagePrimitives.IntrinsicFunctions.FailInit();
+            }
+            this.active = this.inactive;
+            this.inactive = this.ReadAheadBuffer();
+        }
+
+        public byte[] Peek(int numBytes)
+        {
+            if (Volatile.Read(ref this.initCounter) < 1)
+            {
+                LanguagePrimitives.IntrinsicFunctions.FailInit();
+            }
+            return ((IFileStream) this).Peek(numBytes);
+        }
+
+        public byte[] Read(int numBytes)
+        {
+            if (Volatile.Read(ref this.initCounter) < 1)
+            {
+                LanguagePrimitives.IntrinsicFunctions.FailInit();
+            }
+            return ((IFileStream) this).Read(numBytes);
+        }
+
+        public long Seek(int numBytes)
+        {
+            if (Volatile.Read(ref this.initCounter) < 1)
+            {
+                LanguagePrimitives.IntrinsicFunctions.FailInit();
+            }
+            return ((IFileStream) this).Seek(numBytes);
+        }
+
+        double IFileStream.GetProgress
+        {
+            get
+            {
+                if (Volatile.Read(ref this.initCounter) < 1)
+                {
+                    LanguagePrimitives.IntrinsicFunctions.FailInit();
+                }
+                return (this.ComputeProgress() * this.MAX_PROGRESS_MODIFIER);
+            }
+        }
+
+        byte[] IFileStream.Peek(int v)
+        {
+            if (Volatile.Read(ref this.initCounter) < 1)
+            {
+                LanguagePrimitives.IntrinsicFunctions.FailInit();
+            }
+            return this.PeekBytes(v);
+        }
+
+        byte[] IFileStream.Read(int v)
+        {
+            if (Volatile.Read(ref this.initCounter) < 1)
+            {
+                LanguagePrimitives.IntrinsicFunctions.FailInit();
+            }
+            return this.ReadBytes(v);
+        }
+
+        long IFileStream.Seek(int v)
+        {
+            if (Volatile.Read(ref this.initCounter) < 1)
+            {
+                LanguagePrimitives.IntrinsicFunctions.FailInit();
+            }
+            return this.Read(v).Length;
+        }
+
+        void IFileStream.Close()
+        {
+            if (Volatile.Read(ref this.initCounter) < 1)
+            {
+                LanguagePrimitives.IntrinsicFunctions.FailInit();
+            }
+            base.Close();
+        }
+
+        internal T ThrowTooLarge<T>(long v)
+        {
+            string message = string.Format("Can not read more than {0} bytes", v);
+            throw new ArgumentException(message);
+        }
+
+        internal double ComputeProgress()
+        {
+            long num = this.remaining;
+            long num2 = this.active.Remaining.Invoke(null) + this.inactive.Remaining.Invoke(null);
+            long num3 = (this.totalBytes - num) - num2;
+            return (Math.Abs((((double) num3) / ((double) this.totalBytes)) * 100.0));
+        }
+
+        internal void ConsumeRemaining(long v)
+        {
+            this.remaining -= v;
+        }
+
+        internal bool IsExhausted()
+        {
+            bool bothEmpty;
+            if (this.inactive.UnreadCount() == 0)
+            {
+                bothEmpty = this.active.UnreadCount() == 0;
+            }
+            else
+            {
+                bothEmpty = false;
+            }
+            return bothEmpty ? (this.remaining == 0L) : false;
+        }
+
+        internal byte[] ReadBytes(int v)
+        {
+            long num = this.READ_AHEAD_SIZE * 2L;
+            if (v > num)
+            {
+                this.ThrowTooLarge<Unit>(num);
+            }
+            if (this.IsExhausted())
+            {
+                return new byte[0];
+            }
+            int remaining = this.active.Remaining.Invoke(null);
+            if (remaining >= v)
+            {
+                return this.active.TakeBytes(v);
+            }
+            byte[] array = this.ReadBytes(remaining);
+            LanguagePrimitives.IntrinsicFunctions.CheckThis<CachedFileStream>(this.@this.contents).SwapBuffers();
+            return ArrayModule.Append<byte>(array, this.ReadBytes(v - array.Length));
+        }
+
+        internal void RestoreBuffers<T1, T2>(Tuple<T1, int> v, Tuple<T2, int> b) where T1: SwingBuffer where T2: SwingBuffer
+        {
+            this.active = (SwingBuffer) v.Item1;
+            this.active.index = v.Item2;
+            this.inactive = (SwingBuffer) b.Item1;
+            this.inactive.index = b.Item2;
+        }
+
+        internal byte[] PeekBytes(int v)
+        {
+            this.peekFlag = true;
+            Tuple<SwingBuffer, int> first = new Tuple<SwingBuffer, int>(this.active, this.active.index);
+            Tuple<SwingBuffer, int> b = new Tuple<SwingBuffer, int>(this.inactive, this.inactive.index);
+            byte[] buffer = this.ReadBytes(v);
+            this.peekFlag = false;
+            this.RestoreBuffers<SwingBuffer, SwingBuffer>(first, b);
+            return buffer;
+        }
+    }
+}

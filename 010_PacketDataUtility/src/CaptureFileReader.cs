@@ -1,0 +1,59 @@
+namespace PacketData.Utility
+{
+    using PacketData.Model.Enum;
+    using PacketData.Model.Interface;
+    using Microsoft.FSharp.Collections;
+    using Microsoft.FSharp.Core;
+    using System;
+    using System.Runtime;
+
+    [Serializable]
+    [CompilationMapping(SourceConstructFlags.ObjectType)]
+    public partial class CaptureFileReader : IByteReader
+    {
+        internal IFileStream fileStream;
+        internal int ZERO_OFFSET;
+        internal EndiannessType byteOrder;
+
+        byte[] IByteReader.ReadBytes(int numBytes, int offset, bool applyByteOrder)
+        {
+            IFileStream fileStream = this.AdvanceStream(offset, this.fileStream);
+            byte[] bytes = this.fileStream.Read(numBytes);
+            EndiannessType endianness = ((IByteReader) this).Endianness;
+            return this.ApplyEndianness(endianness, applyByteOrder, bytes);
+        }
+
+        byte[] IByteReader.PeekBytes(int numBytes, int offset, bool applyByteOrder)
+        {
+            IFileStream fileStream = this.AdvanceStream(offset, this.fileStream);
+            byte[] bytes = this.fileStream.Peek(numBytes);
+            EndiannessType endianness = ((IByteReader) this).Endianness;
+            return this.ApplyEndianness(endianness, applyByteOrder, bytes);
+        }
+
+        [CompilationArgumentCounts(new int[] { 1, 1 })]
+        internal IFileStream AdvanceStream(int v, IFileStream a)
+        {
+            if (v > 0)
+            {
+                long num = a.Seek(v);
+            }
+            return a;
+        }
+
+        [CompilationArgumentCounts(new int[] { 2, 1 })]
+        internal byte[] ApplyEndianness(EndiannessType endianness, bool applyByteOrder, byte[] bytes)
+        {
+            if (applyByteOrder)
+            {
+                EndiannessType type = EndiannessType.BigEndian;
+                if (endianness.Equals(type))
+                {
+                    return ArrayModule.Reverse<byte>(bytes);
+                }
+                return bytes;
+            }
+            return bytes;
+        }
+    }
+}

@@ -1,0 +1,72 @@
+namespace PacketData.Utility
+{
+    using PacketData.Model.Interface;
+    using PacketData.Utility.Interface;
+    using Microsoft.FSharp.Collections;
+    using Microsoft.FSharp.Core;
+    using System;
+    using System.IO;
+    using System.Runtime;
+
+    [Serializable]
+    [CompilationMapping(SourceConstructFlags.ObjectType)]
+    public partial class NonCachedFileStream : FileStream, IFileStream
+    {
+        internal double MAX_PROGRESS_MODIFIER;
+        internal long totalLength;
+
+        public long Seek(int numBytes) => 
+            ((IFileStream) this).Seek(numBytes);
+
+        public byte[] Read(int numBytes) => 
+            ((IFileStream) this).Read(numBytes);
+
+        internal bool AtEnd =>
+            (base.Position == this.totalLength);
+
+        double IFileStream.GetProgress
+        {
+            get
+            {
+                try
+                {
+                    return ((((((double) base.Position) / ((double) base.Length)) * 100.0) * this.MAX_PROGRESS_MODIFIER));
+                }
+                catch (ObjectDisposedException)
+                {
+                    return 100.0;
+                }
+            }
+        }
+
+        long IFileStream.Seek(int v) => 
+            base.Seek((long) v, SeekOrigin.Current);
+
+        byte[] IFileStream.Peek(int v)
+        {
+            if (this.AtEnd)
+            {
+                return new byte[0];
+            }
+            byte[] buffer = ((IFileStream) this).Read(v);
+            long num = ((IFileStream) this).Seek(-1 * buffer.Length);
+            return buffer;
+        }
+
+        byte[] IFileStream.Read(int v)
+        {
+            if (this.AtEnd)
+            {
+                return new byte[0];
+            }
+            byte[] buffer = ArrayModule.ZeroCreate<byte>(v);
+            int num = base.Read(buffer, 0, v);
+            return buffer;
+        }
+
+        void IFileStream.Close()
+        {
+            base.Close();
+        }
+    }
+}

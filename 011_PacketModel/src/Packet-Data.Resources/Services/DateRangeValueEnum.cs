@@ -1,0 +1,9 @@
+namespace PacketModel.Services
+{
+    public enum DateRangeValueEnum
+    {
+        StartTime,
+        EndTime,
+        Duration
+    }
+}

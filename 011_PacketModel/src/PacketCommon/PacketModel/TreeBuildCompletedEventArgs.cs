@@ -1,0 +1,8 @@
+namespace PacketModel
+{
+    public class TreeBuildCompletedEventArgs
+    {
+        public Node ItsEssidNode { get; set; }
+        public Node ItsRadioNode { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Compression
+{
+    internal struct Dimensions
+    {
+        public int Width;
+
+        public int Height;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Compression
+{
+    internal struct DirectedValue
+    {
+        public FlowDirection Flow;
+
+        public object Value;
+    }
+}

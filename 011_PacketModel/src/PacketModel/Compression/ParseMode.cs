@@ -1,0 +1,8 @@
+namespace Compression
+{
+    internal enum ParseMode
+    {
+        Live = 1,
+        Offline = 2
+    }
+}

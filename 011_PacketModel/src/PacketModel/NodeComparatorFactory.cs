@@ -1,0 +1,8 @@
+using PacketModel.Services;
+
+namespace PacketModel
+{
+    public static class NodeComparatorFactory
+    {
+    }
+}

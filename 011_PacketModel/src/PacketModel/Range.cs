@@ -1,0 +1,10 @@
+namespace PacketModel
+{
+    public class Range
+    {
+        private const double Sanity = 0.000001;
+
+        public double ItsEndValue { get; private set; }
+        public double ItsStartValue { get; private set; }
+    }
+}

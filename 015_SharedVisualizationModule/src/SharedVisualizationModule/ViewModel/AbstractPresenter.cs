@@ -1,0 +1,27 @@
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using Infrastructure;
+using PacketModel;
+
+namespace SharedVisualizationModule.ViewModel
+{
+    public abstract class AbstractPresenter
+    {
+        protected SolidColorBrush FillBrush;
+
+        #region Properties
+
+        public Color ItsForeColor { get; set; }
+
+        #endregion
+
+        #region Abstract Methods
+
+        public abstract void ClearBitmap();
+
+        public abstract BitmapSource GetBitmap(Size size);
+
+        #endregion
+    }
+}

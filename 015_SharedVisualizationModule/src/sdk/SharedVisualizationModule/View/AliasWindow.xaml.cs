@@ -1,0 +1,26 @@
+using System.Windows;
+using RalnoVan.Shared.CoreWiFi.Controllers;
+using RalnoVan.Shared.CoreWiFi.UserControls;
+using RalnoVan.WiFi;
+using PacketModel;
+using PacketModel.Interfaces;
+
+using Infrastructure.Utilities;
+using Infrastructure;
+
+namespace SharedVisualizationModule.View
+{
+    /// <summary>
+    /// Interaction logic for AliasWindow.xaml
+    /// </summary>
+    public partial class AliasWindow
+    {
+        #region Constructors
+
+        #endregion
+
+        #region Methods
+
+        #endregion
+    }
+}
