@@ -1,7 +1,5 @@
 namespace PacketData.Utility
 {
-    using PacketData.Model.Interface;
-    using PacketData.Utility.Interface;
     using Microsoft.FSharp.Collections;
     using Microsoft.FSharp.Core;
     using System;
@@ -48,7 +46,7 @@ namespace PacketData.Utility
             byte[] buffer = ArrayModule.ZeroCreate<byte>(this.NextChunkSize());
             int num = base.Read(buffer, 0, buffer.Length);
             this.ConsumeRemaining(num);
-            return new SwingBuffer(buffer);
+            return new SwingBuffer(num == buffer.Length ? buffer : ArrayModule.Truncate<byte>(num, buffer));
         }
 
         [SpecialName]

@@ -1,7 +1,6 @@
 namespace PacketData.Utility
 {
     using PacketData.Model.Enum;
-    using PacketData.Model.Interface;
     using Microsoft.FSharp.Collections;
     using Microsoft.FSharp.Core;
     using System;

@@ -1,7 +1,5 @@
 namespace PacketData.Utility
 {
-    using PacketData.Model.Interface;
-    using PacketData.Utility.Interface;
     using Microsoft.FSharp.Collections;
     using Microsoft.FSharp.Core;
     using System;
@@ -61,7 +59,7 @@ namespace PacketData.Utility
             }
             byte[] buffer = ArrayModule.ZeroCreate<byte>(v);
             int num = base.Read(buffer, 0, v);
-            return buffer;
+            return num == v ? buffer : ArrayModule.Truncate<byte>(num, buffer);
         }
 
         void IFileStream.Close()

@@ -65,7 +65,7 @@ namespace PacketData.Model
 
     [Serializable]
     [CompilationMapping(SourceConstructFlags.ObjectType)]
-    public class BssidDescriptor
+    public partial class BssidDescriptor
     {
         public ulong Bssid { get { return this.bssid; } }
         public string Essid
@@ -115,7 +115,7 @@ namespace PacketData.Model
 
     [Serializable]
     [CompilationMapping(SourceConstructFlags.ObjectType)]
-    public class PacketDescriptor
+    public partial class PacketDescriptor
     {
         public MacAddresses MacAddresses { get { return this.macAddresses; } set { this.macAddresses = value; } }
         public SequenceControl SequenceControl { get { return this.sequenceControl; } set { this.sequenceControl = value; } }

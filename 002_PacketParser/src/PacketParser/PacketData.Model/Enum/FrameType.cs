@@ -6,9 +6,9 @@ namespace PacketData.Model.Enum
     [System.Serializable]
     public enum FrameType : int
     {
-        ManagementFrame = 0,
-        ControlFrame = 1,
-        DataFrame = 2,
-        None = 3,
+        Management = 0,
+        Control = 1,
+        Data = 2,
+        Reserved = 3,
     }
 }

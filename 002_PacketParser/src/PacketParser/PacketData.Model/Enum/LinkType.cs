@@ -10,6 +10,6 @@ namespace PacketData.Model.Enum
         Ppi = 192,
         Prism = 119,
         RadioTap = 127,
-        Raw = 105,
+        Ieee80211 = 105,
     }
 }

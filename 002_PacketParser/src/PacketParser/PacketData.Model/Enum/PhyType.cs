@@ -6,10 +6,10 @@ namespace PacketData.Model.Enum
     [System.Serializable]
     public enum PhyType : int
     {
-        Ieee80211a = 1,
-        Ieee80211b = 2,
-        Ieee80211g = 4,
-        Ieee80211n = 8,
+        A = 1,
+        B = 2,
+        G = 4,
+        N = 8,
         Ac = 16,
         Unknown = 32,
     }

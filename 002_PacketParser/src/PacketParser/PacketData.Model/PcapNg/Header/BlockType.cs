@@ -7,7 +7,7 @@ namespace PacketData.Model.PcapNg.Header
     public enum BlockType : int
     {
         SectionHeaderBlock = 168627466,
-        InterfaceDescriptionBlock = 1,
+        InterfaceDescriptorBlock = 1,
         PacketBlock = 2,
         SimplePacketBlock = 3,
         NameResolutionBlock = 4,
