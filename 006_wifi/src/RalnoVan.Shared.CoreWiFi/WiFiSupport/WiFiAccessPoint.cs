@@ -10,7 +10,7 @@ namespace RalnoVan.Shared.CoreWiFi
     /// <summary>
     /// Represents a WiFi Access Point based upon the IWiFiAccessPoint interface
     /// </summary>
-    public class WiFiAccessPoint : NotificationObject, IWiFiAccessPoint
+    public partial class WiFiAccessPoint : NotificationObject, IWiFiAccessPoint
     {
         #region Fields
 
@@ -143,7 +143,7 @@ namespace RalnoVan.Shared.CoreWiFi
         {
             get
             {
-                return itsChannels;
+                return itsChannels = itsChannelList?.ConvertAll(Getter);
             }
         }
 

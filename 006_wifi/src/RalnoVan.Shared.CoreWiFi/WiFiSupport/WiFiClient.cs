@@ -5,7 +5,7 @@ using RalnoVan.WiFi.Interfaces;
 
 namespace RalnoVan.Shared.CoreWiFi
 {
-    public class WiFiClient : IWiFiClient
+    public partial class WiFiClient : IWiFiClient
     {
         #region Fields
         private List<int> itsChannels;
@@ -44,7 +44,7 @@ namespace RalnoVan.Shared.CoreWiFi
         {
             get
             {
-                return itsChannels;
+                return itsChannels = itsChannelList?.ConvertAll(Getter);
             }
         }
 
