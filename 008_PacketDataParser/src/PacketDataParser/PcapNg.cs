@@ -12,7 +12,7 @@ using static PacketData.Utility.Bindings;
 
 namespace PacketData.Parser
 {
-    public static class PcapNg
+    public static partial class PcapNg
     {
         internal static Result<Tuple<IByteReader, TState, SectionHeaderBlock>, TError> ReadSectionHeader<TState, TError>(Tuple<IByteReader, TState> tupledArg)
         {
@@ -154,6 +154,8 @@ namespace PacketData.Parser
           IByteReader source)
         {
             var numId = (BlockType)(int)ByteConverters.bytesToUInt32(source.PeekBytes(4, true));
+            for (; numId != BlockType.EnhancedPacketBlock && source.PeekBytes(8, true).Length == 8; numId = (BlockType)(int)ByteConverters.bytesToUInt32(source.PeekBytes(4, true)))
+                SkipBlock(source);
             switch (numId)
             {
                 case BlockType.InterfaceDescriptorBlock:

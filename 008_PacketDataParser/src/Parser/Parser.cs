@@ -44,7 +44,7 @@ namespace PacketData
         }
       }
 
-      public static class Helpers
+      public static partial class Helpers
       {
         public static PacketData.Model.Ppi.Header parseBaseHeader(IByteReader source, PacketData.Model.Ppi.Header details) =>
             new PacketData.Model.Ppi.Header(
@@ -89,8 +89,8 @@ namespace PacketData
             details.version, details.aligned, details.length, details.linkType,
             fcsPresent, fcsValid, dataRate,
             ByteConverters.bytesToUInt16(ArrayModule.GetSubArray<byte>(field.data, 12, 2)),
-            (short)ArrayModule.GetSubArray<byte>(field.data, 18, 1)[0],
-            (short)ArrayModule.GetSubArray<byte>(field.data, 19, 1)[0],
+            (short)(sbyte)ArrayModule.GetSubArray<byte>(field.data, 18, 1)[0],
+            (short)(sbyte)ArrayModule.GetSubArray<byte>(field.data, 19, 1)[0],
             (field.data[14] & 0x40) == 0x40,
             (field.data[14] & 0x20) == 0x20,
             (field.data[14] & 0x80) == 0x80,
@@ -105,8 +105,8 @@ namespace PacketData
                 details.fcsPresent, details.fcsValid, details.dataRate, details.channel, details.antSignal, details.antNoise, details.ofdm, details.cck, details.twoGhz, details.fiveGhz,
                 (field.data[0] & 0x01) == 0x01,
                 (field.data[0] & 0x08) == 0x08,
-                (field.data[0] & 0x04) == 0x04,
-                (field.data[0] & 0x02) == 0x02);
+                (field.data[0] & 0x02) == 0x02,
+                (field.data[0] & 0x04) == 0x04);
       }
     }
   }

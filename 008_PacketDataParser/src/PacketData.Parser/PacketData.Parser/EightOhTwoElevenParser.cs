@@ -60,7 +60,7 @@ namespace PacketData.Parser
             {
                 return bytesLeft - fcsLength;
             }
-            return fcsLength - bytesLeft;
+            return 0;
         }
 
         internal static PacketDescriptor SkipRemainingBytes(Utility.IByteReader source,
@@ -69,7 +69,7 @@ namespace PacketData.Parser
                                                             int readableLength,
                                                             PacketDescriptor pd)
         {
-            var bytesRead = readableLength - readCount.Value;
+            var bytesRead = GetFcsAdjustedLength(readCount, readableLength, pd);
             ReadBytesInto(source, readCount, bytesList, readableLength, bytesRead);
             return pd;
         }
@@ -275,10 +275,10 @@ namespace PacketData.Parser
         {
             var bytes = ReadBytesInto(source, readCount, bytesList, readableLength, 2);
             var bytesConverted = Utility.ByteConverters.bytesToUInt16(bytes);
-            var blockAckControl = new BlockAckControl((bytesConverted & (1 << 15)) == (1 << 15),
-                                                      (bytesConverted & (1 << 14)) == (1 << 14),
-                                                      (bytesConverted & (1 << 13)) == (1 << 13),
-                                                      (uint) (bytesConverted & 0x0F));
+            var blockAckControl = new BlockAckControl((bytesConverted & (1 << 0)) == (1 << 0),
+                                                      (bytesConverted & (1 << 1)) == (1 << 1),
+                                                      (bytesConverted & (1 << 2)) == (1 << 2),
+                                                      (uint) (bytesConverted >> 12));
             pd.BlockAckControl = blockAckControl;
             return pd;
         }
@@ -330,6 +330,7 @@ namespace PacketData.Parser
                                                          PacketDescriptor pd)
         {
             var updatedPd = SkipFixedFields(source, readCount, bytesList, readableLength, pd);
+            bool privacy = bytesList.Count >= 2 && (bytesList[bytesList.Count - 2] & 0x10) != 0;
 
             // Pull out the information elements
             var bytes = ReadBytesInto(source, readCount, bytesList, readableLength,
@@ -394,7 +395,7 @@ namespace PacketData.Parser
             var temp = phySettings.ItsSecurityAuthentication;
             bssidDescriptor.Essid = ssid;
             bssidDescriptor.RawInformationElements = bytes;
-            bssidDescriptor.Wep = pd.FrameControlFlags.ProtectedFrame;
+            bssidDescriptor.Wep = privacy;
 
             Func<WlanAuthentication, bool> tempTest1 = temp_ => temp_ == WlanAuthentication.WPA_Enterprise || temp_ == WlanAuthentication.WPA_PreShared;
 
@@ -485,7 +486,8 @@ namespace PacketData.Parser
             {
                 pd.FCS = Utility.ByteConverters.bytesToUInt32(ReadBytesInto(source, readCount, bytesList, readableLength, FcsLength));
             }
-            return SkipRemainingBytes(source, readCount, bytesList, readableLength, pd);
+            ReadBytesInto(source, readCount, bytesList, readableLength, GetRemainingLength(readCount, readableLength));
+            return pd;
         }
 
         public static Tuple<PacketDescriptor, Utility.IByteReader> parse80211Packet(PacketDescriptor packetDescriptor,

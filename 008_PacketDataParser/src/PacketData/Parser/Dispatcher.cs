@@ -22,8 +22,15 @@ namespace PacketData.Parser
         })]
         public BlockingCollection<PacketDescriptor> parse(IByteReader source, BlockingCollection<PacketDescriptor> packetDescriptors, ConcurrentDictionary<ulong, BssidDescriptor> bssidDescriptors, CancellationTokenSource cancellationTokenSource)
         {
-            PacketSourceMetadata sourceMetadata = this.ReadSourceMetadata(source);
-            ParserSteps.ReadPackets(this, source, packetDescriptors, cancellationTokenSource, bssidDescriptors, sourceMetadata, new PacketDescriptor());
+            try
+            {
+                PacketSourceMetadata sourceMetadata = this.ReadSourceMetadata(source);
+                ParserSteps.ReadPackets(this, source, packetDescriptors, cancellationTokenSource, bssidDescriptors, sourceMetadata, new PacketDescriptor());
+            }
+            finally
+            {
+                packetDescriptors.CompleteAdding();
+            }
             return packetDescriptors;
         }
 
