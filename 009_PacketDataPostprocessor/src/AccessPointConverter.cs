@@ -88,6 +88,7 @@ internal static class AccessPointConverter
 	internal static FSharpList<WiFiAccessPoint> ToAccessPoints(FSharpList<Bssid> bssids)
 	{
 		AccessPointConverter.LastBssidCount = bssids.Length;
+		AccessPointConverter.AccessPointCount = 0;
 		return ListModule.Map<Bssid, WiFiAccessPoint>(new BssidToAccessPoint(), bssids);
 	}
 

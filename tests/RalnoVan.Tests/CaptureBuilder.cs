@@ -41,7 +41,7 @@ namespace RalnoVan.Tests
 
         internal static byte[] Cts() => Header(0xC4, 0x00, 250, Client);
 
-        internal static byte[] Ack() => Header(0xD4, 0x00, 0, Client);
+        internal static byte[] Ack(ulong receiver = Client) => Header(0xD4, 0x00, 0, receiver);
 
         /// <summary>Radiotap: flags (FCS at end), rate, channel, dBm signal.</summary>
         internal static byte[] RadioTap(byte[] frame, byte rateHalfMbps, ushort frequency, sbyte signal, bool badFcs = false)

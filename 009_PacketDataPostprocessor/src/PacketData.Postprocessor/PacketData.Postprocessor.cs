@@ -14,7 +14,7 @@ namespace PacketData.Postprocessor
 	[CompilationMapping(SourceConstructFlags.ObjectType)]
 	[AllowNullLiteral]
 	[Serializable]
-	public class ProgressHandler
+	public partial class ProgressHandler
 	{
 		internal IProgressNotifier notifier;
 

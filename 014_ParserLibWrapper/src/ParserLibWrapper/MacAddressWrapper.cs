@@ -3,7 +3,7 @@ using RalnoVan.WiFi.Models;
 
 namespace ParserLibWrapper
 {
-    public class MacAddressWrapper : IMacAddress
+    public partial class MacAddressWrapper : IMacAddress
     {
         private byte[] _bytes;
         private ulong _uLongValue;

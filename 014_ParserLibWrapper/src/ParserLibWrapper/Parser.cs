@@ -11,7 +11,7 @@ using msclr.interop;
 
 namespace ParserLibWrapper
 {
-    public class Wrapper
+    public partial class Wrapper
     {
         private string _fileType;
         private bool _cancelling;

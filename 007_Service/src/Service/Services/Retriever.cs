@@ -2,8 +2,6 @@ using System;
 using PacketData.Utility;
 using PacketEngine.Interfaces;
 using PacketData.Model;
-using RalnoVan.Infrastructure.PropertySystem.Configuration;
-using Message = PacketData.Model.Message;
 
 namespace PacketEngine.Services
 {
@@ -13,6 +11,6 @@ namespace PacketEngine.Services
     public partial class Retriever : IRetriever
     {
         readonly IDatabase _database;
-        static Func<Bssid, ulong> _knownBssidSelector = b => b.bssid;
+        static Func<Bssid, ulong> _knownBssidSelector = b => (ulong)b.ItsBssid;
     }
 }

@@ -9,5 +9,5 @@ internal static class SqlQueries {
                 (SELECT min(id) FROM Packet p2 WHERE p2.id > p1.id AND p2.plcp_channel_number = p1.plcp_channel_number) as next_id,
                 (SELECT max(id) FROM Packet p2 WHERE p2.id < p1.id AND p2.plcp_channel_number = p1.plcp_channel_number) as prev_id,
                 *
-                FROM packet p1;";
+                FROM packet p1 ORDER BY p1.id;";
 }

@@ -184,7 +184,7 @@ internal static class PacketDescriptorBuilder
     {
         OutPacket packet1 = PacketDescriptorBuilder.GetPacket(index1);
         OutPacket packet2 = PacketDescriptorBuilder.GetPacket(index2);
-        bool condition2 = packet1.ItsSuperType == FrameSuperType.ControlRts && PacketDescriptorBuilder.IsReceiverAddressMatch(packet, packet1);
+        bool condition2 = packet1.ItsSuperType == FrameSuperType.Control_Rts && PacketDescriptorBuilder.IsReceiverAddressMatch(packet, packet1);
         if (condition2)
         {
             packet.ItsTransmitterMacAddress = new RalnoVan.WiFi.Models.MacAddress((ulong)packet1.ItsMacAddress1);
@@ -313,7 +313,7 @@ internal static class PacketDescriptorBuilder
         DateTime dateTime = new DateTime(ticks + PacketDescriptorBuilder.Epoch.Ticks, DateTimeKind.Utc);
         packet.ItsTimeStamp = dateTime.ToLocalTime();
         packet.ItsPacketCount = (uint)p.ItsId;
-        packet.ItsPhyType = p.ItsPhyType;
+        packet.ItsPhyType = (RalnoVan.WiFi.Enums.PhyTypeEnum)p.ItsPhyType;
         packet.ItsRssi = (int)(sbyte)(p.ItsRssi & 255);
         packet.ItsRetryFlag = p.ItsRetryFlag;
         packet.ItsReceiverMacAddress = new RalnoVan.WiFi.Models.MacAddress((ulong)p.ItsMacAddress1);
@@ -369,7 +369,7 @@ internal static class PacketDescriptorBuilder
                     break;
                 }
         }
-        PacketDescriptorBuilder.ProcessedCount++;
+        System.Threading.Interlocked.Increment(ref PacketGlobals.Sequence);
         return packet;
     }
 
@@ -504,7 +504,7 @@ internal static class PacketDescriptorBuilder
             {
                 return false;
             }
-            if (pd.ItsBssidMacAddress.ItsUlongValue >= RalnoVan.WiFi.Models.MacAddress.Unresolved().ItsUlongValue)
+            if (pd.ItsClientMacAddress.ItsUlongValue >= RalnoVan.WiFi.Models.MacAddress.Unresolved().ItsUlongValue)
             {
                 return false;
             }

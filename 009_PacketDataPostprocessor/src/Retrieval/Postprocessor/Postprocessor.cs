@@ -21,7 +21,7 @@ namespace PacketData.Postprocessor
     /// post processing functionality. 
     /// </summary>
     [Serializable, CompilationMapping(SourceConstructFlags.ObjectType)]
-    public class Postprocessor
+    public partial class Postprocessor
     {
         internal IRetriever retriever;
         internal IProgressNotifier progressNotifier;
@@ -225,7 +225,7 @@ internal static class MonitorWorkflows
 
             FSharpAsync<Unit> uAsync;
 
-            if (!double.IsNaN(bssidPercentProgress))
+            if (!double.IsNaN(bssidPercentProgress) && !double.IsInfinity(bssidPercentProgress))
             {
                 this.@this.progress.Report(bssidPercentProgress);
                 uAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

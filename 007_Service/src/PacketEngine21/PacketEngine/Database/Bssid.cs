@@ -1,9 +1,7 @@
-using SQLite.Net.Attributes;
+using SQLite;
 using PacketData.Model;
-using PacketData.Model.Interface;
 using PacketData.Parser;
 using PacketData.Model.Enum;
-using PacketData.Utility.BitUtil;
 
 namespace PacketEngine
 {
@@ -39,7 +37,7 @@ namespace PacketEngine
         public string ItsDeviceName { get; set; }
 
         [Column("supported_rates")]
-        public byte[] ItsSupportedRates { get; private set; }
+        public byte[] ItsSupportedRates { get; set; }
 
         [Column("essid")]
         public string ItsEssid { get; set; }

@@ -1,9 +1,7 @@
-using SQLite.Net.Attributes;
+using SQLite;
 using PacketData.Model;
-using PacketData.Model.Interface;
 using PacketData.Parser;
 using PacketData.Model.Enum;
-using PacketData.Utility.BitUtil;
 
 namespace PacketEngine
 {
@@ -20,8 +18,8 @@ namespace PacketEngine
         [Column("prev_id")]
         public int ItsPrevOnChannelPacketNumber { get; set; }
 
-        public int ItsNextOnChannelIndex { get; }
+        public int ItsNextOnChannelIndex { get; internal set; }
 
-        public int ItsPrevOnChannelIndex { get; }
+        public int ItsPrevOnChannelIndex { get; internal set; }
     }
 }

@@ -1,10 +1,8 @@
 using System;
-using SQLite.Net.Attributes;
+using SQLite;
 using PacketData.Model;
-using PacketData.Model.Interface;
 using PacketData.Parser;
 using PacketData.Model.Enum;
-using PacketData.Utility.BitUtil;
 
 namespace PacketEngine
 {

@@ -3,8 +3,6 @@ using System.ComponentModel.Composition;
 using System.Threading;
 using System.Threading.Tasks;
 using PacketData.Model;
-using PacketData.Model.Interface;
-using PacketData.Utility.BitUtil;
 using PacketEngine.Interfaces;
 
 namespace PacketEngine
@@ -14,7 +12,7 @@ namespace PacketEngine
     /// however it can be used synchronously if calling method enters the read lock first.
     /// </summary>
     [Export]
-    public class PacketCollector : IPacketCollector, IDisposable
+    public partial class PacketCollector : IPacketCollector, IDisposable
     {
         #region Packet database (enumeration performance)
 
@@ -59,6 +57,7 @@ namespace PacketEngine
         public void Dispose()
         {
             mCancellationTokenSource.Dispose();
+            mDatabaseSession?.Dispose();
         }
     }
 
