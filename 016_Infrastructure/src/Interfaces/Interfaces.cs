@@ -1,0 +1,17 @@
+using Infrastructure.Enums;
+
+namespace RalnoVan.Infrastructure.Interfaces
+{
+    /// <summary>A view that the Shell shows as one of its tabs.</summary>
+    public interface IWorkflowTabView
+    {
+        WorkflowItemsEnum ItsTabType { get; }
+    }
+
+    /// <summary>Application settings kept in a settings file.</summary>
+    public interface IAppSettingsAccessor
+    {
+        T GetValue<T>(string key, T defaultValue);
+        void SetValue<T>(string key, T value);
+    }
+}

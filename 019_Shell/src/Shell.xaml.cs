@@ -1,0 +1,39 @@
+using System.ComponentModel.Composition.Hosting;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Practices.Prism.Regions;
+using Microsoft.Win32;
+using RalnoVan.Infrastructure.Events;
+using RalnoVan.Infrastructure.Interfaces;
+
+namespace RalnoVan.Shell
+{
+    /// <summary>The main window: one tab per exported workflow view, in [ViewSortHint] order, and File → Open.</summary>
+    public partial class Shell : Window
+    {
+        private readonly IEventAggregator _eventAggregator;
+
+        public Shell(CompositionContainer container)
+        {
+            InitializeComponent();
+            _eventAggregator = container.GetExportedValue<IEventAggregator>();
+            var views = container.GetExportedValues<IWorkflowTabView>()
+                                 .OrderBy(SortHint, System.StringComparer.Ordinal);
+            foreach (IWorkflowTabView view in views)
+                WorkflowTabs.Items.Add(new TabItem { Header = view.ItsTabType.ToString(), Content = view });
+        }
+
+        internal static string SortHint(object view) =>
+            view.GetType().GetCustomAttributes(typeof(ViewSortHintAttribute), true).Cast<ViewSortHintAttribute>().FirstOrDefault()?.Hint ?? string.Empty;
+
+        private void OnOpenClick(object sender, RoutedEventArgs e)
+        {
+            var dialog = new OpenFileDialog { Filter = "Capture files (*.pcap;*.pcapng;*.cap)|*.pcap;*.pcapng;*.cap|All files (*.*)|*.*" };
+            if (dialog.ShowDialog(this) == true)
+                _eventAggregator.GetEvent<OpenFileEvent>().Publish(dialog.FileName);
+        }
+
+        private void OnExitClick(object sender, RoutedEventArgs e) => Close();
+    }
+}
