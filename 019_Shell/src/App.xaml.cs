@@ -15,6 +15,7 @@ namespace RalnoVan.Shell
             typeof(ReportBuilderModuleDefinition),
             typeof(RalnoVan.WiFi.Services.VendorGenerator),
             typeof(RalnoVan.UnilyticsLogger.LocalUnilyticsLogger),
+            typeof(PacketModel.PacketParser),
         };
 
         protected override void OnStartup(StartupEventArgs e)

@@ -11,7 +11,7 @@ namespace PacketModel
     /// and updating the WifiAccessPoint's ApAlias whenever that list changes.
     /// </summary>
     [Export]
-    public class ApAliasService
+    public partial class ApAliasService
     {
         private const string defaultAliasFileName = "ApAlias";
         private readonly WiFiAccessPointContainer itsApContainer;

@@ -2,7 +2,6 @@ using Infrastructure;
 using Infrastructure.Enums;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Shared.CoreWiFi;
-using PacketEngine.Model;
 using ParserLibInterface;
 using System;
 using System.Collections.Generic;
@@ -122,12 +121,12 @@ namespace PacketModel
         /// <summary>
         /// The mac address of this node
         /// </summary>
-        public string ItsMacAddress => ItsPacketModelData.BSSIDString;
+        public string ItsMacAddress => ItsPacketModelData.ItsBssidMacAddress?.ToString();
 
         /// <summary>
         /// The mac address of this node as a ulong.
         /// </summary>
-        public ulong ItsMacAddressLongValue => ItsPacketModelData.BSSID;
+        public ulong ItsMacAddressLongValue => ItsPacketModelData.ItsBssidMacAddress?.ItsUlongValue ?? 0UL;
 
         /// <summary>
         /// The minimum 802.11 data rate for all packets in this node.
@@ -163,7 +162,7 @@ namespace PacketModel
         /// <summary>
         /// The retry rate besides for looking cool is also the percentage of packets that have their retry bit set.
         /// </summary>
-        public float ItsRetryRate { get; }
+        public float ItsRetryRate { get; private set; }
 
         /// <summary>
         /// The SSID of this node.
@@ -202,7 +201,7 @@ namespace PacketModel
         /// <summary>
         /// The name of the vendor that this node's packet came from.
         /// </summary>
-        public string ItsVendorName => ItsPacketModelData.VendorName;
+        public string ItsVendorName => ItsPacketModelData.ItsBssidVendor;
 
         /// <summary>
         /// Wedge Angle of an item being displayed, used by charts and graphs
@@ -216,7 +215,7 @@ namespace PacketModel
         public const uint ClientsDepth = 3;
         public const uint RootNodeDepth = 0;
         public const uint SubframeDepth = 4;
-        public static Node Frodo = new Node(null, new FsharpPacketDescriptor {SubframeType = IEEE80211FrameSupertypeEnumeration.Bad});
+        public static Node Frodo = new Node(null, new Infrastructure.Models.ManagedPacketDescriptor {SubframeType = IEEE80211FrameSupertypeEnumeration.Bad});
         public static ulong NodeCount = 0;
         private readonly Dictionary<object, Node> itsAliasChildren = new Dictionary<object, Node>();
         private int itsDepthFromPreciousFast;

@@ -2,7 +2,7 @@ using PacketModel.Services;
 
 namespace PacketModel
 {
-    public static class NodeComparatorFactory
+    public static partial class NodeComparatorFactory
     {
     }
 }

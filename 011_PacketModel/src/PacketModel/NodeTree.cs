@@ -1,7 +1,6 @@
 using Infrastructure.ViewModels;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Services;
-using RalnoVan.WiFi.Wireless;
 using PacketModel.Services;
 using ParserLibInterface;
 using System;

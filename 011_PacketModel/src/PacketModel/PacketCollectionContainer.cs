@@ -1,7 +1,6 @@
 using Infrastructure.Services;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Services;
-using PacketEngine.Model;
 using ParserLibInterface;
 using System.Linq;
 using System.Collections.Generic;
@@ -33,6 +32,6 @@ namespace PacketModel
         public IPacketDescriptor ItsSelectedPacket { get; set; }
         private PacketFriendlyNameLookup itsPacketFriendlyNameDictionary;
         private VendorGenerator itsVendorGenerator;
-        private IPacketDescriptor itsTempPacket = new FsharpPacketDescriptor();
+        private IPacketDescriptor itsTempPacket = new Infrastructure.Models.ManagedPacketDescriptor();
     }
 }

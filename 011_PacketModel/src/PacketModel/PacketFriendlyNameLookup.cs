@@ -4,7 +4,7 @@ using System.ComponentModel.Composition;
 
 namespace PacketModel
 {
-    public class PacketFriendlyNameLookup
+    public partial class PacketFriendlyNameLookup
     {
         private readonly Dictionary<ulong, string> _friendlyNames;
 

@@ -5,7 +5,7 @@ using System.ComponentModel.Composition;
 
 namespace PacketModel
 {
-    [RalnoVanModule(typeof(PacketModelModuleDefinition), Guid = "AD24F69E-79CD-4DFE-B8CF-8836D42480C8")]
+    [RalnoVanModule(typeof(PacketModelModuleDefinition), Guid = "5B7E0E0A-3C1F-4C8E-9D36-2F4A8B1C6D70")]
     public partial class PacketModelModuleDefinition : IModule
     {
         [Import]

@@ -1,6 +1,6 @@
 namespace PacketModel
 {
-    public class Range
+    public partial class Range
     {
         private const double Sanity = 0.000001;
 

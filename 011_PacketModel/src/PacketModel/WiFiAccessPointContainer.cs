@@ -8,7 +8,7 @@ using System.ComponentModel.Composition;
 namespace PacketModel
 {
     [Export]
-    public class WiFiAccessPointContainer
+    public partial class WiFiAccessPointContainer
     {
         public event EventHandler ContainerUpdatedEvent;
 

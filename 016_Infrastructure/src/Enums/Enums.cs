@@ -7,3 +7,14 @@ namespace Infrastructure.Enums
         Advanced,
     }
 }
+
+namespace Infrastructure.Enums
+{
+    /// <summary>What the treepie and the time chart measure.</summary>
+    public enum TreepieTypeEnum
+    {
+        PacketsPerSecond,
+        BytesPerSecond,
+        PercentUtilization,
+    }
+}

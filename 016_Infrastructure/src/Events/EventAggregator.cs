@@ -71,3 +71,11 @@ namespace RalnoVan.Infrastructure.Events
     {
     }
 }
+
+namespace RalnoVan.Infrastructure.Events
+{
+    /// <summary>A capture file has been parsed: the packet container holds its packets (payload: the count).</summary>
+    public class PacketsReadyEvent : PubSubEvent<int>
+    {
+    }
+}

@@ -47,5 +47,12 @@ namespace Infrastructure.Models
         public IMacAddress ItsTransmitterMacAddress { get; set; }
 
         public Dictionary<ushort, ulong> ItsAddresses { get; } = new Dictionary<ushort, ulong>();
+
+        /// <summary>The frame's type and subtype in one value.</summary>
+        public Infrastructure.Services.IEEE80211FrameSupertypeEnumeration SubframeType
+        {
+            get => (Infrastructure.Services.IEEE80211FrameSupertypeEnumeration)ItsFrameSupertype;
+            set => ItsFrameSupertype = (uint)value;
+        }
     }
 }

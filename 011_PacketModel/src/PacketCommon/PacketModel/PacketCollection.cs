@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using PacketEngine.Model;
 using ParserLibInterface;
 using System.Collections;
 using Infrastructure.Services;

@@ -1,6 +1,6 @@
 namespace PacketModel
 {
-    public class TreeBuildCompletedEventArgs
+    public class TreeBuildCompletedEventArgs : System.EventArgs
     {
         public Node ItsEssidNode { get; set; }
         public Node ItsRadioNode { get; set; }

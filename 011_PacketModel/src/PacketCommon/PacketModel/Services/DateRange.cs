@@ -17,6 +17,6 @@ namespace PacketModel.Services
         /// <summary>
         /// The unfiltered, actual time span of the packet collection
         /// </summary>
-        public TimeSpan ItsDuration { get; private set; }
+        public TimeSpan ItsDuration => ItsEndTime - ItsStartTime;
     }
 }

@@ -49,7 +49,7 @@ namespace PacketModel.Services
         /// <summary>
         /// What the ui should use to display what portion of the packets it chooses to render
         /// </summary>
-        public Range ItsSelectedRange { get; set; }
+        public Range ItsSelectedRange { get => itsSelectedRange; set => SetSelectedRange(value); }
 
         /// <summary>
         /// What the ui should use to display interesting things, like the actual selected dates and the duration seleceted

@@ -1,0 +1,99 @@
+using System;
+using System.ComponentModel.Composition;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.Practices.Prism.Commands;
+using PacketModel.Interfaces;
+using ParserLibInterface;
+using ParserLibWrapper;
+using RalnoVan.Infrastructure.Events;
+
+namespace PacketModel
+{
+    public partial class PacketParser
+    {
+        public const string LastCaptureFileSetting = "LastCaptureFile";
+
+        [ImportingConstructor]
+        public PacketParser(IEventAggregator eventAggregator, IPacketCollectionContainer packetCollectionContainer, WiFiAccessPointContainer accessPointContainer)
+        {
+            _eventAggregator = eventAggregator;
+            _packetCollectionContainer = packetCollectionContainer;
+            _accessPointContainer = accessPointContainer;
+            _command = new DelegateCommand<string>(path => OpenFileAsync(path));
+            _parseState = ParseState.Idle;
+        }
+
+        /// <summary>Opens the capture file given as the parameter.</summary>
+        public System.Windows.Input.ICommand ItsOpenFileCommand => _command;
+
+        public bool ItsParsingFlag => _parseState == ParseState.Parsing;
+
+        public void OnImportsSatisfied()
+        {
+            _subscriptionToken = _eventAggregator.GetEvent<OpenFileEvent>().Subscribe(path => OpenFileAsync(path));
+        }
+
+        /// <summary>
+        /// Parses the file on a worker through the parser wrapper, names the vendors, fills the packet and
+        /// access-point containers and publishes that the packets are ready. A parse under way is cancelled first.
+        /// </summary>
+        public Task OpenFileAsync(string filePath)
+        {
+            Cancel();
+            _filePath = filePath;
+            _isCancelled = false;
+            _parseCancellationTokenSource = new CancellationTokenSource();
+            CancellationToken token = _parseCancellationTokenSource.Token;
+            _parseState = ParseState.Parsing;
+            _appSettingsAccessor?.SetValue(LastCaptureFileSetting, filePath);
+            return Task.Run(() =>
+            {
+                _wrapper = new Wrapper(_filePath);
+                _progressNotifier?.Report(0f);
+                int count = _wrapper.parseFile(_progressNotifier == null ? null : new FsharpProgressNotifier(_progressNotifier));
+                if (token.IsCancellationRequested || _isCancelled)
+                {
+                    _parseState = ParseState.Idle;
+                    return;
+                }
+                foreach (IPacketDescriptor packet in Model.PacketDescriptorList)
+                {
+                    packet.ItsBssidVendor = _vendorGenerator?.GetVendor(packet.ItsBssidMacAddress);
+                    packet.ItsClientVendor = _vendorGenerator?.GetVendor(packet.ItsClientMacAddress);
+                }
+                _accessPointContainer.Initialize(Model.WifiAccessPointList);
+                _packetCollectionContainer.InitializeUnmanaged();
+                _progressNotifier?.Report(1f);
+                _parseState = ParseState.Finished;
+                _eventAggregator.GetEvent<PacketsReadyEvent>().Publish(count);
+            }, token);
+        }
+
+        public void Cancel()
+        {
+            if (_parseState != ParseState.Parsing)
+                return;
+            _isCancelled = true;
+            _parseCancellationTokenSource?.Cancel();
+            _wrapper?.cancel();
+            _packetCollectionContainer.CancelPendingTask();
+        }
+
+        public void Dispose()
+        {
+            Cancel();
+            if (_subscriptionToken != null)
+                _eventAggregator.GetEvent<OpenFileEvent>().Unsubscribe(_subscriptionToken);
+        }
+    }
+
+    public partial class PacketModelModuleDefinition
+    {
+        /// <summary>Importing the parser and the tree has created them; the parser listens for File → Open.</summary>
+        public void Initialize()
+        {
+        }
+    }
+}
