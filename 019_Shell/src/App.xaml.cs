@@ -16,6 +16,7 @@ namespace RalnoVan.Shell
             typeof(RalnoVan.WiFi.Services.VendorGenerator),
             typeof(RalnoVan.UnilyticsLogger.LocalUnilyticsLogger),
             typeof(PacketModel.PacketParser),
+            typeof(Filters.FiltersModuleDefinition),
         };
 
         protected override void OnStartup(StartupEventArgs e)

@@ -18,6 +18,7 @@ namespace RalnoVan.Shell
         {
             InitializeComponent();
             _eventAggregator = container.GetExportedValue<IEventAggregator>();
+            ToolsMenu.ItemsSource = container.GetExportedValue<RalnoVan.Infrastructure.Windows.MenuManager.IMenuService>().ItsMenuItems;
             var views = container.GetExportedValues<IWorkflowTabView>()
                                  .OrderBy(SortHint, System.StringComparer.Ordinal);
             foreach (IWorkflowTabView view in views)

@@ -35,9 +35,10 @@ namespace RalnoVan.Tests
         public void OpeningAFileFillsThePacketAndAccessPointContainers()
         {
             var container = Compose();
-            var ready = new List<int>();
+            var ready = new List<string>();
             container.GetExportedValue<IEventAggregator>().GetEvent<PacketsReadyEvent>().Subscribe(ready.Add);
-            container.GetExportedValue<PacketParser>().OpenFileAsync(Write(Pcap(127, EngineTests.Conversation()))).Wait();
+            string file = Write(Pcap(127, EngineTests.Conversation()));
+            container.GetExportedValue<PacketParser>().OpenFileAsync(file).Wait();
 
             var packets = container.GetExportedValue<IPacketCollectionContainer>();
             Assert.Equal(8, packets.ItsFullPacketCollection.Count());
@@ -49,7 +50,7 @@ namespace RalnoVan.Tests
             var accessPoints = container.GetExportedValue<WiFiAccessPointContainer>();
             Assert.Equal(Ap, accessPoints.ItsWiFiAccessPoints.Single().ItsMacAddress.ItsUlongValue);
             Assert.Equal(new[] { 6 }, accessPoints.ItsUniqueChannelList);
-            Assert.Equal(new[] { 8 }, ready);
+            Assert.Equal(new[] { file }, ready);
         }
 
         private static IPacketDescriptor Packet(double seconds, uint bytes, double airTimeMs) => new ManagedPacketDescriptor

@@ -1,15 +1,10 @@
 using System;
-using Filters.Helpers;
 using Filters.Interfaces;
 using Filters.Services;
-using Filters.Services.Interfaces;
-using Filters.Services.Models;
 using Infrastructure.Models;
 using Infrastructure.Services;
-using Infrastructure.Services.Interfaces;
 using Infrastructure.ViewModels;
 using RalnoVan.Infrastructure;
-using RalnoVan.Infrastructure.DependencyInjection;
 using RalnoVan.Infrastructure.Windows;
 using RalnoVan.Infrastructure.Windows.Bootup;
 using Microsoft.Practices.Prism.Modularity;
@@ -18,14 +13,12 @@ using Filters.Views;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Windows.MenuManager;
 using Microsoft.Practices.Prism.Commands;
-using RalnoVan.Logging;
-using PacketModel.PacketEnums.Wireshark;
 
 namespace Filters
 {
 	/// <summary>The filters module.</summary>
 	[RalnoVanModule(typeof(FiltersModuleDefinition), Guid = "57419F7D-345E-432B-BC57-33C39FDAD902")]
-	public class FiltersModuleDefinition : IModule
+	public partial class FiltersModuleDefinition : IModule
 	{
 		private String _moduleName;
 

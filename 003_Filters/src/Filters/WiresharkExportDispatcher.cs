@@ -8,7 +8,7 @@ using System.ComponentModel.Composition;
 namespace Filters.Services
 {
     [Export]
-    internal class WiresharkExportDispatcher
+    internal partial class WiresharkExportDispatcher
     {
         private const string WiresharkRegistryKey = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\wireshark.exe";
         private readonly IEventAggregator eventAggregator;

@@ -67,7 +67,7 @@ namespace PacketModel
                 _packetCollectionContainer.InitializeUnmanaged();
                 _progressNotifier?.Report(1f);
                 _parseState = ParseState.Finished;
-                _eventAggregator.GetEvent<PacketsReadyEvent>().Publish(count);
+                _eventAggregator.GetEvent<PacketsReadyEvent>().Publish(_filePath);
             }, token);
         }
 

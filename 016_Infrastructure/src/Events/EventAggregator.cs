@@ -74,8 +74,8 @@ namespace RalnoVan.Infrastructure.Events
 
 namespace RalnoVan.Infrastructure.Events
 {
-    /// <summary>A capture file has been parsed: the packet container holds its packets (payload: the count).</summary>
-    public class PacketsReadyEvent : PubSubEvent<int>
+    /// <summary>A capture file has been parsed: the packet container holds its packets (payload: the file).</summary>
+    public class PacketsReadyEvent : PubSubEvent<string>
     {
     }
 }

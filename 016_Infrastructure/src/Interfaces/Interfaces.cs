@@ -15,3 +15,13 @@ namespace RalnoVan.Infrastructure.Interfaces
         void SetValue<T>(string key, T value);
     }
 }
+
+namespace RalnoVan.Infrastructure.Interfaces
+{
+    /// <summary>Reads the Windows registry.</summary>
+    public interface IRegistryIO
+    {
+        /// <summary>A value under HKEY_LOCAL_MACHINE, else HKEY_CURRENT_USER ("" names the default value); null when absent.</summary>
+        string ReadValue(string keyPath, string valueName);
+    }
+}

@@ -14,7 +14,7 @@ namespace Filters.Services
     /// this service supports only binary packet filters
     /// </summary>
     [Export(typeof(IPacketsFilterService))]
-    public class PacketsFilterService : IPacketsFilterService, IDisposable
+    public partial class PacketsFilterService : IPacketsFilterService, IDisposable
     {
         private const ulong ReservedFilterKey = 1234605616436508552UL;
         private readonly IEventAggregator eventAggregator;
@@ -36,16 +36,16 @@ namespace Filters.Services
         private enum PacketFilterType
         {
             None,
-            Basic,
-            Protocol,
-            Address,
-            Port,
-            Payload,
-            Length,
-            Time,
-            Error,
-            Direction,
-            Custom
+            Subframe,
+            OtherSubframes,
+            Channel,
+            Mac,
+            DataRate,
+            Rssi,
+            SsidVendor,
+            ClientVendor,
+            InvalidPacket,
+            Time
         }
     }
 }

@@ -2,7 +2,7 @@ using FilterProps;
 
 namespace Filters.Services
 {
-    static class SubframeFiltersFactory
+    static partial class SubframeFiltersFactory
     {
         private static readonly string baseFilter;
 

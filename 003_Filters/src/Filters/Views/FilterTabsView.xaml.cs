@@ -1,6 +1,5 @@
 namespace Filters.Views
 {
-    using Controls;
     using Filters.Interfaces;
     using RalnoVan.Infrastructure.Interfaces;
     using System.Windows.Controls;

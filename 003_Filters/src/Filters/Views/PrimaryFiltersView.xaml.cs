@@ -1,8 +1,6 @@
 namespace Filters.Views
 {
-    using Controls;
     using Filters.Interfaces;
-    using Filters.Panes;
     using RalnoVan.Infrastructure.Events;
     using System.Windows.Controls;
 

@@ -1,0 +1,76 @@
+using System.Collections.ObjectModel;
+using System.ComponentModel.Composition;
+using System.Linq;
+using Filters.Models;
+using Filters.Services;
+using Filters.ViewModels;
+using Microsoft.Practices.Prism.Commands;
+
+namespace Filters
+{
+    public partial class FiltersModuleDefinition
+    {
+        [Import]
+        private IFilterTabHandler _filterTabHandler;
+
+        [Import]
+        private PrimaryFiltersViewModel _primaryFiltersViewModel;
+
+        [Import]
+        private SubframeFilterViewModel _subframeFilterViewModel;
+
+        /// <summary>Puts the filter tabs in place, adds the menu commands and keeps the Wireshark export listening.</summary>
+        public void Initialize()
+        {
+            _moduleName = nameof(FiltersModuleDefinition);
+            _filterTabHandler.AddTab(new FilterTab("Filters", _primaryFiltersViewModel));
+            _filterTabHandler.AddTab(new FilterTab("Subframes", _subframeFilterViewModel));
+            _editFilterTabOrderCommand = new DelegateCommand(() =>
+            {
+                ITabElement first = _filterTabHandler.SearchTabByTag("Filters");
+                _filterTabHandler.RemoveTab(first);
+                _filterTabHandler.InsertTab(1, first);
+            });
+            _menuService.AddMenuItem("Export to Wireshark", new DelegateCommand(() => _uiEventAggregator.GetEvent<WiresharkExportRequestedEvent>().Publish(null)));
+            _menuService.AddMenuItem("Swap Filter Tabs", _editFilterTabOrderCommand);
+        }
+    }
+}
+
+namespace Filters.Models
+{
+    /// <summary>One tab of the filters view: a name and the view model it shows.</summary>
+    public class FilterTab : ITabElement
+    {
+        public FilterTab(object tag, object content)
+        {
+            ItsTag = tag;
+            ItsContent = content;
+        }
+
+        public object ItsTag { get; set; }
+        public object ItsContent { get; }
+    }
+
+    /// <summary>The tabs the filters view shows.</summary>
+    [Export(typeof(IFilterTabHandler))]
+    [PartCreationPolicy(CreationPolicy.Shared)]
+    public class FilterTabHandler : IFilterTabHandler
+    {
+        public ObservableCollection<ITabElement> ItsTabs { get; } = new ObservableCollection<ITabElement>();
+
+        public void AddTab(ITabElement tabElement)
+        {
+            if (!ContainsTab(tabElement))
+                ItsTabs.Add(tabElement);
+        }
+
+        public void RemoveTab(ITabElement tabElement) => ItsTabs.Remove(tabElement);
+
+        public void InsertTab(int index, ITabElement tabElement) => ItsTabs.Insert(System.Math.Min(index, ItsTabs.Count), tabElement);
+
+        public bool ContainsTab(ITabElement tabElement) => ItsTabs.Contains(tabElement);
+
+        public ITabElement SearchTabByTag(object tag) => ItsTabs.FirstOrDefault(t => Equals(t.ItsTag, tag));
+    }
+}

@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using FilterProps;
+using Infrastructure.Services;
+using PacketModel.Interfaces;
+using ParserLibInterface;
+using RalnoVan.Infrastructure.Events;
+
+namespace Filters.Services
+{
+    /// <summary>The range the time chart selects (start and end time of the packets to keep).</summary>
+    public class SelectedTimeRangeEvent : PubSubEvent<Tuple<DateTime, DateTime>>
+    {
+    }
+
+    public partial class PacketsFilterService
+    {
+        [ImportingConstructor]
+        public PacketsFilterService(IEventAggregator eventAggregator, IPacketCollectionContainer packetCollectionContainer)
+        {
+            this.eventAggregator = eventAggregator;
+            this.packetCollectionContainer = packetCollectionContainer;
+            filtersByType = new Dictionary<PacketFilterType, Dictionary<string, BinaryFilterExpression<IPacketDescriptor>>>();
+            selectedGroupTypeSynchronizer = new SelectedGroupTypeSynchronizer();
+            subscriptionToken = eventAggregator.GetEvent<SelectedTimeRangeEvent>().Subscribe(range =>
+            {
+                Set(PacketFilterType.Time, ReservedFilterKey.ToString(), p => p.ItsTimeStamp >= range.Item1 && p.ItsTimeStamp <= range.Item2, true);
+                FilterWorkingPacketCollection();
+            });
+        }
+
+        private void Set(PacketFilterType type, string key, Func<IPacketDescriptor, bool> predicate, bool isAdditive)
+        {
+            lock (filtersByType)
+            {
+                if (!filtersByType.TryGetValue(type, out var filters))
+                    filtersByType[type] = filters = new Dictionary<string, BinaryFilterExpression<IPacketDescriptor>>();
+                filters[key] = new BinaryFilterExpression<IPacketDescriptor>(predicate, isAdditive);
+            }
+        }
+
+        private void Remove(PacketFilterType type, string key = null)
+        {
+            lock (filtersByType)
+            {
+                if (key == null)
+                    filtersByType.Remove(type);
+                else if (filtersByType.TryGetValue(type, out var filters))
+                    filters.Remove(key);
+            }
+        }
+
+        private static string Key(string query, bool isAdditive) => (isAdditive ? "+" : "-") + query;
+
+        public void AddSubframeFilter(IEEE80211FrameSupertypeEnumeration type, string name) =>
+            Set(PacketFilterType.Subframe, name ?? type.ToString(), SubframeFiltersFactory.Create(type).Evaluate, true);
+
+        public void AddOtherSubframesFilter(IEEE80211FrameTypeEnumeration frameType) =>
+            Set(PacketFilterType.Subframe, "Other " + frameType, SubframeFiltersFactory.CreateOthers(frameType).Evaluate, true);
+
+        public void RemoveSubframeFilters() => Remove(PacketFilterType.Subframe);
+
+        public bool TryAddingChannelFilter(string query, out string formattedChannel)
+        {
+            List<int> channels = FilterQueryParser.ParseChannels(query);
+            formattedChannel = channels == null ? null : string.Join(", ", channels);
+            if (channels == null)
+                return false;
+            Remove(PacketFilterType.Channel);
+            Set(PacketFilterType.Channel, formattedChannel, p => channels.Contains((int)p.ItsChannel), true);
+            return true;
+        }
+
+        public void RemoveChannelFilter() => Remove(PacketFilterType.Channel);
+
+        /// <summary>A MAC (or its leading octets) that any role of the packet has: BSSID, client, source, destination, transmitter or receiver.</summary>
+        public bool TryAddingMacFilter(string query, bool isAdditive, out string formattedMac)
+        {
+            formattedMac = FilterQueryParser.ParseMac(query);
+            if (formattedMac == null)
+                return false;
+            string prefix = formattedMac;
+            Set(PacketFilterType.Mac, Key(prefix, isAdditive), p => new[]
+            {
+                p.ItsBssidMacAddress, p.ItsClientMacAddress, p.ItsSourceMacAddress, p.ItsDestinationMacAddress, p.ItsTransmitterMacAddress, p.ItsReceiverMacAddress,
+            }.Any(a => a != null && a.ToString().StartsWith(prefix, StringComparison.Ordinal)), isAdditive);
+            return true;
+        }
+
+        public void RemoveMacFilter(string query, bool isAdditive) => Remove(PacketFilterType.Mac, Key(FilterQueryParser.ParseMac(query) ?? query, isAdditive));
+
+        public bool TryAddingDataRateFilter(string query, bool isAdditive)
+        {
+            var bounds = FilterQueryParser.ParseBounds(query);
+            if (bounds == null)
+                return false;
+            Remove(PacketFilterType.DataRate);
+            Set(PacketFilterType.DataRate, query, p => p.ItsDataRate >= bounds.Item1 && p.ItsDataRate <= bounds.Item2, isAdditive);
+            return true;
+        }
+
+        public void RemoveDataRateFilter() => Remove(PacketFilterType.DataRate);
+
+        public bool TryAddingRssiFilter(string query, bool isAdditive)
+        {
+            var bounds = FilterQueryParser.ParseBounds(query);
+            if (bounds == null)
+                return false;
+            Remove(PacketFilterType.Rssi);
+            Set(PacketFilterType.Rssi, query, p => p.ItsRssi >= bounds.Item1 && p.ItsRssi <= bounds.Item2, isAdditive);
+            return true;
+        }
+
+        public void RemoveRssiFilter() => Remove(PacketFilterType.Rssi);
+
+        /// <summary>Packets whose SSID or access-point vendor contains the text.</summary>
+        public bool TryAddingSsidVendorFilter(string query, bool isAdditive)
+        {
+            if (string.IsNullOrWhiteSpace(query))
+                return false;
+            string text = query.Trim();
+            Set(PacketFilterType.SsidVendor, Key(text, isAdditive), p => Contains(p.ItsSsid, text) || Contains(p.ItsBssidVendor, text), isAdditive);
+            return true;
+        }
+
+        public void RemoveSsidVendorFilter(string query, bool isAdditive) => Remove(PacketFilterType.SsidVendor, Key(query?.Trim(), isAdditive));
+
+        public bool TryAddingClientVendorFilter(string query, bool isAdditive)
+        {
+            if (string.IsNullOrWhiteSpace(query))
+                return false;
+            string text = query.Trim();
+            Set(PacketFilterType.ClientVendor, Key(text, isAdditive), p => Contains(p.ItsClientVendor, text), isAdditive);
+            return true;
+        }
+
+        public void RemoveClientVendorFilter(string query, bool isAdditive) => Remove(PacketFilterType.ClientVendor, Key(query?.Trim(), isAdditive));
+
+        /// <summary>Hiding invalid packets keeps out those with a problem flag; showing them drops the filter.</summary>
+        public bool TryAddingInvalidPacketFilter(bool showInvalidPackets)
+        {
+            if (showInvalidPackets)
+                Remove(PacketFilterType.InvalidPacket);
+            else
+                Set(PacketFilterType.InvalidPacket, "invalid", p => p.ItsProblemFlags != 0, false);
+            return true;
+        }
+
+        private static bool Contains(string value, string text) => value != null && value.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
+
+        /// <summary>
+        /// A packet passes a kind of filter when one of its additive filters lets it in (or it has none) and none of its
+        /// other filters matches; it must pass every kind.
+        /// </summary>
+        private static bool Passes(IPacketDescriptor packet, IEnumerable<List<BinaryFilterExpression<IPacketDescriptor>>> kinds)
+        {
+            foreach (var filters in kinds)
+            {
+                var additive = filters.Where(f => f.IsAdditive).ToList();
+                if (additive.Count > 0 && !additive.Any(f => f.Evaluate(packet)))
+                    return false;
+                if (filters.Any(f => !f.IsAdditive && f.Evaluate(packet)))
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>Applies every filter to the full collection and makes the result the working collection; a newer run wins.</summary>
+        public Task FilterWorkingPacketCollection()
+        {
+            int generation = Interlocked.Increment(ref filterGeneration);
+            List<List<BinaryFilterExpression<IPacketDescriptor>>> kinds;
+            lock (filtersByType)
+                kinds = filtersByType.Values.Where(f => f.Count > 0).Select(f => f.Values.ToList()).ToList();
+            IList<IPacketDescriptor> packets = packetCollectionContainer.ItsFullPacketCollection.ItsPackets;
+            return Task.Run(() =>
+            {
+                var result = packets.Where(p => Passes(p, kinds)).ToList();
+                if (generation == Volatile.Read(ref filterGeneration))
+                    packetCollectionContainer.ReplaceWorkingPacketCollection(result);
+            });
+        }
+
+        public void Dispose()
+        {
+            eventAggregator.GetEvent<SelectedTimeRangeEvent>().Unsubscribe(subscriptionToken);
+        }
+    }
+
+    static partial class SubframeFiltersFactory
+    {
+        /// <summary>The subframes the subframe filter view names one by one; the rest of each type are its "other".</summary>
+        internal static readonly Dictionary<IEEE80211FrameTypeEnumeration, IEEE80211FrameSupertypeEnumeration[]> NamedSubframes =
+            new Dictionary<IEEE80211FrameTypeEnumeration, IEEE80211FrameSupertypeEnumeration[]>
+            {
+                [IEEE80211FrameTypeEnumeration.Management] = new[]
+                {
+                    IEEE80211FrameSupertypeEnumeration.Beacon, IEEE80211FrameSupertypeEnumeration.ProbeRequest, IEEE80211FrameSupertypeEnumeration.ProbeResponse,
+                    IEEE80211FrameSupertypeEnumeration.Authentication, IEEE80211FrameSupertypeEnumeration.Deauthentication, IEEE80211FrameSupertypeEnumeration.AssociationRequest,
+                    IEEE80211FrameSupertypeEnumeration.AssociationResponse, IEEE80211FrameSupertypeEnumeration.Disassociation, IEEE80211FrameSupertypeEnumeration.Action,
+                },
+                [IEEE80211FrameTypeEnumeration.Control] = new[]
+                {
+                    IEEE80211FrameSupertypeEnumeration.Rts, IEEE80211FrameSupertypeEnumeration.Cts, IEEE80211FrameSupertypeEnumeration.Ack,
+                    IEEE80211FrameSupertypeEnumeration.BlockAck, IEEE80211FrameSupertypeEnumeration.BlockAckRequest, IEEE80211FrameSupertypeEnumeration.PsPoll,
+                },
+                [IEEE80211FrameTypeEnumeration.Data] = new[]
+                {
+                    IEEE80211FrameSupertypeEnumeration.Data, IEEE80211FrameSupertypeEnumeration.Null, IEEE80211FrameSupertypeEnumeration.QosData, IEEE80211FrameSupertypeEnumeration.QosNull,
+                },
+            };
+
+        static SubframeFiltersFactory()
+        {
+            baseFilter = "wlan.fc.type_subtype";
+        }
+
+        /// <summary>The frame type and subtype of a supertype: (type × 4) | (1 &lt;&lt; (subtype + 4)).</summary>
+        internal static Tuple<int, int> TypeAndSubtype(IEEE80211FrameSupertypeEnumeration type)
+        {
+            int value = (int)type;
+            int subtype = 0;
+            while (subtype < 16 && (value & (1 << (subtype + 4))) == 0)
+                subtype++;
+            return Tuple.Create((value & 0xF) >> 2, subtype);
+        }
+
+        internal static BinaryFilterExpression<IPacketDescriptor> Create(IEEE80211FrameSupertypeEnumeration type) =>
+            new BinaryFilterExpression<IPacketDescriptor>(p => p.ItsFrameSupertype == (uint)type);
+
+        internal static BinaryFilterExpression<IPacketDescriptor> CreateOthers(IEEE80211FrameTypeEnumeration frameType)
+        {
+            var named = new HashSet<uint>(NamedSubframes[frameType].Select(t => (uint)t));
+            return new BinaryFilterExpression<IPacketDescriptor>(p => p.ItsFrameType == (uint)frameType && !named.Contains(p.ItsFrameSupertype));
+        }
+
+        /// <summary>The Wireshark display filter for one subframe.</summary>
+        internal static string WiresharkFilter(IEEE80211FrameSupertypeEnumeration type)
+        {
+            var typeAndSubtype = TypeAndSubtype(type);
+            return $"{baseFilter} == 0x{(typeAndSubtype.Item1 << 4) | typeAndSubtype.Item2:x4}";
+        }
+
+        /// <summary>The Wireshark display filter for the subframes of a type that are not named.</summary>
+        internal static string WiresharkOthersFilter(IEEE80211FrameTypeEnumeration frameType) =>
+            $"(wlan.fc.type == {(int)frameType}" + string.Concat(NamedSubframes[frameType].Select(t => " && !(" + WiresharkFilter(t) + ")")) + ")";
+    }
+}
