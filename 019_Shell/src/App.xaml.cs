@@ -17,6 +17,7 @@ namespace RalnoVan.Shell
             typeof(RalnoVan.UnilyticsLogger.LocalUnilyticsLogger),
             typeof(PacketModel.PacketParser),
             typeof(Filters.FiltersModuleDefinition),
+            typeof(RalnoVan.Analyzer.AnalyzerModuleDefinition),
         };
 
         protected override void OnStartup(StartupEventArgs e)

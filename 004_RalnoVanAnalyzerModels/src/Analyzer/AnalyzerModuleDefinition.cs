@@ -6,7 +6,7 @@ namespace RalnoVan.Analyzer
 {
     [RalnoVanModule(typeof(AnalyzerModuleDefinition), Guid = "A05CE0D6-7218-4CDF-AB65-0BA7DC02C180")]
     [ModuleDependency("PacketModelModuleDefinition")]
-    public class AnalyzerModuleDefinition : IModule
+    public partial class AnalyzerModuleDefinition : IModule
     {
         #region Private Fields
         [Import]

@@ -7,7 +7,7 @@ using System.Windows.Input;
 
 namespace RalnoVan.Analyzer.Models
 {
-    public class AccessPointObservationReport : NotificationObject, IReportDelegate
+    public partial class AccessPointObservationReport : NotificationObject, IReportDelegate
     {
         private readonly IEventAggregator eventAggregator;
 
@@ -23,7 +23,7 @@ namespace RalnoVan.Analyzer.Models
         {
             get
             {
-                return this.wiFiAccessPoint.itsSSIDName;
+                return System.Linq.Enumerable.FirstOrDefault(this.wiFiAccessPoint.ItsSsidList);
             }
         }
 
@@ -48,6 +48,7 @@ namespace RalnoVan.Analyzer.Models
             set
             {
                 this.tlDrExpandedFlag = value;
+                this.RaisePropertyChanged("ItsTlDrExpandedFlag");
             }
         }
 
@@ -67,7 +68,7 @@ namespace RalnoVan.Analyzer.Models
         {
             get
             {
-                return this.wiFiAccessPoint.title_BSSIDname;
+                return string.IsNullOrEmpty(this.wiFiAccessPoint.ItsDeviceName) ? this.wiFiAccessPoint.ItsMacAddress.ToString() : this.wiFiAccessPoint.ItsDeviceName;
             }
         }
 

@@ -1,6 +1,6 @@
 namespace RalnoVan.Analyzer.Models
 {
-    public class AirTimeBreakdownData
+    public partial class AirTimeBreakdownData
     {
         private double controlPercent;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace RalnoVan.Analyzer.Models
 {
-    public class ChannelObservationReport
+    public partial class ChannelObservationReport
     {
         private List<AccessPointObservationReport> accessPointObservationReports;
 

@@ -1,6 +1,6 @@
 namespace RalnoVan.Analyzer.Models
 {
-    public class ObservationSolutionReport : ObservationReport
+    public partial class ObservationSolutionReport : ObservationReport
     {
         private ObservationReport issue;
 

@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 
 namespace RalnoVan.Analyzer.Models
 {
-    public class ObservationTableReport : ObservationReport
+    public partial class ObservationTableReport : ObservationReport
     {
         private IList<string> rows;
 

@@ -4,7 +4,7 @@ using RalnoVan.Leanalytics.Interfaces;
 namespace RalnoVan.Analyzer.Services
 {
     [Composition.Export]
-    class AnalyzerService2
+    partial class AnalyzerService2
     {
         private readonly AnalyzerStore _store;
         private readonly ILeanalyticsLogger _logger;

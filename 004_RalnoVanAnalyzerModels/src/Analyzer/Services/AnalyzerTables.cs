@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace RalnoVan.Analyzer.Services
 {
-    static class AnalyzerTables
+    static partial class AnalyzerTables
     {
          private const int _minInSample = 20;
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace RalnoVan.Analyzer.Services
 {
-    internal class AirTimeTracker
+    internal partial class AirTimeTracker
     {
         private double controlTime;
         private double dataTime;

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 
 namespace RalnoVan.Analyzer.Services
 {
-    public class ObservationReportEventArgs : EventArgs
+    public partial class ObservationReportEventArgs : EventArgs
     {
         private ReadOnlyCollection<ChannelObservationReport> reports;
 
