@@ -18,6 +18,7 @@ namespace RalnoVan.Shell
             typeof(PacketModel.PacketParser),
             typeof(Filters.FiltersModuleDefinition),
             typeof(RalnoVan.Analyzer.AnalyzerModuleDefinition),
+            typeof(SharedVisualizationModule.SharedVisualizationModuleDefinition),
         };
 
         protected override void OnStartup(StartupEventArgs e)

@@ -87,20 +87,18 @@ namespace PacketModel
                 }
             }
             ItsChildren.Sort(order);
-            var start = Measures.ToDictionary(m => m, m => ItsStartAngle[m]);
-            foreach (Node child in ItsChildren)
+            foreach (var measure in Measures)
             {
-                foreach (var measure in Measures)
+                var arcs = TreepieAngles.Split(ItsStartAngle[measure], ItsWedgeAngle[measure], ItsChildren.Select(c => c.itsAggregateValue[measure]).ToList());
+                for (int i = 0; i < ItsChildren.Count; i++)
                 {
-                    double total = itsAggregateValue[measure];
-                    double share = total > 0 ? child.itsAggregateValue[measure] / total : 0.0;
-                    child.itsPercentageOfParent[measure] = share * 100.0;
-                    child.ItsStartAngle[measure] = start[measure];
-                    child.ItsWedgeAngle[measure] = share * ItsWedgeAngle[measure];
-                    start[measure] += child.ItsWedgeAngle[measure];
+                    ItsChildren[i].itsPercentageOfParent[measure] = arcs[i].Percent;
+                    ItsChildren[i].ItsStartAngle[measure] = arcs[i].Start;
+                    ItsChildren[i].ItsWedgeAngle[measure] = arcs[i].Wedge;
                 }
-                child.Complete(order);
             }
+            foreach (Node child in ItsChildren)
+                child.Complete(order);
             ItsGrandChildrenCount = ItsChildren.Sum(c => c.ItsChildrenCount);
             ItsGreatGrandChildrenCount = ItsChildren.Sum(c => c.ItsGrandChildrenCount);
         }

@@ -8,19 +8,14 @@ using Filters.Models.RadioGroups;
 using Filters.Services;
 using Filters.Views;
 using Infrastructure;
-using Infrastructure.Converter;
 using Infrastructure.Models;
-using Infrastructure.Services.ChannelInformation;
 using Infrastructure.Views;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Enums;
-using RalnoVan.WiFi.Globals;
 using PacketModel;
-using SharedVisualizationModule.GraphView;
 using SharedVisualizationModule.View;
 using SharedVisualizationModule.ViewModel;
-using Infrastructure.Events;
 using Infrastructure.Enums;
 using RalnoVan.Shared.CoreWiFi;
 using RalnoVan.WiFi.Interfaces;
@@ -30,7 +25,7 @@ using Microsoft.Practices.Prism.ViewModel;
 namespace SharedVisualizationModule
 {
     [Export]
-    public class SharedViewsDistributor
+    public partial class SharedViewsDistributor
     {
         [Import]
         IHeaderTabElement itsHeaderTabElement;

@@ -25,3 +25,21 @@ namespace RalnoVan.Infrastructure.Interfaces
         string ReadValue(string keyPath, string valueName);
     }
 }
+
+namespace RalnoVan.Infrastructure.Interfaces
+{
+    /// <summary>Tells whether the program is busy with a workflow (a file loading or a live capture).</summary>
+    public interface IWorkflowStatusProvider
+    {
+        bool ItsBusyFlag { get; }
+    }
+}
+
+namespace Infrastructure.Constants
+{
+    /// <summary>Names the views report under.</summary>
+    public static class ViewNames
+    {
+        public const string LEFTNAV_SLIDIEBARREPORTER_VIEW = "Time Chart";
+    }
+}

@@ -96,3 +96,22 @@ namespace Infrastructure.ViewModels
         public bool ItsProgressVisibleFlag => ItsActiveNotifier != null;
     }
 }
+
+namespace Infrastructure.ViewModels
+{
+    /// <summary>Busy while any progress notifier is active.</summary>
+    [Export(typeof(RalnoVan.Infrastructure.Interfaces.IWorkflowStatusProvider))]
+    [PartCreationPolicy(CreationPolicy.Shared)]
+    public class WorkflowStatusProvider : RalnoVan.Infrastructure.Interfaces.IWorkflowStatusProvider
+    {
+        private readonly ProgressNotificationViewModel progress;
+
+        [ImportingConstructor]
+        public WorkflowStatusProvider(ProgressNotificationViewModel progress)
+        {
+            this.progress = progress;
+        }
+
+        public bool ItsBusyFlag => progress.ItsProgressVisibleFlag;
+    }
+}

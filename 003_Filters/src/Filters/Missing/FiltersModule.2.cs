@@ -74,3 +74,11 @@ namespace Filters.Models
         public ITabElement SearchTabByTag(object tag) => ItsTabs.FirstOrDefault(t => Equals(t.ItsTag, tag));
     }
 }
+
+namespace Filters.Models
+{
+    /// <summary>A tab element that heads the filter tabs (the treepie breadcrumb).</summary>
+    public interface IHeaderTabElement : ITabElement
+    {
+    }
+}

@@ -14,9 +14,9 @@ namespace SharedVisualizationModule
 
         #region Properties
 
-        public override Color ItsColor { get; }
+        public override Color ItsColor => itsColor;
 
-        public override bool ItsDrawFlag { get; }
+        public override bool ItsDrawFlag => ItsWedgeAngle > 0;
 
         public override bool ItsHasRootTokenInLineageFlag { get; }
 

@@ -10,13 +10,10 @@ using Infrastructure.Enums;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Enums;
 using PacketModel;
-using PacketModel.Enums;
-using PacketModel.Events;
-using SharedVisualizationModule.Events;
 
 namespace SharedVisualizationModule
 {
-    public abstract class Arc : Shape
+    public abstract partial class Arc : Shape
     {
         #region Constants
 
@@ -64,9 +61,9 @@ namespace SharedVisualizationModule
 
         public ArcData ItsArcData { get; private set; }
 
-        public double ItsCenterX { get; set; }
+        public double ItsCenterX { get => (double)GetValue(CenterXProperty); set => SetValue(CenterXProperty, value); }
 
-        public double ItsCenterY { get; set; }
+        public double ItsCenterY { get => (double)GetValue(CenterYProperty); set => SetValue(CenterYProperty, value); }
 
         public int ItsClientCount { get; }
 
@@ -82,21 +79,21 @@ namespace SharedVisualizationModule
 
         public virtual bool ItsHasTorchInLineageFlag { get; }
 
-        public double ItsInnerRadius { get; set; }
+        public double ItsInnerRadius { get => (double)GetValue(InnerRadiusProperty); set => SetValue(InnerRadiusProperty, value); }
 
         public virtual bool ItsIsSelectableFlag { get; }
 
-        public double ItsOuterRadius { get; set; }
+        public double ItsOuterRadius { get => (double)GetValue(OuterRadiusProperty); set => SetValue(OuterRadiusProperty, value); }
 
-        public double ItsPercentage { get; private set; }
+        public double ItsPercentage { get => (double)GetValue(PercentageProperty); private set => SetValue(PercentageProperty, value); }
 
         public Visibility ItsSsidInfoVisibility { get; }
 
         public GroupType ItsSelectedGroupType { get; set; }
 
-        public virtual double ItsStartAngle { get; set; }
+        public virtual double ItsStartAngle { get => (double)GetValue(StartAngleProperty); set => SetValue(StartAngleProperty, value); }
 
-        public virtual double ItsWedgeAngle { get; set; }
+        public virtual double ItsWedgeAngle { get => (double)GetValue(WedgeAngleProperty); set => SetValue(WedgeAngleProperty, value); }
 
         public TreepieTypeEnum ItsTreepieType { get; set; }
 
@@ -112,7 +109,7 @@ namespace SharedVisualizationModule
 
         #region Override Methods
 
-        protected override Geometry DefiningGeometry { get; }
+        protected override Geometry DefiningGeometry => BuildGeometry();
 
         #endregion
     }

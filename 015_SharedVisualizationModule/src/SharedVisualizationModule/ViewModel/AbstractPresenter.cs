@@ -6,7 +6,7 @@ using PacketModel;
 
 namespace SharedVisualizationModule.ViewModel
 {
-    public abstract class AbstractPresenter
+    public abstract partial class AbstractPresenter
     {
         protected SolidColorBrush FillBrush;
 

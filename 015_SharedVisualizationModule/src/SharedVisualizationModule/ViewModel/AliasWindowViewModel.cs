@@ -4,14 +4,12 @@ using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.UnilyticsLogger;
 using PacketModel;
-using PacketModel.Enums;
-using PacketModel.Events;
 using System.ComponentModel.Composition;
 
 namespace SharedVisualizationModule.ViewModel
 {
     [Export]
-    public class AliasWindowViewModel : NotificationObject
+    public partial class AliasWindowViewModel : NotificationObject
     {
         readonly ApAliasService _apAliasService;
         private string _currentAlias;

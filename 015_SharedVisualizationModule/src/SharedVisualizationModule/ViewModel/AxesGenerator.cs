@@ -4,12 +4,10 @@ using Infrastructure.Enums;
 using Infrastructure.Models;
 using RalnoVan.Infrastructure.Events;
 using PacketModel;
-using PacketModel.Enums;
-using PacketModel.Events;
 
 namespace SharedVisualizationModule.ViewModel
 {
-    public class AxesGenerator
+    public partial class AxesGenerator
     {
         private const int xAxisDescriptorElementsCount = 6;
         private const int yAxisDescriptorElementsCount = 8;

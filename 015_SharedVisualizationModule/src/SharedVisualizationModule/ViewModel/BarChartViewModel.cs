@@ -2,14 +2,13 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using PacketModel;
-using SharedVisualizationModule.GraphView;
 using SharedVisualizationModule.View;
 using Microsoft.Practices.Prism.ViewModel;
 
 namespace SharedVisualizationModule.ViewModel
 {
     [Export]
-    public class BarChartViewModel : NotificationObject
+    public partial class BarChartViewModel : NotificationObject
     {
         private double itsBarChartHeight;
         private ObservableCollection<BarChartBar> itsDisplayableDataCollection;

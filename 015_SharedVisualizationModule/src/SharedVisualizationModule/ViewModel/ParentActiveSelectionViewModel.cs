@@ -1,5 +1,4 @@
 using Filters.Services;
-using Infrastructure.Services.ChannelInformation;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Interfaces;
 using RalnoVan.Shared.CoreWiFi;
@@ -7,13 +6,10 @@ using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.ReportBuilder.Models;
 using PacketModel;
-using PacketModel.Events;
 using PacketModel.Services;
 using PacketModel.Interfaces;
-using SharedVisualizationModule.Events;
 using System;
 using System.ComponentModel.Composition;
-using RalnoVan.WiFi.Globals;
 
 namespace SharedVisualizationModule.ViewModel
 {

@@ -2,16 +2,13 @@ using Infrastructure;
 using RalnoVan.Shared.CoreWiFi;
 using RalnoVan.UnilyticsLogger;
 using RalnoVan.WiFi.Enums;
-using RalnoVan.WiFi.Helpers;
 using RalnoVan.WiFi.Interfaces;
 using PacketModel;
-using PacketModel.Events;
-using Infrastructure.Services.ChannelInformation;
 using PacketModel.Services;
 
 namespace SharedVisualizationModule.ViewModel
 {
-    public class RootNodeViewModel
+    public partial class RootNodeViewModel
     {
         DateRange itsDateRange;
         bool itsAirTimeIsInvalidFlag;

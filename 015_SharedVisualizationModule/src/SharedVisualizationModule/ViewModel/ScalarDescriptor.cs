@@ -11,7 +11,7 @@ namespace SharedVisualizationModule.ViewModel
 
         public double ItsMinValue { get; set; }
 
-        public double ItsRange { get; }
+        public double ItsRange => ItsMaxValue - ItsMinValue;
 
         #endregion
     }

@@ -1,11 +1,9 @@
 using System.Windows.Input;
 using Filters.Services;
+using Filters.Models.RadioGroups;
 using Infrastructure;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.WiFi.Globals;
-using PacketModel.Events;
 using RalnoVan.Shared.CoreWiFi;
-using RalnoVan.Shared.CoreWiFi.MapManager;
 using RalnoVan.WiFi.Enums;
 using Microsoft.Practices.Prism.ViewModel;
 using PacketModel;
@@ -13,7 +11,7 @@ using RalnoVan.UnilyticsLogger;
 
 namespace SharedVisualizationModule.ViewModel
 {
-    public class SelectedNodeViewModel : NotificationObject
+    public partial class SelectedNodeViewModel : NotificationObject
     {
         bool itsSelectionEnabledFlag;
         private GroupType itsGroupType;

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Infrastructure;
-using RalnoVan.WiFi.Helpers;
 
 namespace SharedVisualizationModule.ViewModel
 {

@@ -4,15 +4,12 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Input;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Shared.CoreWiFi.MapManager;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Shared.CoreWiFi;
 using RalnoVan.WiFi.Enums;
 using RalnoVan.WiFi.Interfaces;
 using PacketModel;
-using PacketModel.Enums;
-using PacketModel.Events;
 using PacketModel.Interfaces;
 using PacketModel.Services;
 

@@ -13,7 +13,7 @@ namespace SharedVisualizationModule.ViewModel
 
         public DateTime ItsMinValue { get; set; }
 
-        public TimeSpan ItsRange { get; }
+        public TimeSpan ItsRange => ItsMaxValue - ItsMinValue;
 
         #endregion
     }

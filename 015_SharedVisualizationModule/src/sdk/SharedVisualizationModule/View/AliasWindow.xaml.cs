@@ -1,11 +1,8 @@
 using System.Windows;
-using RalnoVan.Shared.CoreWiFi.Controllers;
-using RalnoVan.Shared.CoreWiFi.UserControls;
 using RalnoVan.WiFi;
 using PacketModel;
 using PacketModel.Interfaces;
 
-using Infrastructure.Utilities;
 using Infrastructure;
 
 namespace SharedVisualizationModule.View

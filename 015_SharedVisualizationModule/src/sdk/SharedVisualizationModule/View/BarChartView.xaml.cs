@@ -6,7 +6,6 @@ using RalnoVan.Infrastructure;
 using SharedVisualizationModule.ViewModel;
 using Microsoft.Practices.Prism.ViewModel;
 
-using Infrastructure.Utilities;
 
 namespace SharedVisualizationModule.View
 {
@@ -21,7 +20,7 @@ namespace SharedVisualizationModule.View
         ///     The dependency property for the bar chart height.
         /// </summary>
         public static readonly DependencyProperty BarChartHeightProperty =
-            DependencyProperty.Register("BarChartHeight", typeof (string), typeof (BarChartView));
+            DependencyProperty.Register("BarChartHeight", typeof (double), typeof (BarChartView));
 
         /// <summary>
         ///     The dependency property for the data dictionary.
@@ -55,11 +54,11 @@ namespace SharedVisualizationModule.View
         /// <summary>
         ///     The bar chart height used for padding.
         /// </summary>
-        public string BarChartHeight
+        public double BarChartHeight
         {
             get
             {
-                return ((string) (GetValue(BarChartHeightProperty)));
+                return ((double) (GetValue(BarChartHeightProperty)));
             }
             set
             {

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
 using Filters;
-using RalnoVan.Infrastructure.Controls;
 using SharedVisualizationModule.ViewModel;
 using Filters.Models;
 

@@ -11,8 +11,6 @@ using Infrastructure.Enums;
 using SharedVisualizationModule;
 using RalnoVan.Infrastructure.Services;
 
-using Infrastructure.Extensions;
-using Infrastructure.Utilities;
 
 namespace SharedVisualizationModule.View
 {

@@ -13,7 +13,6 @@ using PacketModel.Interfaces;
 using SharedVisualizationModule.ViewModel;
 
 using Filters.Services;
-using Infrastructure.Utilities;
 using Infrastructure.Enums;
 
 namespace SharedVisualizationModule.View

@@ -9,7 +9,6 @@ using RalnoVan.ReportBuilder.Models;
 using SharedVisualizationModule.ViewModel;
 
 using Infrastructure;
-using Infrastructure.Utilities;
 
 using RalnoVan.Infrastructure;
 
@@ -49,7 +48,7 @@ namespace SharedVisualizationModule.View
         public static readonly DependencyProperty BssidGroupNodeProperty =
             DependencyProperty.Register(
                 "BssidGroupNode",
-                typeof (ClientActiveSelectionView),
+                typeof (EssidActiveSelectionView),
                 typeof (ParentActiveSelectionView),
                 new PropertyMetadata(null));
 
@@ -141,8 +140,8 @@ namespace SharedVisualizationModule.View
         [Import]
         private ParentActiveSelectionViewModel itsViewModel
         {
-            get;
-            set;
+            get => DataContext as ParentActiveSelectionViewModel;
+            set => DataContext = value;
         }
 
         #endregion

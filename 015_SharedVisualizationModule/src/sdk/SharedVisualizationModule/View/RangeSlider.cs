@@ -10,7 +10,7 @@ namespace SharedVisualizationModule.View
     /// Represents a range slider, a slider with two sliding points that represent
     /// a range of values inclusively between them.
     /// </summary>
-    public class RangeSlider : Control
+    public partial class RangeSlider : Control
     {
         #region Backing fields
 

@@ -9,10 +9,8 @@ using SharedVisualizationModule.ViewModel;
 using System.ComponentModel.Composition;
 using Microsoft.Practices.Prism.ViewModel;
 using System.Collections.Generic;
-using RalnoVan.Shared.CoreWiFi.Events;
 
 using Infrastructure.Enums;
-using Infrastructure.Utilities;
 
 namespace SharedVisualizationModule.View
 {
@@ -38,7 +36,7 @@ namespace SharedVisualizationModule.View
         /// Sets the Range property.
         /// </summary>
         public static readonly DependencyProperty RangeProperty =
-            DependencyProperty.Register("Range", typeof (Range), typeof (Slidie), new PropertyMetadata(null));
+            DependencyProperty.Register("Range", typeof (PacketModel.Range), typeof (Slidie), new PropertyMetadata(null));
 
         /// <summary>
         /// Defines the ResetTrigger property.

@@ -61,7 +61,7 @@ namespace SharedVisualizationModule.View
         /// use in the sidebar viewmodel so that we can route key key [mg] down
         /// and home and press the correct key.
         /// </summary>
-        public string ItsReportName => Infrastructure.Constants.LEFTNAV_SLIDIEBARREPORTER_VIEW;
+        public string ItsReportName => Infrastructure.Constants.ViewNames.LEFTNAV_SLIDIEBARREPORTER_VIEW;
 
         #endregion
 

@@ -5,11 +5,10 @@ using Microsoft.Practices.Prism.ViewModel;
 using Infrastructure.Enums;
 using System.Windows;
 
-using Infrastructure.Utilities;
 
 namespace SharedVisualizationModule.ViewModel
 {
-    public class TreepieBaseViewModel : NotificationObject
+    public partial class TreepieBaseViewModel : NotificationObject
     {
         #region Backing fields
 

@@ -8,13 +8,11 @@ using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Services;
 using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.Shared.CoreWiFi;
-using RalnoVan.Shared.CoreWiFi.Events;
 using RalnoVan.UnilyticsLogger;
 using RalnoVan.UnilyticsLogger.SegmentPacket.Constants;
 using RalnoVan.WiFi;
 
 using Infrastructure;
-using Infrastructure.Utilities;
 using Infrastructure.Enums;
 using PacketModel.Interfaces;
 

@@ -12,7 +12,7 @@
     /// <summary>
     /// TickPresenter
     /// </summary>
-    public class TickPresenter : AbstractPresenter
+    public partial class TickPresenter : AbstractPresenter
   {
     /// <summary>
     /// The TickPresenter thickness const.

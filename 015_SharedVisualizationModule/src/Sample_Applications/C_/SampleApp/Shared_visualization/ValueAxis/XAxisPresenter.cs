@@ -24,7 +24,7 @@
   }
 
     /// <seealso cref="SharedVisualizationModule.ViewModel.AbstractPresenter" />
-    public class XAxisPresenter : AbstractPresenter
+    public partial class XAxisPresenter : AbstractPresenter
   {
     /// <summary>
     /// The axes generator, to assist with scaling

@@ -9,7 +9,7 @@
   namespace SharedVisualizationModule.ViewModel
   {
     /// <seealso cref="SharedVisualizationModule.ViewModel.AbstractPresenter" />
-    public class YAxisPresenter : AbstractPresenter
+    public partial class YAxisPresenter : AbstractPresenter
   {
     /// <summary>
     /// The width const

@@ -16,7 +16,7 @@
         /// </summary>
         public ClientActiveSelectionView()
     {
-      this.userControl = this;
+      InitializeComponent();
       base.Resources.MergedDictionaries.Add((new RalnoVanInfrastructure.Styles.RalnoVanBaseControlStyle()));
     }
   }

@@ -16,7 +16,7 @@
         /// </summary>
         public RadioActiveSelectionView()
     {
-      this.userControl = this;
+      InitializeComponent();
       base.Resources.MergedDictionaries.Add((new RalnoVanInfrastructure.Styles.RalnoVanBaseControlStyle()));
     }
   }

@@ -16,7 +16,7 @@
         /// </summary>
         public RootActiveSelectionView()
     {
-      this.userControl = this;
+      InitializeComponent();
       base.Resources.MergedDictionaries.Add((new RalnoVanInfrastructure.Styles.RalnoVanBaseControlStyle()));
     }
   }

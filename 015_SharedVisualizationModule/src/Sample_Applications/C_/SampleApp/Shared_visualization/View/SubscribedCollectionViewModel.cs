@@ -1,7 +1,6 @@
   #region Namespaces
 
   using System;
-  using Infrastructure.Interface;
   using Microsoft.Practices.Prism.Commands;
   using System.ComponentModel.Composition;
   using ParserLibInterface;
