@@ -19,6 +19,7 @@ namespace RalnoVan.Shell
             typeof(Filters.FiltersModuleDefinition),
             typeof(RalnoVan.Analyzer.AnalyzerModuleDefinition),
             typeof(SharedVisualizationModule.SharedVisualizationModuleDefinition),
+            typeof(PacketsModule.PacketsModuleDefinition),
         };
 
         protected override void OnStartup(StartupEventArgs e)

@@ -10,7 +10,6 @@ using Microsoft.Practices.Prism.ViewModel;
 using RalnoVan.Infrastructure;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
-using RalnoVan.Infrastructure.Windows.Events;
 using RalnoVan.ReportBuilder.Models;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using PacketModel;

@@ -1,10 +1,8 @@
 using System;
 using System.ComponentModel.Composition;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Infrastructure.Helpers;
 using RalnoVan.Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.ViewModels;
-using RalnoVan.Infrastructure.Windows.Events;
 using RalnoVan.Infrastructure.Windows.Interfaces;
 using RalnoVan.Leanalytics.Interfaces;
 using RalnoVan.WiFi;
@@ -66,8 +64,8 @@ namespace PacketsModule.ViewModels
 
         public string ItsTabTag
         {
-            get;
-            set;
+            get => _tabTag ?? PaceketsTabTag;
+            set => _tabTag = value;
         }
 
         public string ItsTitle { get { return "Packets"; } }

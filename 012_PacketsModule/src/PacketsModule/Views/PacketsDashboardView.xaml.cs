@@ -50,7 +50,7 @@ namespace PacketsModule.Views
 
         #region Public Properties
 
-        public bool IsActive { get; set; }
+        public bool IsActive { get => _isActive; set { _isActive = value; IsActiveChanged?.Invoke(this, EventArgs.Empty); } }
         
         public bool ProcessingActiveFlag
         {

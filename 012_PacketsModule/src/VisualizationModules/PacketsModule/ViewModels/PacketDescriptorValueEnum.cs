@@ -27,5 +27,6 @@ namespace PacketsModule.ViewModels
         InvalidInverted,
         DataRateColor,
         SubframeTypeColor,
+        ApAlias,
     }
 }

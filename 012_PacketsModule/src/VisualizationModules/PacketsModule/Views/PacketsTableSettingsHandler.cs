@@ -7,7 +7,7 @@ using RalnoVan.Infrastructure.Windows.Services;
 
 namespace PacketsModule.Views
 {
-	public class PacketsTableSettingsHandler
+	public partial class PacketsTableSettingsHandler
 	{
         private readonly IAppSettingsAccessor appSettingsAccessor;
         private Dictionary<string, PacketsTableColumnData> columnData;
