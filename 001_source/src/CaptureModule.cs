@@ -1,9 +1,7 @@
-using CaptureModule.Helpers;
 using CaptureModule.Interfaces;
 using CaptureModule.ViewModels;
 using CaptureModule.Views;
 using Infrastructure.Constants;
-using Infrastructure.Events;
 using Infrastructure.Views;
 using RalnoVan.Capture;
 using RalnoVan.Infrastructure.Events;
@@ -27,7 +25,7 @@ namespace CaptureModule
     /// into views
     /// </summary>
     [RalnoVanModule(typeof(CaptureModuleDefinition), Guid = "6D91D51A-B04C-4527-9AF7-8CC31EFF7AF6")]
-    public class CaptureModuleDefinition : IModule, IDisposable
+    public partial class CaptureModuleDefinition : IModule, IDisposable
     {
         #region PrivateFields
                 
@@ -117,7 +115,7 @@ namespace CaptureModule.Services
     /// </summary>
     [Export(typeof(ICaptureHandler))]
     [Export(typeof(CaptureHandler))]
-    public class CaptureHandler : ICaptureHandler
+    public partial class CaptureHandler : ICaptureHandler
     {
         #region Constructors and Finalizers
 
@@ -125,20 +123,20 @@ namespace CaptureModule.Services
 
         #region Properties and Indexers
 
-        public List<AirpcapDevice> ItsAdapterList { get; }
+        public List<AirpcapDevice> ItsAdapterList => _airpcapAdapterList;
 
         public int ItsBadPacketCount { get; private set; }
 
         public int ItsBondingValue { get; set; }
 
-        public bool ItsCaptureActiveFlag { get; }
+        public bool ItsCaptureActiveFlag => _isCaptureActive;
 
         public int ItsCapturedPacketCount { get; private set; }
         public string ItsCaptureFileName { get; set; }
         public int ItsControlPacketCount { get; set; }
         public int ItsDataPacketCount { get; set; }
         public int ItsManagementPacketCount { get; set; }
-        public Queue<byte[]> ItsPacketStream { get; }
+        public Queue<byte[]> ItsPacketStream => _packetStreamForProcessing;
         public int ItsRetryCount { get; set; }
         public int ItsSelectedAdapter { get; set; }
         public int ItsSelectedChannel { get; set; }

@@ -20,6 +20,7 @@ namespace RalnoVan.Shell
             typeof(RalnoVan.Analyzer.AnalyzerModuleDefinition),
             typeof(SharedVisualizationModule.SharedVisualizationModuleDefinition),
             typeof(PacketsModule.PacketsModuleDefinition),
+            typeof(CaptureModule.CaptureModuleDefinition),
         };
 
         protected override void OnStartup(StartupEventArgs e)

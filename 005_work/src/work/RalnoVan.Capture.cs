@@ -8,9 +8,9 @@ namespace RalnoVan.Capture
 	{
 		// Methods
 		[DllImport("kernel32", EntryPoint="FreeLibrary")]
-		public static extern bool FreeLibrary(int hLibModule);
+		public static extern bool FreeLibrary(IntPtr hLibModule);
 		[DllImport("kernel32", EntryPoint="LoadLibrary", CharSet=CharSet.Auto)]
-		public static extern int LoadLibrary(string lpLibFileName);
+		public static extern IntPtr LoadLibrary(string lpLibFileName);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapClose", CharSet=CharSet.None, ExactSpelling=false)]
 		internal static extern void AirpcapClose(IntPtr p0);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapConvertFrequencyToChannel", CharSet=CharSet.None, ExactSpelling=false)]

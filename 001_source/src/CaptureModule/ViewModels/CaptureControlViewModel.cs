@@ -1,8 +1,6 @@
 using RalnoVan.Capture;
 using System.Windows.Input;
 using Infrastructure.ViewModels;
-using Microsoft.Practices.Prism.Interactivity.InteractionRequest;
-using Infrastructure.Interactivity.InteractionRequest;
 using System;
 using System.Windows;
 using System.Windows.Documents;
@@ -12,11 +10,9 @@ using Microsoft.Practices.Prism.ViewModel;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
-using Infrastructure.Events;
 using Microsoft.Win32;
 using Infrastructure.Enums;
 using CaptureModule.Interfaces;
-using Infrastructure.Interfaces;
 using RalnoVan.Leanalytics.Interfaces;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using RalnoVan.Infrastructure.Events;
@@ -24,7 +20,7 @@ using RalnoVan.Infrastructure.Events;
 namespace CaptureModule.ViewModels
 {
     [Export (typeof (CaptureControlViewModel))]
-    public class CaptureControlViewModel : NotificationObject, IDisposable, IPartImportsSatisfiedNotification
+    public partial class CaptureControlViewModel : NotificationObject, IDisposable, IPartImportsSatisfiedNotification
     {
         #region StaticStringFields
 

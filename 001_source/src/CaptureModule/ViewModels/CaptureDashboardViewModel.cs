@@ -4,7 +4,7 @@ using System.ComponentModel.Composition;
 namespace CaptureModule.ViewModels
 {
     [Export]
-    public class CaptureDashboardViewModel : Microsoft.Practices.Prism.ViewModel.NotificationObject, IDashboardView
+    public partial class CaptureDashboardViewModel : Microsoft.Practices.Prism.ViewModel.NotificationObject, IDashboardView
     {
         #region PrivateFields
 

@@ -1,5 +1,4 @@
-using Infrastructure; using Infrastructure.Events;
-using Infrastructure.Interfaces;
+using Infrastructure;
 using RalnoVan.Infrastructure.ViewModels; //for NotificationObject
 using System;
 using System.ComponentModel.Composition;
@@ -12,7 +11,7 @@ using RalnoVan.Infrastructure.Events;
 namespace CaptureModule.ViewModels
 {
     [Export]
-    public class CaptureDetailsViewModel : RalnoVan.Infrastructure.ViewModels.NotificationObject, IDisposable
+    public partial class CaptureDetailsViewModel : RalnoVan.Infrastructure.ViewModels.NotificationObject, IDisposable
     {
         #region PrivateFields
         const int BYTES_IN_ONE_KILOBYTE = 1024;

@@ -1,8 +1,6 @@
-using CaptureModule.Helpers;
 using CaptureModule.Interfaces;
 using CaptureModule.ViewModels;
 using Infrastructure.Enums;
-using Infrastructure.Events;
 using Infrastructure.Services;
 using RalnoVan.Capture;
 using RalnoVan.Infrastructure.Windows.Services;
@@ -12,7 +10,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Infrastructure.Interfaces;
 using RalnoVan.Infrastructure.Interfaces;
 
 namespace CaptureModule.Views
@@ -46,7 +43,7 @@ namespace CaptureModule.Views
         #region PublicInterface
 
         [Import]
-        private CaptureDashboardViewModel ItsModel { get; set; }
+        private CaptureDashboardViewModel ItsModel { get => TheViewModel; set => DataContext = TheViewModel = value; }
 
         public WorkflowItemsEnum ItsTabType => WorkflowItemsEnum.CAPTURE;
 

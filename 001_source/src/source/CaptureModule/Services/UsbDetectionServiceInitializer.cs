@@ -4,7 +4,7 @@ using System.ComponentModel.Composition;
 namespace CaptureModule.Services
 {
     [Export]
-    public class UsbDetectionServiceInitializer
+    public partial class UsbDetectionServiceInitializer
     {
         private readonly DeviceMonitor itsDetectionService;
     }

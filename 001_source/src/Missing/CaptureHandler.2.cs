@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using RalnoVan.Capture;
+
+namespace CaptureModule.Services
+{
+    public partial class CaptureHandler
+    {
+        private const int RadiotapFlagsFcsAtEnd = 0x10;
+        private AirpcapDevice _device;
+        private IntPtr _dumper;
+        private Thread _captureThread;
+        private Thread _analysisThread;
+        private DateTime _captureStart;
+
+        public CaptureHandler()
+        {
+            _lock = new object();
+            _packetStreamForProcessing = new Queue<byte[]>();
+            _selectedChannel = 6;
+            ItsSelectedChannel = 6;
+            RefreshAdapterList();
+        }
+
+        /// <summary>How long the capture has run, in seconds.</summary>
+        public int ItsCaptureDuration => _isCaptureActive ? (int)(DateTime.UtcNow - _captureStart).TotalSeconds : _captureDuration;
+
+        /// <summary>The AirPcap adapters plugged in now (none without the driver).</summary>
+        public void RefreshAdapterList()
+        {
+            _airpcapAdapterList = AirpcapDevice.DriverPresent() ? AirpcapDevice.GetDevices() : new List<AirpcapDevice>();
+        }
+
+        /// <summary>
+        /// Opens the selected adapter on the selected channel and bonding, then captures to the file on a capture thread
+        /// while an analysis thread counts the frames. False when a capture runs already or there is no adapter.
+        /// </summary>
+        public Task<bool> StartCaptureAsync(string filename)
+        {
+            if (_isCaptureActive || _airpcapAdapterList.Count == 0)
+                return Task.FromResult(false);
+            _selectedAdapter = Math.Max(0, Math.Min(ItsSelectedAdapter, _airpcapAdapterList.Count - 1));
+            _selectedChannel = ItsSelectedChannel;
+            _device = _airpcapAdapterList[_selectedAdapter];
+            _device.Open();
+            _device.SetChannel((uint)_selectedChannel, (ChannelBondValuesEnum)ItsBondingValue);
+            _dumper = _device.OpenDump(filename);
+            if (_dumper == IntPtr.Zero)
+            {
+                _device.Close();
+                return Task.FromResult(false);
+            }
+            captureFilename = capFileName = ItsCaptureFileName = ItsFilename = filename;
+            _totalPacketCount = _totalBadPacketsCaptured = _retryCount = mgmtCount = ctrlCount = dataCount = 0;
+            ItsCapturedPacketCount = ItsBadPacketCount = ItsRetryCount = ItsManagementPacketCount = ItsControlPacketCount = ItsDataPacketCount = 0;
+            _packetStreamForProcessing.Clear();
+            _durationReset = true;
+            _captureStart = DateTime.UtcNow;
+            _tokenSourceCapture = new CancellationTokenSource();
+            _tokenSource = new CancellationTokenSource();
+            _isCaptureActive = true;
+            _captureThread = new Thread(() => Capture(_tokenSourceCapture.Token)) { IsBackground = true, Name = "AirPcap capture" };
+            _analysisThread = new Thread(() => Analyze(_tokenSource.Token)) { IsBackground = true, Name = "AirPcap analysis" };
+            _captureThread.Start();
+            _analysisThread.Start();
+            return Task.FromResult(true);
+        }
+
+        private void Capture(CancellationToken token)
+        {
+            while (!token.IsCancellationRequested)
+            {
+                if (!_device.WaitForPackets(100) || _device.ReadPacket(out IntPtr header, out IntPtr data) != 1)
+                    continue;
+                AirpcapDevice.Dump(_dumper, header, data);
+                byte[] frame = AirpcapDevice.CopyPacket(header, data);
+                lock (_lock)
+                {
+                    _packetStreamForProcessing.Enqueue(frame);
+                    ItsCapturedPacketCount = ++_totalPacketCount;
+                }
+            }
+            AirpcapDevice.FlushDump(_dumper);
+        }
+
+        private void Analyze(CancellationToken token)
+        {
+            while (true)
+            {
+                byte[] frame = null;
+                lock (_lock)
+                {
+                    if (_packetStreamForProcessing.Count > 0)
+                        frame = _packetStreamForProcessing.Dequeue();
+                }
+                if (frame != null)
+                    Count(frame);
+                else if (token.IsCancellationRequested)
+                    return;
+                else
+                    Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>Counts one radiotap frame: bad when its FCS does not match, then by type, and retries.</summary>
+        internal void Count(byte[] frame)
+        {
+            if (frame.Length < 8)
+                return;
+            int radiotapLength = frame[2] | (frame[3] << 8);
+            uint present = BitConverter.ToUInt32(frame, 4);
+            int flagsOffset = 8;
+            for (uint word = present; (word & 0x80000000u) != 0 && flagsOffset + 4 <= radiotapLength; flagsOffset += 4)
+                word = BitConverter.ToUInt32(frame, flagsOffset);
+            if ((present & 0x1) != 0)
+                flagsOffset = (flagsOffset + 7) / 8 * 8 + 8;
+            bool fcsAtEnd = (present & 0x2) != 0 && flagsOffset < radiotapLength && (frame[flagsOffset] & RadiotapFlagsFcsAtEnd) != 0;
+            int length = frame.Length - radiotapLength;
+            if (length < 2)
+                return;
+            if (fcsAtEnd && length >= 4 && Crc32.Compute(frame, radiotapLength, length - 4) != BitConverter.ToUInt32(frame, frame.Length - 4))
+            {
+                ItsBadPacketCount = ++_totalBadPacketsCaptured;
+                return;
+            }
+            byte control = frame[radiotapLength], flags = frame[radiotapLength + 1];
+            switch ((control >> 2) & 0x3)
+            {
+                case 0: ItsManagementPacketCount = ++mgmtCount; break;
+                case 1: ItsControlPacketCount = ++ctrlCount; break;
+                case 2: ItsDataPacketCount = ++dataCount; break;
+            }
+            if ((flags & 0x08) != 0)
+                ItsRetryCount = ++_retryCount;
+        }
+
+        /// <summary>Stops both threads once the frames captured so far are counted, and closes the file and the adapter.</summary>
+        public void StopCapture()
+        {
+            if (!_isCaptureActive)
+                return;
+            _tokenSourceCapture.Cancel();
+            _captureThread.Join();
+            _tokenSource.Cancel();
+            _analysisThread.Join();
+            AirpcapDevice.CloseDump(_dumper);
+            _dumper = IntPtr.Zero;
+            _device.Close();
+            _captureDuration = (int)(DateTime.UtcNow - _captureStart).TotalSeconds;
+            _durationReset = false;
+            _isCaptureActive = false;
+        }
+
+        public void Cleanup()
+        {
+            StopCapture();
+            _airpcapAdapterList.Clear();
+        }
+    }
+
+    public partial class Crc32
+    {
+        /// <summary>The reflected CRC-32 table of a polynomial.</summary>
+        private static UInt32[] InitializeLookupTable(UInt32 polynomial)
+        {
+            var table = new UInt32[256];
+            for (UInt32 i = 0; i < 256; i++)
+            {
+                UInt32 entry = i;
+                for (int bit = 0; bit < 8; bit++)
+                    entry = (entry & 1) == 1 ? (entry >> 1) ^ polynomial : entry >> 1;
+                table[i] = entry;
+            }
+            return table;
+        }
+
+        /// <summary>The CRC-32 (the 802.11 FCS) of part of a buffer.</summary>
+        public static UInt32 Compute(byte[] buffer, int start, int length)
+        {
+            UInt32 crc = DefaultSeed;
+            for (int i = start; i < start + length; i++)
+                crc = (crc >> 8) ^ DefaultLookupTable[(crc ^ buffer[i]) & 0xFF];
+            return ~crc;
+        }
+    }
+
+    /// <summary>Refreshes the adapter list whenever an adapter is plugged in or out.</summary>
+    public partial class UsbDetectionServiceInitializer
+    {
+        [ImportingConstructor]
+        public UsbDetectionServiceInitializer(Infrastructure.Services.DeviceMonitor deviceMonitor, CaptureHandler captureHandler)
+        {
+            itsDetectionService = deviceMonitor;
+            deviceMonitor.DevicesChanged += (sender, args) => captureHandler.RefreshAdapterList();
+            deviceMonitor.Start(() => AirpcapDevice.DriverPresent() ? AirpcapDevice.GetDevices().Count : 0, TimeSpan.FromSeconds(2));
+        }
+    }
+}
+
+namespace CaptureModule.Interfaces
+{
+    /// <summary>Names the file a capture is written to.</summary>
+    public interface ICaptureFileSaver
+    {
+        string GetCaptureFileName();
+    }
+}
+
+namespace CaptureModule.Services
+{
+    /// <summary>Captures go to Documents\RalnoVan Captures, named by the time they start.</summary>
+    [Export(typeof(Interfaces.ICaptureFileSaver))]
+    public class CaptureFileSaver : Interfaces.ICaptureFileSaver
+    {
+        public string GetCaptureFileName()
+        {
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "RalnoVan Captures");
+            Directory.CreateDirectory(folder);
+            return Path.Combine(folder, $"capture_{DateTime.Now:yyyyMMdd_HHmmss}.pcap");
+        }
+    }
+}
+
+/// <summary>One end of a LinkPair (the pair has no caller; this only lets it compile).</summary>
+sealed class Link
+{
+}
