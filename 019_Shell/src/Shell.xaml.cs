@@ -22,8 +22,12 @@ namespace RalnoVan.Shell
             var views = container.GetExportedValues<IWorkflowTabView>()
                                  .OrderBy(SortHint, System.StringComparer.Ordinal);
             foreach (IWorkflowTabView view in views)
-                WorkflowTabs.Items.Add(new TabItem { Header = view.ItsTabType.ToString(), Content = view });
+                WorkflowTabs.Items.Add(new TabItem { Header = TabHeader(view), Content = view });
         }
+
+        /// <summary>The dashboard's title when its view model has one, else the workflow it belongs to.</summary>
+        internal static string TabHeader(IWorkflowTabView view) =>
+            ((view as FrameworkElement)?.DataContext as RalnoVan.Infrastructure.Windows.Interfaces.IDashboardView)?.ItsTitle ?? view.ItsTabType.ToString();
 
         internal static string SortHint(object view) =>
             view.GetType().GetCustomAttributes(typeof(ViewSortHintAttribute), true).Cast<ViewSortHintAttribute>().FirstOrDefault()?.Hint ?? string.Empty;
