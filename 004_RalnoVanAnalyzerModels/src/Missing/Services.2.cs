@@ -143,10 +143,11 @@ namespace RalnoVan.Analyzer.Services
                 foreach (IPacketDescriptor packet in channel.Value)
                     tracker.Add(packet);
                 var report = new ChannelObservationReport(channel.Key) { ItsAirTimeBreakdownData = tracker.ItsBreakdownData };
+                var byTransmitter = channel.Value.ToLookup(p => p.ItsTransmitterMacAddress?.ItsUlongValue ?? 0UL);
                 foreach (WiFiAccessPoint accessPoint in onChannel)
                 {
                     ulong bssid = accessPoint.ItsMacAddress.ItsUlongValue;
-                    var sent = channel.Value.Where(p => p.ItsTransmitterMacAddress?.ItsUlongValue == bssid).ToList();
+                    var sent = byTransmitter[bssid];
                     statistics[bssid] = new AccessPointStatistics
                     {
                         ItsSent = tracker.Sent(bssid),

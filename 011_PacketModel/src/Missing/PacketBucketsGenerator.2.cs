@@ -43,10 +43,9 @@ namespace PacketModel.Services
         private void OnFullCollectionUpdated(object sender, EventArgs e)
         {
             IList<IPacketDescriptor> packets = itsContainer.ItsFullPacketCollection.ItsPackets;
-            ItsDataStartTime = packets.Count == 0 ? DateTime.MinValue : packets.Min(p => p.ItsTimeStamp);
-            ItsDataEndTime = packets.Count == 0 ? DateTime.MinValue : packets.Max(p => p.ItsTimeStamp);
+            ItsDataStartTime = itsContainer.ItsFullPacketCollection.ItsStartTime;
+            ItsDataEndTime = itsContainer.ItsFullPacketCollection.ItsEndTime;
             itsStarticks = ItsDataStartTime.Ticks;
-            itsAggregateAirTime = packets.Sum(p => p.ItsAirTimeMs);
             ItsAllBuckets = Bucketize(packets, null);
             foreach (TreepieTypeEnum type in Enum.GetValues(typeof(TreepieTypeEnum)))
             {

@@ -13,7 +13,7 @@ namespace PacketModel
 {
     public partial class PacketParser
     {
-        public const string LastCaptureFileSetting = "LastCaptureFile";
+        public const string LastCaptureFileSetting = Infrastructure.Views.RecentFilesView.LastCaptureFileSetting;
 
         [ImportingConstructor]
         public PacketParser(IEventAggregator eventAggregator, IPacketCollectionContainer packetCollectionContainer, WiFiAccessPointContainer accessPointContainer)

@@ -71,14 +71,7 @@ namespace PacketsModule.ViewModels
             }
         }
 
-        private void OnWorkingPacketsUpdated(object sender, EventArgs e)
-        {
-            var dispatcher = Application.Current?.Dispatcher;
-            if (dispatcher == null || dispatcher.CheckAccess())
-                Refresh();
-            else
-                dispatcher.Invoke(Refresh);
-        }
+        private void OnWorkingPacketsUpdated(object sender, EventArgs e) => RalnoVan.Infrastructure.ViewModels.UiThread.Invoke(Refresh);
 
         /// <summary>One row per working packet, each with its time since the one before it.</summary>
         private void Refresh()

@@ -7,8 +7,9 @@ namespace ParserLibWrapper
         public MacAddressWrapper(ulong value)
         {
             _uLongValue = value;
-            _bytes = new MacAddress(value).ItsBytes;
-            _macAddressType = new MacAddress(value).ItsType;
+            var address = new MacAddress(value);
+            _bytes = address.ItsBytes;
+            _macAddressType = address.ItsType;
         }
     }
 }

@@ -67,14 +67,7 @@ namespace SharedVisualizationModule.ViewModel
             RaisePropertyChanged("ItsResetTrigger");
         }
 
-        private void OnBucketsAvailable(object sender, EventArgs e)
-        {
-            var dispatcher = Application.Current?.Dispatcher;
-            if (dispatcher == null || dispatcher.CheckAccess())
-                BuildPresenters();
-            else
-                dispatcher.Invoke(BuildPresenters);
-        }
+        private void OnBucketsAvailable(object sender, EventArgs e) => RalnoVan.Infrastructure.ViewModels.UiThread.Invoke(BuildPresenters);
 
         /// <summary>All buckets in grey, the filtered ones in blue over them, the axes, their ticks and the selected packet.</summary>
         private void BuildPresenters()

@@ -13,6 +13,7 @@ using PacketModel.Interfaces;
 using ParserLibInterface;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.Infrastructure.Interfaces;
+using RalnoVan.Infrastructure.ViewModels;
 using RalnoVan.UnilyticsLogger.Interfaces;
 using SharedVisualizationModule.Events;
 
@@ -36,8 +37,8 @@ namespace SharedVisualizationModule.ViewModel
             itsTreepies = new List<TreepieBaseViewModel>();
             itsSelectedTreepie = appSettingsAccessor.GetValue(SharedVisualizationModuleMagicStrings.Settings.FIRST_TREEPIE_TYPE_KEY, TreepieTypeEnum.BytesPerSecond);
             ItsSwitchCommand = itsSwitchCommand = new DelegateCommand<object>(Switch);
-            itsTreepieUpdatedToken = eventAggregator.GetEvent<TreeBuildCompletedEvent>().Subscribe(args => OnUiThread(() => Show(args.ItsEssidNode)));
-            itsSwitchToTreepieToken = eventAggregator.GetEvent<TreepieTypeSelectedEvent>().Subscribe(type => OnUiThread(() =>
+            itsTreepieUpdatedToken = eventAggregator.GetEvent<TreeBuildCompletedEvent>().Subscribe(args => UiThread.Invoke(() => Show(args.ItsEssidNode)));
+            itsSwitchToTreepieToken = eventAggregator.GetEvent<TreepieTypeSelectedEvent>().Subscribe(type => UiThread.Invoke(() =>
             {
                 ItsSelectedTreepie = type;
                 itsAppSettingsAccessor.SetValue(SharedVisualizationModuleMagicStrings.Settings.FIRST_TREEPIE_TYPE_KEY, type);
@@ -46,15 +47,6 @@ namespace SharedVisualizationModule.ViewModel
         }
 
         public string ItsReportName => "Treepie";
-
-        private static void OnUiThread(Action action)
-        {
-            var dispatcher = Application.Current?.Dispatcher;
-            if (dispatcher == null || dispatcher.CheckAccess())
-                action();
-            else
-                dispatcher.Invoke(action);
-        }
 
         /// <summary>One treepie per level from the root to the node, each showing that node's children as arcs.</summary>
         private void Show(Node current)

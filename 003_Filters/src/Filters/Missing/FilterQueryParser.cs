@@ -13,6 +13,9 @@ namespace Filters.Services
         private static readonly Regex BoundPattern = new Regex(@"^(<=|>=|<|>|=)?\s*(-?\d+(\.\d+)?)$");
         private static readonly Regex RangePattern = new Regex(@"^(-?\d+(\.\d+)?)\s*(:|\.\.)\s*(-?\d+(\.\d+)?)$");
 
+        /// <summary>Whether the value holds the text, case aside.</summary>
+        public static bool ContainsText(string value, string text) => value != null && value.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
+
         /// <summary>"1, 6, 11" or "36-48": the channels, or null when the query can't be read.</summary>
         public static List<int> ParseChannels(string query)
         {

@@ -123,7 +123,7 @@ namespace Filters.Services
             if (string.IsNullOrWhiteSpace(query))
                 return false;
             string text = query.Trim();
-            Set(PacketFilterType.SsidVendor, Key(text, isAdditive), p => Contains(p.ItsSsid, text) || Contains(p.ItsBssidVendor, text), isAdditive);
+            Set(PacketFilterType.SsidVendor, Key(text, isAdditive), p => FilterQueryParser.ContainsText(p.ItsSsid, text) || FilterQueryParser.ContainsText(p.ItsBssidVendor, text), isAdditive);
             return true;
         }
 
@@ -134,7 +134,7 @@ namespace Filters.Services
             if (string.IsNullOrWhiteSpace(query))
                 return false;
             string text = query.Trim();
-            Set(PacketFilterType.ClientVendor, Key(text, isAdditive), p => Contains(p.ItsClientVendor, text), isAdditive);
+            Set(PacketFilterType.ClientVendor, Key(text, isAdditive), p => FilterQueryParser.ContainsText(p.ItsClientVendor, text), isAdditive);
             return true;
         }
 
@@ -149,8 +149,6 @@ namespace Filters.Services
                 Set(PacketFilterType.InvalidPacket, "invalid", p => p.ItsProblemFlags != 0, false);
             return true;
         }
-
-        private static bool Contains(string value, string text) => value != null && value.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
 
         /// <summary>
         /// A packet passes a kind of filter when one of its additive filters lets it in (or it has none) and none of its

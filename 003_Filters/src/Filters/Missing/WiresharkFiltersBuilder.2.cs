@@ -44,18 +44,16 @@ namespace Filters.Services
                     return MacClause("wlan.addr", filter.ItsQuery);
                 case FilterElementType.SsidOrVendor:
                     var bssids = packetCollectionContainer.ItsBssidToSsidDictionary
-                        .Where(b => Contains(b.Value, filter.ItsQuery) || Contains(Vendor(b.Key), filter.ItsQuery)).Select(b => b.Key);
+                        .Where(b => FilterQueryParser.ContainsText(b.Value, filter.ItsQuery) || FilterQueryParser.ContainsText(Vendor(b.Key), filter.ItsQuery)).Select(b => b.Key);
                     return Addresses("wlan.bssid", bssids);
                 default:
                     var clients = packetCollectionContainer.ItsMacToVendorDictionary
-                        .Where(v => !packetCollectionContainer.ItsBssidToSsidDictionary.ContainsKey(v.Key) && Contains(v.Value, filter.ItsQuery)).Select(v => v.Key);
+                        .Where(v => !packetCollectionContainer.ItsBssidToSsidDictionary.ContainsKey(v.Key) && FilterQueryParser.ContainsText(v.Value, filter.ItsQuery)).Select(v => v.Key);
                     return Addresses("wlan.addr", clients);
             }
         }
 
         private string Vendor(ulong mac) => packetCollectionContainer.ItsMacToVendorDictionary.TryGetValue(mac, out string vendor) ? vendor : null;
-
-        private static bool Contains(string value, string text) => value != null && value.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
 
         private static string Bounds(string field, Tuple<double, double> bounds)
         {
