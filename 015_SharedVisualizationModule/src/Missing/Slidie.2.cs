@@ -154,8 +154,14 @@ namespace SharedVisualizationModule.View
         static RangeSlider()
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(RangeSlider), new FrameworkPropertyMetadata(typeof(RangeSlider)));
-            RangeStartProperty.OverrideMetadata(typeof(RangeSlider), new PropertyMetadata(0.0, (d, e) => ((RangeSlider)d).Arrange()));
-            RangeEndProperty.OverrideMetadata(typeof(RangeSlider), new PropertyMetadata(0.0, (d, e) => ((RangeSlider)d).Arrange()));
+        }
+
+        /// <summary>Registered without a change callback: the thumbs follow the range and its bounds here.</summary>
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (e.Property == RangeStartProperty || e.Property == RangeEndProperty || e.Property == MinimumProperty || e.Property == MaximumProperty)
+                Arrange();
         }
 
         public RangeSlider()
@@ -203,8 +209,8 @@ namespace SharedVisualizationModule.View
                 start = Math.Max(Minimum, Math.Min(dragStart + delta, dragEnd - MinimumRangeSpan));
             else
                 end = Math.Min(Maximum, Math.Max(dragEnd + delta, dragStart + MinimumRangeSpan));
-            RangeStart = itsHandleAdjustedRangeStart = start;
-            RangeEnd = itsHandleAdjustedRangeEnd = end;
+            SetCurrentValue(RangeStartProperty, itsHandleAdjustedRangeStart = start);
+            SetCurrentValue(RangeEndProperty, itsHandleAdjustedRangeEnd = end);
             itsRangeChanged?.Invoke(this, EventArgs.Empty);
         }
 
