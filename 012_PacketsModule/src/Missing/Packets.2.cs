@@ -58,7 +58,12 @@ namespace PacketsModule.ViewModels
             _packetDescriptorCollection = new ObservableCollection<IPacketDescriptor>();
             ItsPacketDescriptorCollectionViewSource = new CollectionViewSource { Source = _packetDescriptorCollection };
             packetCollectionContainer.ItsWorkingPacketCollection.CollectionUpdatedEvent += OnWorkingPacketsUpdated;
+            _aliasesChangedToken = eventAggregator.GetEvent<ApAliasesChangedEvent>().Subscribe(_ =>
+                RalnoVan.Infrastructure.ViewModels.UiThread.Invoke(() => ItsPacketDescriptorCollectionViewSource.View?.Refresh()));
         }
+
+        /// <summary>The rows are drawn again when an alias is saved, so the AP Alias column shows it.</summary>
+        private readonly SubscriptionToken _aliasesChangedToken;
 
         /// <summary>The row the user selected: the container's selected packet.</summary>
         public IPacketDescriptor ItsSelectedPacket
@@ -100,6 +105,7 @@ namespace PacketsModule.ViewModels
                 return;
             _disposed = true;
             _packetCollectionContainer.ItsWorkingPacketCollection.CollectionUpdatedEvent -= OnWorkingPacketsUpdated;
+            _eventAggregator.GetEvent<ApAliasesChangedEvent>().Unsubscribe(_aliasesChangedToken);
         }
     }
 

@@ -25,11 +25,13 @@ namespace Filters
             _moduleName = nameof(FiltersModuleDefinition);
             _filterTabHandler.AddTab(new FilterTab("Filters", _primaryFiltersViewModel));
             _filterTabHandler.AddTab(new FilterTab("Subframes", _subframeFilterViewModel));
+            bool filtersFirst = true;
             _editFilterTabOrderCommand = new DelegateCommand(() =>
             {
                 ITabElement first = _filterTabHandler.SearchTabByTag("Filters");
                 _filterTabHandler.RemoveTab(first);
-                _filterTabHandler.InsertTab(1, first);
+                _filterTabHandler.InsertTab(filtersFirst ? 1 : 0, first);
+                filtersFirst = !filtersFirst;
             });
             _menuService.AddMenuItem("Export to Wireshark", new DelegateCommand(() => _uiEventAggregator.GetEvent<WiresharkExportRequestedEvent>().Publish(null)));
             _menuService.AddMenuItem("Swap Filter Tabs", _editFilterTabOrderCommand);
@@ -52,24 +54,32 @@ namespace Filters.Models
         public object ItsContent { get; }
     }
 
-    /// <summary>The tabs the filters view shows.</summary>
+    /// <summary>The tabs the filters view shows, and the elements (the breadcrumb) that it shows above them.</summary>
     [Export(typeof(IFilterTabHandler))]
     [PartCreationPolicy(CreationPolicy.Shared)]
     public class FilterTabHandler : IFilterTabHandler
     {
         public ObservableCollection<ITabElement> ItsTabs { get; } = new ObservableCollection<ITabElement>();
 
+        public ObservableCollection<ITabElement> ItsHeaders { get; } = new ObservableCollection<ITabElement>();
+
+        private ObservableCollection<ITabElement> ListOf(ITabElement tabElement) => tabElement is IHeaderTabElement ? ItsHeaders : ItsTabs;
+
         public void AddTab(ITabElement tabElement)
         {
             if (!ContainsTab(tabElement))
-                ItsTabs.Add(tabElement);
+                ListOf(tabElement).Add(tabElement);
         }
 
-        public void RemoveTab(ITabElement tabElement) => ItsTabs.Remove(tabElement);
+        public void RemoveTab(ITabElement tabElement) => ListOf(tabElement).Remove(tabElement);
 
-        public void InsertTab(int index, ITabElement tabElement) => ItsTabs.Insert(System.Math.Min(index, ItsTabs.Count), tabElement);
+        public void InsertTab(int index, ITabElement tabElement)
+        {
+            ObservableCollection<ITabElement> list = ListOf(tabElement);
+            list.Insert(System.Math.Min(index, list.Count), tabElement);
+        }
 
-        public bool ContainsTab(ITabElement tabElement) => ItsTabs.Contains(tabElement);
+        public bool ContainsTab(ITabElement tabElement) => ListOf(tabElement).Contains(tabElement);
 
         public ITabElement SearchTabByTag(object tag) => ItsTabs.FirstOrDefault(t => Equals(t.ItsTag, tag));
     }
