@@ -23,6 +23,8 @@ namespace RalnoVan.Shell
                                  .OrderBy(SortHint, System.StringComparer.Ordinal);
             foreach (IWorkflowTabView view in views)
                 WorkflowTabs.Items.Add(new TabItem { Header = TabHeader(view), Content = view });
+            _eventAggregator.GetEvent<UserMessageEvent>().Subscribe(message =>
+                Dispatcher.BeginInvoke(new System.Action(() => MessageBox.Show(this, message, Title, MessageBoxButton.OK, MessageBoxImage.Warning))));
         }
 
         /// <summary>The dashboard's title when its view model has one, else the workflow it belongs to.</summary>

@@ -1,13 +1,18 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using CaptureModule.Services;
+using CaptureModule.ViewModels;
+using Infrastructure.ViewModels;
 using PacketData.Model;
 using PacketData.Model.Enum;
 using PacketData.Parser;
 using PacketData.Utility;
+using RalnoVan.Infrastructure.Events;
 using Xunit;
 using static RalnoVan.Tests.CaptureBuilder;
 
@@ -57,6 +62,29 @@ namespace RalnoVan.Tests
             Assert.Equal(new[] { FrameSuperType.Management_Beacon, FrameSuperType.Management_ProbeRequest, FrameSuperType.Control_Rts, FrameSuperType.Control_Cts,
                                  FrameSuperType.Data, FrameSuperType.Control_Ack, FrameSuperType.Data, FrameSuperType.Data }, packets.Select(p => p.FrameSuperType).ToArray());
             Assert.Equal(new[] { true, true, true, true, true, true, false, true }, packets.Select(p => p.IsValid).ToArray());
+        }
+
+        [Fact]
+        public void ApplyingABandHandsTheControlsANewChannelList()
+        {
+            var controls = new CompositionContainer(new TypeCatalog(typeof(CaptureControlViewModel), typeof(CaptureHandler), typeof(CaptureFileSaver), typeof(EventAggregator),
+                                                                    typeof(LoadingProgressNotifier), typeof(ProcessingProgressNotifier), typeof(CapturingProgressNotifier),
+                                                                    typeof(ProgressNotificationViewModel))).GetExportedValue<CaptureControlViewModel>();
+            List<string> twoGhz = controls.ItsAvailableChannelList;
+            var raised = new List<string>();
+            controls.PropertyChanged += (sender, args) => raised.Add(args.PropertyName);
+
+            controls.ItsChannelBand = CaptureControlViewModel.ChannelBandEnum.FiveGhz;
+            controls.Apply();
+
+            Assert.NotSame(twoGhz, controls.ItsAvailableChannelList);
+            Assert.Equal("36", controls.ItsAvailableChannelList[0]);
+            Assert.Equal("36", controls.ItsSelectedChannel);
+            Assert.True(raised.IndexOf("ItsAvailableChannelList") < raised.LastIndexOf("ItsSelectedChannel"));
+            controls.ItsChannelBand = CaptureControlViewModel.ChannelBandEnum.TwoGhz;
+            controls.Apply();
+            Assert.Contains("6", controls.ItsAvailableChannelList);
+            Assert.Equal("1", controls.ItsSelectedChannel);
         }
     }
 }

@@ -184,9 +184,11 @@ namespace RalnoVan.Tests
             var events = composed.GetExportedValue<IEventAggregator>();
             dynamic dispatcher = typeof(CompositionContainer).GetMethod("GetExportedValue", Type.EmptyTypes).MakeGenericMethod(DispatcherType).Invoke(composed, null);
             const string key = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\wireshark.exe";
+            var told = new List<string>();
+            events.GetEvent<UserMessageEvent>().Subscribe(told.Add);
             Registry.CurrentUser.DeleteSubKeyTree(key, false);
             Assert.Null(DispatcherType.GetMethod("Export").Invoke(dispatcher, null));
-            Assert.Contains("not found", (string)DispatcherType.GetProperty("ItsLastMessage").GetValue(dispatcher));
+            Assert.Contains("not found", Assert.Single(told));
 
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);

@@ -53,6 +53,25 @@ namespace RalnoVan.Tests
             Assert.Equal(new[] { file }, ready);
         }
 
+        [Fact]
+        public void ARefusedFileEndsTheParseAndTellsWhyKeepingTheLastCapture()
+        {
+            var container = Compose();
+            var told = new List<string>();
+            container.GetExportedValue<IEventAggregator>().GetEvent<UserMessageEvent>().Subscribe(told.Add);
+            var parser = container.GetExportedValue<PacketParser>();
+            parser.OpenFileAsync(Write(Pcap(127, EngineTests.Conversation()))).Wait();
+            string text = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pcap");
+            File.WriteAllText(text, "not a capture, only some text\n");
+
+            parser.OpenFileAsync(text).Wait();
+
+            Assert.False(parser.ItsParsingFlag);
+            Assert.False(container.GetExportedValue<LoadingProgressNotifier>().ItsActiveFlag);
+            Assert.Contains(text, Assert.Single(told));
+            Assert.Equal(8, container.GetExportedValue<IPacketCollectionContainer>().ItsWorkingPacketCollection.ItsPackets.Count);
+        }
+
         private static IPacketDescriptor Packet(double seconds, uint bytes, double airTimeMs) => new ManagedPacketDescriptor
         {
             ItsTimeStamp = new DateTime(2026, 1, 1).AddSeconds(seconds),

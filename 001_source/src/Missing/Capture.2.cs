@@ -95,8 +95,8 @@ namespace CaptureModule.ViewModels
             _progressNotifier = progressNotifier;
             _unilyticsLogger = logger;
             ItsAirPcapConfigurationBoxTitle = "AirPcap Configuration";
-            ItsAvailableChannelList = _channelList = new List<string>(TwoGhzChannels);
-            ItsDeviceAmendedList = _deviceAmendedList = new List<string>();
+            _channelList = new List<string>(TwoGhzChannels);
+            _deviceAmendedList = new List<string>();
             ItsSelectedChannel = _selectedChannel = "6";
             ItsStartButtonCommand = new DelegateCommand(() => Start(), () => _startButtonEnabledFlag);
             ItsStopButtonCommand = new DelegateCommand(Stop, () => _stopButtonEnabledFlag);
@@ -105,15 +105,18 @@ namespace CaptureModule.ViewModels
 
         public void OnImportsSatisfied() => RefreshDevices();
 
-        /// <summary>The adapters (and the aggregator of them all when there are several), or why there are none.</summary>
+        /// <summary>
+        /// The adapters (and the aggregator of them all when there are several), or why there are none. Each list is a new one,
+        /// raised before the selection that the combo box would otherwise clear.
+        /// </summary>
         public void RefreshDevices()
         {
             _fullDeviceList = _captureHandler.ItsAdapterList.Select(a => a.ItsDescription).ToList();
-            _deviceAmendedList.Clear();
-            _deviceAmendedList.AddRange(_fullDeviceList);
+            _deviceAmendedList = new List<string>(_fullDeviceList);
             ItsMultipleAirPcapFlag = _multipleAirPcapFlag = _fullDeviceList.Count > 1;
             if (_multipleAirPcapFlag)
                 _deviceAmendedList.Add(ALL_ADAPTERS);
+            RaisePropertyChanged("ItsDeviceAmendedList");
             ItsDeviceFullList = _fullDeviceList;
             ItsAirPcapDetectedFlag = _airpcapDetected = _fullDeviceList.Count > 0;
             ItsConfigurationAvailableFlag = _airpcapDetected;
@@ -121,25 +124,26 @@ namespace CaptureModule.ViewModels
             ItsSelectedConfigDevice = _selectedConfigDevice = _selectedDevice;
             ItsInactiveAirPcapHeader = _inactiveAirPcapHeader = _airpcapDetected ? string.Empty : "No AirPcap adapter";
             ItsInactiveAirPcapMessage = _inactiveAirPcapMessage = _airpcapDetected ? string.Empty : "Plug in an AirPcap adapter to capture live.";
-            _startButtonEnabledFlag = _airpcapDetected;
+            _startButtonEnabledFlag = _airpcapDetected && !_stopButtonEnabledFlag;
             RaiseCommands();
-            RaisePropertyChanged("ItsDeviceAmendedList", "ItsAirPcapDetectedFlag", "ItsSelectedDevice", "ItsInactiveAirPcapHeader", "ItsInactiveAirPcapMessage");
+            RaisePropertyChanged("ItsAirPcapDetectedFlag", "ItsSelectedDevice", "ItsInactiveAirPcapHeader", "ItsInactiveAirPcapMessage");
         }
 
         /// <summary>Hands the band's channel, the bonding and the adapter to the capture handler.</summary>
         public void Apply()
         {
             var channels = ItsChannelBand == ChannelBandEnum.FiveGhz ? FiveGhzChannels : TwoGhzChannels;
+            string channel = ItsSelectedChannel;
             if (!_channelList.SequenceEqual(channels))
             {
-                _channelList.Clear();
-                _channelList.AddRange(channels);
-                if (!_channelList.Contains(ItsSelectedChannel))
-                    ItsSelectedChannel = _channelList[0];
+                _channelList = new List<string>(channels);
+                if (!_channelList.Contains(channel))
+                    channel = _channelList[0];
+                RaisePropertyChanged("ItsAvailableChannelList");
             }
             _channelBand = ItsChannelBand;
             _bondingValue = ItsBondedChannelValue;
-            _selectedChannel = ItsSelectedChannel;
+            ItsSelectedChannel = _selectedChannel = channel;
             _captureHandler.ItsSelectedAdapter = Math.Max(0, (_fullDeviceList ?? new List<string>()).IndexOf(ItsSelectedDevice));
             if (_captureHandler is CaptureHandler handler)
             {
@@ -147,7 +151,7 @@ namespace CaptureModule.ViewModels
                 handler.ItsBondingValue = (int)_bondingValue;
             }
             ItsSettingsChangedFlag = _settingsChangedFlag = false;
-            RaisePropertyChanged("ItsAvailableChannelList", "ItsSelectedChannel", "ItsSettingsChangedFlag");
+            RaisePropertyChanged("ItsSelectedChannel", "ItsSettingsChangedFlag");
         }
 
         public Task<bool> Start()

@@ -47,28 +47,44 @@ namespace PacketModel
             _parseCancellationTokenSource = new CancellationTokenSource();
             CancellationToken token = _parseCancellationTokenSource.Token;
             _parseState = ParseState.Parsing;
-            _appSettingsAccessor?.SetValue(LastCaptureFileSetting, filePath);
             return Task.Run(() =>
             {
-                _wrapper = new Wrapper(_filePath);
-                _progressNotifier?.Report(0f);
-                int count = _wrapper.parseFile(_progressNotifier == null ? null : new FsharpProgressNotifier(_progressNotifier));
-                if (token.IsCancellationRequested || _isCancelled)
+                try
                 {
+                    Parse(token);
+                }
+                catch (Exception e) when (!token.IsCancellationRequested)
+                {
+                    // A refused file: the parse ends and the last good capture's packets stay as they were.
                     _parseState = ParseState.Idle;
-                    return;
+                    if (_progressNotifier != null)
+                        _progressNotifier.ItsActiveFlag = false;
+                    _eventAggregator.GetEvent<UserMessageEvent>().Publish($"{filePath} can't be opened: {e.Message}");
                 }
-                foreach (IPacketDescriptor packet in Model.PacketDescriptorList)
-                {
-                    packet.ItsBssidVendor = _vendorGenerator?.GetVendor(packet.ItsBssidMacAddress);
-                    packet.ItsClientVendor = _vendorGenerator?.GetVendor(packet.ItsClientMacAddress);
-                }
-                _accessPointContainer.Initialize(Model.WifiAccessPointList);
-                _packetCollectionContainer.InitializeUnmanaged();
-                _progressNotifier?.Report(1f);
-                _parseState = ParseState.Finished;
-                _eventAggregator.GetEvent<PacketsReadyEvent>().Publish(_filePath);
             }, token);
+        }
+
+        private void Parse(CancellationToken token)
+        {
+            _wrapper = new Wrapper(_filePath);
+            _progressNotifier?.Report(0f);
+            int count = _wrapper.parseFile(_progressNotifier == null ? null : new FsharpProgressNotifier(_progressNotifier));
+            if (token.IsCancellationRequested || _isCancelled)
+            {
+                _parseState = ParseState.Idle;
+                return;
+            }
+            foreach (IPacketDescriptor packet in Model.PacketDescriptorList)
+            {
+                packet.ItsBssidVendor = _vendorGenerator?.GetVendor(packet.ItsBssidMacAddress);
+                packet.ItsClientVendor = _vendorGenerator?.GetVendor(packet.ItsClientMacAddress);
+            }
+            _accessPointContainer.Initialize(Model.WifiAccessPointList);
+            _packetCollectionContainer.InitializeUnmanaged();
+            _progressNotifier?.Report(1f);
+            _parseState = ParseState.Finished;
+            _appSettingsAccessor?.SetValue(LastCaptureFileSetting, _filePath);
+            _eventAggregator.GetEvent<PacketsReadyEvent>().Publish(_filePath);
         }
 
         public void Cancel()

@@ -78,4 +78,9 @@ namespace RalnoVan.Infrastructure.Events
     public class PacketsReadyEvent : PubSubEvent<string>
     {
     }
+
+    /// <summary>What the user must be told, such as why a file was refused or an export can't start: the Shell shows it.</summary>
+    public class UserMessageEvent : PubSubEvent<string>
+    {
+    }
 }

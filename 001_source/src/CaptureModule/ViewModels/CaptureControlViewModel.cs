@@ -171,13 +171,13 @@ namespace CaptureModule.ViewModels
 
         public ICommand ItsApplyButtonCommand { get; set; }
 
-        public List<string> ItsAvailableChannelList { get; }
+        public List<string> ItsAvailableChannelList => _channelList;
 
         public ChannelBondValuesEnum ItsBondedChannelValue { get; set; }
 
         public ChannelBandEnum ItsChannelBand { get; set; }
 
-        public List<string> ItsDeviceAmendedList { get; }
+        public List<string> ItsDeviceAmendedList => _deviceAmendedList;
 
         public List<string> ItsDeviceFullList { get; set; }
 

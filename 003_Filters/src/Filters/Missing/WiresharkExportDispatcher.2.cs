@@ -30,9 +30,6 @@ namespace Filters.Services
             eventAggregator.GetEvent<WiresharkExportRequestedEvent>().Subscribe(_ => Export());
         }
 
-        /// <summary>What the last export did, for the user.</summary>
-        public string ItsLastMessage { get; private set; }
-
         public string BuildFilter() =>
             string.Join(" && ", new[]
             {
@@ -51,14 +48,14 @@ namespace Filters.Services
             string filter = BuildFilter();
             string arguments = $"-o wlan.check_fcs:TRUE -r \"{captureFile}\"" + (filter.Length > 0 ? $" -Y \"{filter}\"" : string.Empty);
             var process = Process.Start(new ProcessStartInfo(wireshark, arguments) { UseShellExecute = false });
-            ItsLastMessage = "Opened in Wireshark: " + filter;
             logger?.Log("Export To Wireshark");
             return process;
         }
 
+        /// <summary>Tells the user why the export can't start.</summary>
         private Process Fail(string message)
         {
-            ItsLastMessage = message;
+            eventAggregator.GetEvent<UserMessageEvent>().Publish(message);
             logger?.Log("Export To Wireshark Failed");
             return null;
         }
