@@ -186,6 +186,11 @@ namespace PacketData.Utility
             }
             byte[] array = this.ReadBytes(remaining);
             LanguagePrimitives.IntrinsicFunctions.CheckThis<CachedFileStream>(this.@this.contents).SwapBuffers();
+            if (this.active.UnreadCount() == 0)
+            {
+                // Nothing came in (a peek reads no further ahead): what there was is all there is.
+                return array;
+            }
             return ArrayModule.Append<byte>(array, this.ReadBytes(v - array.Length));
         }
 

@@ -36,6 +36,17 @@ namespace RalnoVan.Tests
         }
 
         [Fact]
+        public void APeekPastBothBuffersGivesWhatTheyHoldAndLosesNothing()
+        {
+            string path = WriteFile(Sequence(10));
+            IByteReader reader = new CaptureFileReader(new CachedFileStream(path, 4));
+            reader.ReadBytes(3, false);
+            Assert.Equal(new byte[] { 4, 5, 6, 7, 8 }, reader.PeekBytes(6, false));
+            Assert.Equal(new byte[] { 4, 5, 6, 7, 8, 9 }, reader.ReadBytes(6, false));
+            reader.Close();
+        }
+
+        [Fact]
         public void NonCachedReaderReturnsOnlyWhatTheFileHolds()
         {
             string path = WriteFile(Sequence(5));
