@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using PacketData.Postprocessor;
 using ParserLibInterface;
 using ParserLibWrapper;
 using PacketEngine;
@@ -76,6 +78,35 @@ namespace RalnoVan.Tests
             Assert.Equal(0, wrapper.parseFile(notifier));
             Assert.Empty(Model.PacketDescriptorList);
             Assert.Empty(Model.WifiAccessPointList);
+        }
+
+        private sealed class FailingRetriever : IRetriever
+        {
+            public List<ulong> GetKnownBssids() => throw new IOException("the database is gone");
+            public List<Bssid> GetBssidCollection() => throw new IOException("the database is gone");
+            public List<Packet> GetAllPackets() => throw new IOException("the database is gone");
+            public List<OutPacket> GetAllPacketsIndexed() => throw new IOException("the database is gone");
+            public List<Packet> GetTrafficToKnownBssids(List<ulong> bssids = null) => throw new IOException("the database is gone");
+            public List<Packet> GetTrafficFromKnownBssids(List<ulong> bssids = null) => throw new IOException("the database is gone");
+            public List<Packet> GetTrafficUnresolved(List<int> ids) => throw new IOException("the database is gone");
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void AFailedRetrievalEndsTheProgressMonitors()
+        {
+            new Wrapper(Write(Pcap(127, Conversation()))).parseFile(new RecordingNotifier());
+            var notifier = new RecordingNotifier { ItsActiveFlag = true };
+            var postprocessor = new Postprocessor(new FailingRetriever(), notifier);
+
+            Assert.Throws<IOException>(() => postprocessor.BuildBssidCollectionAsync());
+            Assert.Throws<IOException>(() => postprocessor.BuildPacketCollectionAsync());
+
+            Assert.False(notifier.ItsActiveFlag);
+            Thread.Sleep(100);
+            int reported = notifier.Values.Count;
+            Thread.Sleep(300);
+            Assert.Equal(reported, notifier.Values.Count);
         }
 
         [Fact]

@@ -79,6 +79,7 @@ namespace PacketData.Postprocessor
                 }
                 else
                 {
+                    this.monitorBssidFlag = false;
                     throw;
                 }
             }
@@ -104,7 +105,7 @@ namespace PacketData.Postprocessor
 
 
                 FSharpList<Infrastructure.Models.ManagedPacketDescriptor> packetDescriptors = 
-                    RetrievalWorkflows.CollectPacketDescriptors(this.retriever);
+                    RetrievalWorkflows.CollectPacketDescriptors(this.retriever, this.operationToken);
 
                 this.progress.minimum = this.progress.maximum;
                 this.progress.maximum = this.PACKET_UNRESOLVED_PROGRESS_MAX;
@@ -129,6 +130,12 @@ namespace PacketData.Postprocessor
                 Exception exception2 = exception is RuntimeWrappedException ?
                     (Exception)((RuntimeWrappedException)exception).WrappedException : exception;
                 Exception exception3 = exception2;
+
+                if (!(exception3 is OperationCanceledException))
+                {
+                    this.monitorPacketsFlag = false;
+                    this.progressNotifier.ItsActiveFlag = false;
+                }
 
                 if (exception3 is OutOfMemoryException)
                 {
@@ -370,7 +377,7 @@ internal static class RetrievalWorkflows
     }
 
     internal static FSharpList<Infrastructure.Models.ManagedPacketDescriptor> CollectPacketDescriptors(
-        IRetriever retriever)
+        IRetriever retriever, CancellationToken operationToken = default(CancellationToken))
     {
         PacketDescriptorBuilder.ProcessedCount = 0;
         PacketDescriptorMapper mapper = new PacketDescriptorMapper();
@@ -387,7 +394,7 @@ internal static class RetrievalWorkflows
         FSharpAsync<Infrastructure.Models.ManagedPacketDescriptor[]> computation = FSharpAsync.Parallel<Infrastructure.Models.ManagedPacketDescriptor>(folder);
 
 
-        Infrastructure.Models.ManagedPacketDescriptor[] descriptorArray = FSharpAsync.RunSynchronously<Infrastructure.Models.ManagedPacketDescriptor[]>(computation, null, null);
+        Infrastructure.Models.ManagedPacketDescriptor[] descriptorArray = FSharpAsync.RunSynchronously<Infrastructure.Models.ManagedPacketDescriptor[]>(computation, null, FSharpOption<CancellationToken>.Some(operationToken));
         return SeqModule.ToList<Infrastructure.Models.ManagedPacketDescriptor>(descriptorArray);
     }
 
