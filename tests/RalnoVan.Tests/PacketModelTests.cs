@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Infrastructure.Enums;
 using Infrastructure.Models;
 using Infrastructure.ViewModels;
@@ -70,6 +72,27 @@ namespace RalnoVan.Tests
             Assert.False(container.GetExportedValue<LoadingProgressNotifier>().ItsActiveFlag);
             Assert.Contains(text, Assert.Single(told));
             Assert.Equal(8, container.GetExportedValue<IPacketCollectionContainer>().ItsWorkingPacketCollection.ItsPackets.Count);
+        }
+
+        [Fact]
+        public void AFileOpenedWhileAnotherParsesKeepsItsParsingState()
+        {
+            var container = Compose();
+            var parser = container.GetExportedValue<PacketParser>();
+            var loading = container.GetExportedValue<LoadingProgressNotifier>();
+            var underWay = new ManualResetEventSlim();
+            loading.PropertyChanged += (sender, args) => { if (loading.ItsValue > 0f && loading.ItsValue < 1f) underWay.Set(); };
+            string file = Write(Pcap(127, Enumerable.Repeat(EngineTests.Conversation(), 2000).SelectMany(frames => frames)));
+
+            Task first = parser.OpenFileAsync(file);
+            Assert.True(underWay.Wait(20000));
+            Task second = parser.OpenFileAsync(file);
+            ((IAsyncResult)first).AsyncWaitHandle.WaitOne();
+
+            Assert.True(parser.ItsParsingFlag);
+            second.Wait();
+            Assert.False(parser.ItsParsingFlag);
+            Assert.Equal(16000, container.GetExportedValue<IPacketCollectionContainer>().ItsFullPacketCollection.ItsPackets.Count);
         }
 
         private static IPacketDescriptor Packet(double seconds, uint bytes, double airTimeMs) => new ManagedPacketDescriptor

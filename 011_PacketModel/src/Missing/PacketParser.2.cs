@@ -71,7 +71,9 @@ namespace PacketModel
             int count = _wrapper.parseFile(_progressNotifier == null ? null : new FsharpProgressNotifier(_progressNotifier));
             if (token.IsCancellationRequested || _isCancelled)
             {
-                _parseState = ParseState.Idle;
+                // A newer parse that cancelled this one owns the state now.
+                if (token == _parseCancellationTokenSource.Token)
+                    _parseState = ParseState.Idle;
                 return;
             }
             foreach (IPacketDescriptor packet in Model.PacketDescriptorList)
