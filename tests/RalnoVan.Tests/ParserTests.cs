@@ -71,13 +71,15 @@ namespace RalnoVan.Tests
         [Fact]
         public void PcapNgWithPpiSkipsOtherBlocks()
         {
+            byte[] blockAck = WithFcs(Header(0x94, 0x00, 0, Client, Ap).Concat(new byte[] { 0x05, 0x00, 0x10, 0x00, 0xFF, 0, 0, 0, 0, 0, 0, 0 }).ToArray());
             var packets = Parse(PcapNg(192, new[]
             {
                 Ppi(WithFcs(DataFromAp()), 108, 5180, -60, -95),
                 Ppi(WithFcs(Ack()), 12, 5180, -70, -95),
+                Ppi(blockAck, 12, 5180, -70, -95),
             }, withNameResolutionBlock: true), out _);
 
-            Assert.Equal(2, packets.Length);
+            Assert.Equal(3, packets.Length);
             Assert.Equal(new MacAddresses(Client, Ap, Ap, 0), packets[0].MacAddresses);
             Assert.Equal(36, packets[0].PlcpInfo.ChannelNumber);
             Assert.Equal(-60, packets[0].PlcpInfo.Rssi);
@@ -87,6 +89,9 @@ namespace RalnoVan.Tests
             Assert.Equal(FrameSuperType.Control_Ack, packets[1].FrameSuperType);
             Assert.Equal(Client, packets[1].MacAddresses.Address1);
             Assert.True(packets[1].IsValid);
+            Assert.Equal(FrameSuperType.Control_BlockAck, packets[2].FrameSuperType);
+            Assert.True(packets[2].IsValid);
+            Assert.Equal(ByteConverters.bytesToUInt32(blockAck.Skip(blockAck.Length - 4).ToArray()), packets[2].FCS);
         }
 
         [Fact]

@@ -426,7 +426,8 @@ namespace PacketData.Parser
                             return SkipRemainingBytes(source, readCount, bytesList, readableLength, frame);
                         case FrameSubType.Control_BlockAckReq:
                         case FrameSubType.Control_BlockAck:
-                            return ParseBlockAckControl(source, readCount, bytesList, readableLength, frame);
+                            return SkipRemainingBytes(source, readCount, bytesList, readableLength,
+                                   ParseBlockAckControl(source, readCount, bytesList, readableLength, frame));
                         default:
                             return frame;
                     }
