@@ -29,7 +29,8 @@ namespace RalnoVan.Analyzer.Services
     public class AnalyzerStore
     {
         public IList<ChannelObservationReport> ItsReports { get; set; } = new List<ChannelObservationReport>();
-        public Dictionary<ulong, AccessPointStatistics> ItsAccessPointStatistics { get; set; } = new Dictionary<ulong, AccessPointStatistics>();
+        /// <summary>Keyed by channel and BSSID: an access point on several channels has numbers for each.</summary>
+        public Dictionary<(int Channel, ulong Bssid), AccessPointStatistics> ItsAccessPointStatistics { get; set; } = new Dictionary<(int Channel, ulong Bssid), AccessPointStatistics>();
     }
 
     static partial class AnalyzerTables
@@ -135,7 +136,7 @@ namespace RalnoVan.Analyzer.Services
             packetsByChannel = packetCollectionContainer.ItsWorkingPacketCollection.ItsPackets
                 .GroupBy(p => (int)p.ItsChannel).ToDictionary(g => g.Key, g => (IList<IPacketDescriptor>)g.ToList());
             var reports = new List<ChannelObservationReport>();
-            var statistics = new Dictionary<ulong, AccessPointStatistics>();
+            var statistics = new Dictionary<(int Channel, ulong Bssid), AccessPointStatistics>();
             foreach (var channel in packetsByChannel.OrderBy(c => c.Key))
             {
                 var onChannel = accessPoints.Values.Where(ap => ap.ItsChannelList != null && ap.ItsChannelList.Contains((byte)channel.Key)).ToList();
@@ -148,7 +149,7 @@ namespace RalnoVan.Analyzer.Services
                 {
                     ulong bssid = accessPoint.ItsMacAddress.ItsUlongValue;
                     var sent = byTransmitter[bssid];
-                    statistics[bssid] = new AccessPointStatistics
+                    statistics[(channel.Key, bssid)] = new AccessPointStatistics
                     {
                         ItsSent = tracker.Sent(bssid),
                         ItsRetries = tracker.Retries(bssid),
@@ -185,9 +186,10 @@ namespace RalnoVan.Analyzer.Services
 
         internal void Observe(IEnumerable<ChannelObservationReport> reports)
         {
-            foreach (AccessPointObservationReport report in reports.SelectMany(r => r.ItsAccessPointObservationReports))
+            foreach (ChannelObservationReport channel in reports)
+            foreach (AccessPointObservationReport report in channel.ItsAccessPointObservationReports)
             {
-                if (!_store.ItsAccessPointStatistics.TryGetValue(report.ItsWiFiAccessPoint.ItsMacAddress.ItsUlongValue, out AccessPointStatistics stats) || stats.ItsSent == 0)
+                if (!_store.ItsAccessPointStatistics.TryGetValue((channel.ItsChannel, report.ItsWiFiAccessPoint.ItsMacAddress.ItsUlongValue), out AccessPointStatistics stats) || stats.ItsSent == 0)
                     continue;
                 double retryRate = 100.0 * stats.ItsRetries / stats.ItsSent;
                 if (retryRate > AnalyzerTables.RetryThreshold(stats.ItsFiveGhzFlag))
