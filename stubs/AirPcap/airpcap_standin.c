@@ -49,10 +49,10 @@ typedef struct pcap {
     size_t data_size;
 } pcap;
 
-typedef struct channel_settings {   /* ChannelSettings as the caller marshals it by value */
+typedef struct channel_settings {   /* ChannelSettings as the caller marshals it: the eight-byte channel record */
     uint32_t channel;
     int8_t ext_channel;
-    void *payload;
+    uint8_t payload[3];
 } channel_settings;
 
 static adapter the_adapter = { 6, 0, 1, 127 };

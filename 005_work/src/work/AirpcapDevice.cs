@@ -73,16 +73,15 @@ namespace RalnoVan.Capture
         public void SetChannel(uint channel, ChannelBondValuesEnum bonding)
         {
             AirpcapHandler.AirpcapSetDeviceChannelEx(ItsAirpcapHandle,
-                new AirpcapHandler.ChannelSettings { Channel = channel, ExtChannel = (sbyte)bonding, Payload = new byte[0] });
+                new AirpcapHandler.ChannelSettings { Channel = channel, ExtChannel = (sbyte)bonding, Payload = new byte[3] });
         }
 
         /// <summary>The channel and bonding the adapter is tuned to.</summary>
         public Tuple<uint, ChannelBondValuesEnum> GetChannel()
         {
-            IntPtr info = IntPtr.Zero;
+            var info = new AirpcapHandler.ChannelSettings { Payload = new byte[3] };
             AirpcapHandler.AirpcapGetDeviceChannelEx(ItsAirpcapHandle, ref info);
-            long value = info.ToInt64();
-            return Tuple.Create((uint)(value & 0xFFFFFFFF), (ChannelBondValuesEnum)(sbyte)((value >> 32) & 0xFF));
+            return Tuple.Create(info.Channel, (ChannelBondValuesEnum)info.ExtChannel);
         }
 
         /// <summary>Waits until the adapter has frames (or the time is up).</summary>

@@ -30,7 +30,7 @@ namespace RalnoVan.Capture
 		[DllImport("airpcap.dll", EntryPoint="AirpcapSetDeviceChannelEx", CharSet=CharSet.None, ExactSpelling=false)]
 		internal static extern void AirpcapSetDeviceChannelEx(IntPtr p0, ChannelSettings p1);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapGetDeviceChannelEx", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern bool AirpcapGetDeviceChannelEx(IntPtr p0, ref IntPtr p1);
+		internal static extern bool AirpcapGetDeviceChannelEx(IntPtr p0, ref ChannelSettings p1);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapSetFcsPresence", CharSet=CharSet.None, ExactSpelling=false)]
 		internal static extern bool AirpcapSetFcsPresence(IntPtr p0, bool p1);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapSetLinkType", CharSet=CharSet.None, ExactSpelling=false)]
@@ -54,7 +54,7 @@ namespace RalnoVan.Capture
 		[DllImport("wpcap.dll", EntryPoint="pcap_get_airpcap_handle", CharSet=CharSet.None, ExactSpelling=false)]
 		internal static extern IntPtr PcapGetAirpcapHandle(IntPtr p0);
 		[DllImport("wpcap.dll", EntryPoint="pcap_lib_version", CharSet=CharSet.Ansi, ExactSpelling=false)]
-		internal static extern StringBuilder PcapLibVersion();
+		internal static extern IntPtr PcapLibVersion();
 		[DllImport("wpcap.dll", EntryPoint="pcap_next_ex", CharSet=CharSet.None, ExactSpelling=false)]
 		internal static extern int PcapNextEx(IntPtr p0, ref IntPtr p1, ref IntPtr p2);
 		[DllImport("wpcap.dll", EntryPoint="pcap_open", CharSet=CharSet.Ansi, ExactSpelling=false)]
@@ -83,6 +83,7 @@ namespace RalnoVan.Capture
 			// Fields
 			public uint Channel;
 			public sbyte ExtChannel;
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
 			public byte[] Payload;
 		}
 
