@@ -25,7 +25,7 @@ internal sealed class ReflectionBinder : Binder
         for (int i = 0; i < match.Length; i++)
         {
             FieldInfo field = match[i];
-            if (field.GetType().Equals(value.GetType()))
+            if (field.FieldType.Equals(value.GetType()))
             {
                 return field;
             }
@@ -46,6 +46,13 @@ internal sealed class ReflectionBinder : Binder
                 {
                     continue;
                 }
+
+                if (method.GetGenericArguments().Length != typeArguments.Length)
+                {
+                    continue;
+                }
+
+                method = ((MethodInfo)method).MakeGenericMethod(typeArguments);
             }
             else if (method.IsGenericMethodDefinition)
             {
@@ -127,7 +134,7 @@ internal sealed class ReflectionBinder : Binder
         for (int i = 0; i < match.Length; i++)
         {
             PropertyInfo property = match[i];
-            if (!property.GetType().Equals(returnType))
+            if (!property.PropertyType.Equals(returnType))
             {
                 continue;
             }
@@ -150,6 +157,16 @@ internal sealed class ReflectionBinder : Binder
 
         for (int i = 0; i < parameters.Length; i++)
         {
+            if (args[i] == null)
+            {
+                if (parameters[i].ParameterType.IsValueType && Nullable.GetUnderlyingType(parameters[i].ParameterType) == null)
+                {
+                    return false;
+                }
+
+                continue;
+            }
+
             if (!parameters[i].ParameterType.Equals(args[i].GetType()))
             {
                 return false;
