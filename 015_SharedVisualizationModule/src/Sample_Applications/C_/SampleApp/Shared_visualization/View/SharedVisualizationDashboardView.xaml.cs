@@ -16,6 +16,7 @@
         /// </summary>
         public SharedVisualizationDashboardView()
     {
+      InitializeComponent();
       base.Resources.MergedDictionaries.Add((new RalnoVanInfrastructure.Styles.RalnoVanBaseControlStyle()));
     }
   }
