@@ -4,6 +4,7 @@ using System.ComponentModel.Composition.Hosting;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using Filters.Interfaces;
 using Filters.Models;
@@ -105,6 +106,26 @@ namespace RalnoVan.Tests
 
             Assert.True(service.TryAddingInvalidPacketFilter(false));
             Assert.Equal(new uint[] { 1, 2, 4 }, Filtered(service, container));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakReference UnheldSynchronizer() => new WeakReference(new SelectedGroupTypeSynchronizer());
+
+        [Fact]
+        public void GroupTypeSynchronizersShareTheChangeAndAnUnheldOneIsLetGo()
+        {
+            var listening = new SelectedGroupTypeSynchronizer();
+            int heard = 0;
+            listening.SelectedGroupTypeChanged += (sender, args) => heard++;
+            WeakReference unheld = UnheldSynchronizer();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+
+            Assert.False(unheld.IsAlive);
+            new SelectedGroupTypeSynchronizer().ItsSelectedGroupType = listening.ItsSelectedGroupType == Filters.Models.RadioGroups.GroupType.Bssid
+                ? Filters.Models.RadioGroups.GroupType.Client : Filters.Models.RadioGroups.GroupType.Bssid;
+            Assert.True(heard > 0);
         }
 
         [Fact]

@@ -53,13 +53,26 @@ namespace Filters.Services
     {
         private static GroupType selectedGroupType = GroupType.Ssid;
         private static event EventHandler SharedChanged;
+        private EventHandler selectedGroupTypeChanged;
 
-        public SelectedGroupTypeSynchronizer()
+        /// <summary>Heard through the shared event only while someone listens, so an instance nobody holds is let go.</summary>
+        public event EventHandler SelectedGroupTypeChanged
         {
-            SharedChanged += (sender, args) => SelectedGroupTypeChanged?.Invoke(sender, args);
+            add
+            {
+                if (selectedGroupTypeChanged == null)
+                    SharedChanged += OnSharedChanged;
+                selectedGroupTypeChanged += value;
+            }
+            remove
+            {
+                selectedGroupTypeChanged -= value;
+                if (selectedGroupTypeChanged == null)
+                    SharedChanged -= OnSharedChanged;
+            }
         }
 
-        public event EventHandler SelectedGroupTypeChanged;
+        private void OnSharedChanged(object sender, EventArgs args) => selectedGroupTypeChanged?.Invoke(sender, args);
 
         public GroupType ItsSelectedGroupType
         {
