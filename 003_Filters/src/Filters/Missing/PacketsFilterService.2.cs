@@ -19,6 +19,8 @@ namespace Filters.Services
 
     public partial class PacketsFilterService
     {
+        private readonly object replaceLock = new object();
+
         [ImportingConstructor]
         public PacketsFilterService(IEventAggregator eventAggregator, IPacketCollectionContainer packetCollectionContainer)
         {
@@ -178,8 +180,11 @@ namespace Filters.Services
             return Task.Run(() =>
             {
                 var result = packets.Where(p => Passes(p, kinds)).ToList();
-                if (generation == Volatile.Read(ref filterGeneration))
-                    packetCollectionContainer.ReplaceWorkingPacketCollection(result);
+                lock (replaceLock)
+                {
+                    if (generation == Volatile.Read(ref filterGeneration))
+                        packetCollectionContainer.ReplaceWorkingPacketCollection(result);
+                }
             });
         }
 

@@ -27,7 +27,7 @@ namespace Filters.Services
             this.registryIO = registryIO;
             this.logger = logger;
             eventAggregator.GetEvent<PacketsReadyEvent>().Subscribe(file => captureFile = file);
-            eventAggregator.GetEvent<WiresharkExportRequestedEvent>().Subscribe(_ => Export());
+            eventAggregator.GetEvent<WiresharkExportRequestedEvent>().Subscribe(_ => Export()?.Dispose());
         }
 
         public string BuildFilter() =>
