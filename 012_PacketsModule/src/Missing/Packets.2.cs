@@ -118,7 +118,7 @@ namespace PacketsModule.ViewModels
         {
             _eventAggregator = eventAggregator;
             _processingProgressNotifier = processingProgressNotifier;
-            processingProgressNotifier.PropertyChanged += (sender, args) => ItsProcessingActiveFlag = processingProgressNotifier.ItsActiveFlag;
+            processingProgressNotifier.PropertyChanged += OnProcessingProgressChanged;
             _packetsReadyToken = eventAggregator.GetEvent<PacketsReadyEvent>().Subscribe(_ =>
             {
                 ItsCanBecomeActiveFlag = true;
@@ -126,7 +126,14 @@ namespace PacketsModule.ViewModels
             });
         }
 
-        public void Dispose() => _eventAggregator.GetEvent<PacketsReadyEvent>().Unsubscribe(_packetsReadyToken);
+        private void OnProcessingProgressChanged(object sender, System.ComponentModel.PropertyChangedEventArgs args) =>
+            ItsProcessingActiveFlag = _processingProgressNotifier.ItsActiveFlag;
+
+        public void Dispose()
+        {
+            _eventAggregator.GetEvent<PacketsReadyEvent>().Unsubscribe(_packetsReadyToken);
+            _processingProgressNotifier.PropertyChanged -= OnProcessingProgressChanged;
+        }
     }
 }
 

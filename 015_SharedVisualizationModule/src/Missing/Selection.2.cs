@@ -18,6 +18,8 @@ namespace SharedVisualizationModule.ViewModel
 {
     public partial class ParentActiveSelectionViewModel
     {
+        private readonly PacketBucketsGenerator _bucketsGenerator;
+
         [ImportingConstructor]
         public ParentActiveSelectionViewModel(IEventAggregator eventAggregator, WiFiAccessPointContainer accessPointContainer, PacketBucketsGenerator bucketsGenerator,
                                               BarChartViewModel barChartViewModel)
@@ -28,14 +30,17 @@ namespace SharedVisualizationModule.ViewModel
             _selectedGroupTypeSynchronizer = new SelectedGroupTypeSynchronizer();
             ItsRootNodeViewModel = itsRootNodeViewModel = new RootNodeViewModel();
             ItsSelectedNodeViewModel = itsSelectedNodeViewModel = new SelectedNodeViewModel(eventAggregator, _selectedGroupTypeSynchronizer);
-            bucketsGenerator.PacketBucketsAvailableEvent += (sender, args) =>
-            {
-                itsDateRange = bucketsGenerator.ItsSelectedDateRange;
-                itsRootNodeViewModel.Update(itsDateRange, bucketsGenerator.ItsAllBuckets.All(b => b.ItsAggregateAirTimeTicks == 0));
-                RaisePropertyChanged("ItsRootNodeViewModel");
-            };
+            _bucketsGenerator = bucketsGenerator;
+            bucketsGenerator.PacketBucketsAvailableEvent += OnBucketsAvailable;
             itsWifiApCollectionContainerSelectionChangedPublishedSubscriptionToken =
                 eventAggregator.GetEvent<TreepieCurrentNodeChangedEvent>().Subscribe(OnNodeChanged);
+        }
+
+        private void OnBucketsAvailable(object sender, EventArgs args)
+        {
+            itsDateRange = _bucketsGenerator.ItsSelectedDateRange;
+            itsRootNodeViewModel.Update(itsDateRange, _bucketsGenerator.ItsAllBuckets.All(b => b.ItsAggregateAirTimeTicks == 0));
+            RaisePropertyChanged("ItsRootNodeViewModel");
         }
 
         /// <summary>The data rates of the node the treepie shows.</summary>
@@ -55,6 +60,7 @@ namespace SharedVisualizationModule.ViewModel
         public void Dispose()
         {
             itsEventAggregator.GetEvent<TreepieCurrentNodeChangedEvent>().Unsubscribe(itsWifiApCollectionContainerSelectionChangedPublishedSubscriptionToken);
+            _bucketsGenerator.PacketBucketsAvailableEvent -= OnBucketsAvailable;
         }
     }
 
