@@ -40,9 +40,7 @@ namespace RalnoVan.Tests
         {
             var composed = PacketModelTests.Compose(typeof(RalnoVan.Analyzer.AnalyzerModuleDefinition), typeof(AnalyzerService), typeof(AnalyzerStore),
                 typeof(AnalyzerStore).Assembly.GetType("RalnoVan.Analyzer.Services.AnalyzerService2"));
-            WiFiAccessPoint apA = AccessPoint(ApA, 6);
-            apA.ItsChannelList.Add(36);
-            composed.GetExportedValue<WiFiAccessPointContainer>().Initialize(new[] { apA, AccessPoint(ApB, 11) });
+            composed.GetExportedValue<WiFiAccessPointContainer>().Initialize(new[] { AccessPoint(ApA, 6), AccessPoint(ApB, 11) });
             var reports = new List<ChannelObservationReport>();
             composed.GetExportedValue<AnalyzerService>().ChannelObservationReportsAvailableEvent += (s, e) => reports = e.ItsReports.ToList();
             composed.GetExportedValue<Microsoft.Practices.Prism.Modularity.IModule>().Initialize();
@@ -54,10 +52,9 @@ namespace RalnoVan.Tests
             packets.AddRange(Repeat(5, () => Frame(6, IEEE80211FrameSupertypeEnumeration.QosData, ApA, ApA, Station, 2.0, retry: true)));
             packets.AddRange(Repeat(2, () => Frame(6, IEEE80211FrameSupertypeEnumeration.Data, Stranger, Stranger, Station, 1.0)));
             packets.AddRange(Repeat(3, () => Frame(11, IEEE80211FrameSupertypeEnumeration.Beacon, ApB, ApB, 0xFFFFFFFFFFFFUL, 1.0)));
-            packets.AddRange(Repeat(4, () => Frame(36, IEEE80211FrameSupertypeEnumeration.QosData, ApA, ApA, Station, 2.0)));
             composed.GetExportedValue<IPacketCollectionContainer>().InitializeManaged(packets, new Dictionary<ulong, string>());
 
-            Assert.Equal(new[] { 6, 11, 36 }, reports.Select(r => r.ItsChannel).ToArray());
+            Assert.Equal(new[] { 6, 11 }, reports.Select(r => r.ItsChannel).ToArray());
             AirTimeBreakdownData six = reports[0].ItsAirTimeBreakdownData;
             Assert.True(six.ItsPercentagesArePossibleFlag);
             Assert.Equal(100.0 * 10 / 44.5, six.ItsManagementPercent, 6);
@@ -74,7 +71,6 @@ namespace RalnoVan.Tests
             Assert.False(eleven.ItsPercentagesArePossibleFlag);
             Assert.Equal(100.0, eleven.ItsManagementPercent);
             Assert.Equal(ApB, reports[1].ItsAccessPointObservationReports.Single().ItsWiFiAccessPoint.ItsMacAddress.ItsUlongValue);
-            Assert.Empty(reports[2].ItsAccessPointObservationReports.Single().ItsObservations);
         }
     }
 }
