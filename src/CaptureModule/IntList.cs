@@ -72,3 +72,11 @@ sealed class LinkPair
 {
     internal Link First, Second;
 }
+
+
+/// <summary>
+/// One end of a link pair.
+/// </summary>
+sealed class Link
+{
+}

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel.Composition;
-using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using RalnoVan.Capture;
@@ -161,75 +159,4 @@ namespace CaptureModule.Services
             _airpcapAdapterList.Clear();
         }
     }
-
-    public partial class Crc32
-    {
-        /// <summary>The reflected CRC-32 table of a polynomial.</summary>
-        private static UInt32[] InitializeLookupTable(UInt32 polynomial)
-        {
-            var table = new UInt32[256];
-            for (UInt32 i = 0; i < 256; i++)
-            {
-                UInt32 entry = i;
-                for (int bit = 0; bit < 8; bit++)
-                    entry = (entry & 1) == 1 ? (entry >> 1) ^ polynomial : entry >> 1;
-                table[i] = entry;
-            }
-            return table;
-        }
-
-        /// <summary>The CRC-32 (the 802.11 FCS) of part of a buffer.</summary>
-        public static UInt32 Compute(byte[] buffer, int start, int length)
-        {
-            UInt32 crc = DefaultSeed;
-            for (int i = start; i < start + length; i++)
-                crc = (crc >> 8) ^ DefaultLookupTable[(crc ^ buffer[i]) & 0xFF];
-            return ~crc;
-        }
-    }
-
-    /// <summary>Refreshes the adapter list, and the capture controls' devices, whenever an adapter is plugged in or out.</summary>
-    public partial class UsbDetectionServiceInitializer
-    {
-        [ImportingConstructor]
-        public UsbDetectionServiceInitializer(Infrastructure.Services.DeviceMonitor deviceMonitor, CaptureHandler captureHandler, ViewModels.CaptureControlViewModel controls)
-        {
-            itsDetectionService = deviceMonitor;
-            deviceMonitor.DevicesChanged += (sender, args) =>
-            {
-                captureHandler.RefreshAdapterList();
-                RalnoVan.Infrastructure.ViewModels.UiThread.Invoke(controls.RefreshDevices);
-            };
-            deviceMonitor.Start(() => AirpcapDevice.DriverPresent() ? AirpcapDevice.GetDevices().Count : 0, TimeSpan.FromSeconds(2));
-        }
-    }
-}
-
-namespace CaptureModule.Interfaces
-{
-    /// <summary>Names the file a capture is written to.</summary>
-    public interface ICaptureFileSaver
-    {
-        string GetCaptureFileName();
-    }
-}
-
-namespace CaptureModule.Services
-{
-    /// <summary>Captures go to Documents\RalnoVan Captures, named by the time they start.</summary>
-    [Export(typeof(Interfaces.ICaptureFileSaver))]
-    public class CaptureFileSaver : Interfaces.ICaptureFileSaver
-    {
-        public string GetCaptureFileName()
-        {
-            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "RalnoVan Captures");
-            Directory.CreateDirectory(folder);
-            return Path.Combine(folder, $"capture_{DateTime.Now:yyyyMMdd_HHmmss}.pcap");
-        }
-    }
-}
-
-/// <summary>One end of a LinkPair (the pair has no caller; this only lets it compile).</summary>
-sealed class Link
-{
 }

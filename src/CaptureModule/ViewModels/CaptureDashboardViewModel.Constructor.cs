@@ -1,0 +1,12 @@
+namespace CaptureModule.ViewModels
+{
+    public partial class CaptureDashboardViewModel
+    {
+        public CaptureDashboardViewModel()
+        {
+            _title = "Capture";
+            ItsTabTag = "_capture";
+            ItsCanBecomeActiveFlag = true;
+        }
+    }
+}

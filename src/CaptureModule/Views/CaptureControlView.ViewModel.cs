@@ -1,0 +1,14 @@
+using System.ComponentModel.Composition;
+using CaptureModule.ViewModels;
+
+namespace CaptureModule.Views
+{
+    public partial class CaptureControlView
+    {
+        [Import]
+        private CaptureControlViewModel ItsViewModel
+        {
+            set => DataContext = value;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace CaptureModule.Views
+{
+    public partial class CaptureDetailsView
+    {
+        public CaptureDetailsView()
+        {
+            InitializeComponent();
+            _initialized = true;
+        }
+    }
+}
