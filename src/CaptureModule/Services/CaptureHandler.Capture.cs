@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using Infrastructure.Services;
 using RalnoVan.Capture;
 
 namespace CaptureModule.Services
@@ -126,11 +127,11 @@ namespace CaptureModule.Services
                 return;
             }
             byte control = frame[radiotapLength], flags = frame[radiotapLength + 1];
-            switch ((control >> 2) & 0x3)
+            switch ((IEEE80211FrameTypeEnumeration)((control >> 2) & 0x3))
             {
-                case 0: ItsManagementPacketCount = ++mgmtCount; break;
-                case 1: ItsControlPacketCount = ++ctrlCount; break;
-                case 2: ItsDataPacketCount = ++dataCount; break;
+                case IEEE80211FrameTypeEnumeration.Management: ItsManagementPacketCount = ++mgmtCount; break;
+                case IEEE80211FrameTypeEnumeration.Control: ItsControlPacketCount = ++ctrlCount; break;
+                case IEEE80211FrameTypeEnumeration.Data: ItsDataPacketCount = ++dataCount; break;
             }
             if ((flags & 0x08) != 0)
                 ItsRetryCount = ++_retryCount;
