@@ -6,28 +6,28 @@ namespace PacketData.Model
     [Serializable]
     public sealed class BlockAckControl : IEquatable<BlockAckControl>, IComparable<BlockAckControl>, IComparable
     {
-        internal readonly bool bk;
-        internal readonly bool bl;
-        internal readonly bool bm;
-        internal readonly uint bn;
+        internal readonly bool ackPolicy;
+        internal readonly bool multiTid;
+        internal readonly bool compressedBitmap;
+        internal readonly uint tid;
 
         public BlockAckControl(bool ackPolicy, bool multiTid, bool compressedBitmap, uint tid)
         {
-            bk = ackPolicy;
-            bl = multiTid;
-            bm = compressedBitmap;
-            bn = tid;
+            this.ackPolicy = ackPolicy;
+            this.multiTid = multiTid;
+            this.compressedBitmap = compressedBitmap;
+            this.tid = tid;
         }
 
-        public bool AckPolicy => bk;
-        public bool MultiTid => bl;
-        public bool CompressedBitmap => bm;
-        public uint Tid => bn;
+        public bool AckPolicy => ackPolicy;
+        public bool MultiTid => multiTid;
+        public bool CompressedBitmap => compressedBitmap;
+        public uint Tid => tid;
 
         public int CompareTo(BlockAckControl other) => other == null ? 1 : BlockAckControlComparer.CompareBlockAcks(this, other, null);
         public int CompareTo(object obj) => CompareTo(obj as BlockAckControl);
         public bool Equals(BlockAckControl other) => other != null && BlockAckControlComparer.CompareBlockAcks(this, other, null) == 0;
         public override bool Equals(object obj) => Equals(obj as BlockAckControl);
-        public override int GetHashCode() => (int)(bn << 3) | (bk ? 4 : 0) | (bl ? 2 : 0) | (bm ? 1 : 0);
+        public override int GetHashCode() => (int)(tid << 3) | (ackPolicy ? 4 : 0) | (multiTid ? 2 : 0) | (compressedBitmap ? 1 : 0);
     }
 }

@@ -50,7 +50,7 @@ namespace PacketData.Model
             if (this == null)
                 return obj == null;
             PacketSourceMetadata packetSourceMetadata = obj as PacketSourceMetadata;
-            return packetSourceMetadata != null && this.packetType.Equals((object)packetSourceMetadata.packetType, comp) && this.endianness.Equals((object)packetSourceMetadata.endianness, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<IEnumerable<LinkType>>(comp, this.linkTypes, packetSourceMetadata.linkTypes);
+            return packetSourceMetadata != null && this.packetType.Equals(packetSourceMetadata.packetType, comp) && this.endianness.Equals(packetSourceMetadata.endianness, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<IEnumerable<LinkType>>(comp, this.linkTypes, packetSourceMetadata.linkTypes);
         }
         public bool Equals(PacketSourceMetadata obj)
         {

@@ -6,41 +6,41 @@ namespace PacketData.Model
     [Serializable]
     public sealed class FrameControlFlags : IEquatable<FrameControlFlags>, IComparable<FrameControlFlags>, IComparable
     {
-        internal readonly bool ba;
-        internal readonly bool bb;
-        internal readonly bool bc;
-        internal readonly bool bd;
-        internal readonly bool be;
-        internal readonly bool bf;
-        internal readonly bool bg;
-        internal readonly bool bh;
+        internal readonly bool toDs;
+        internal readonly bool fromDs;
+        internal readonly bool moreFragments;
+        internal readonly bool retry;
+        internal readonly bool powerManagement;
+        internal readonly bool moreData;
+        internal readonly bool protectedFrame;
+        internal readonly bool order;
 
         public FrameControlFlags(bool toDs, bool fromDs, bool moreFragments, bool retry, bool powerManagement, bool moreData, bool protectedFrame, bool order)
         {
-            ba = toDs;
-            bb = fromDs;
-            bc = moreFragments;
-            bd = retry;
-            be = powerManagement;
-            bf = moreData;
-            bg = protectedFrame;
-            bh = order;
+            this.toDs = toDs;
+            this.fromDs = fromDs;
+            this.moreFragments = moreFragments;
+            this.retry = retry;
+            this.powerManagement = powerManagement;
+            this.moreData = moreData;
+            this.protectedFrame = protectedFrame;
+            this.order = order;
         }
 
-        public bool ToDs => ba;
-        public bool FromDs => bb;
-        public bool MoreFragments => bc;
-        public bool Retry => bd;
-        public bool PowerManagement => be;
-        public bool MoreData => bf;
-        public bool ProtectedFrame => bg;
-        public bool Order => bh;
+        public bool ToDs => toDs;
+        public bool FromDs => fromDs;
+        public bool MoreFragments => moreFragments;
+        public bool Retry => retry;
+        public bool PowerManagement => powerManagement;
+        public bool MoreData => moreData;
+        public bool ProtectedFrame => protectedFrame;
+        public bool Order => order;
 
         public int CompareTo(FrameControlFlags other)
         {
             if (other == null)
                 return 1;
-            int result = ba.CompareTo(other.ba);
+            int result = toDs.CompareTo(other.toDs);
             return result != 0 ? result : FrameControlFlagsComparer.CompareFrameFlagsLow(this, other, null);
         }
 
@@ -48,6 +48,6 @@ namespace PacketData.Model
         public bool Equals(FrameControlFlags other) => FrameControlFlagsComparer.EqualsFrameFlags(this, other, null);
         public override bool Equals(object obj) => FrameControlFlagsComparer.EqualsFrameFlags(this, obj, null);
         public override int GetHashCode() =>
-            (ba ? 1 : 0) | (bb ? 2 : 0) | (bc ? 4 : 0) | (bd ? 8 : 0) | (be ? 16 : 0) | (bf ? 32 : 0) | (bg ? 64 : 0) | (bh ? 128 : 0);
+            (toDs ? 1 : 0) | (fromDs ? 2 : 0) | (moreFragments ? 4 : 0) | (retry ? 8 : 0) | (powerManagement ? 16 : 0) | (moreData ? 32 : 0) | (protectedFrame ? 64 : 0) | (order ? 128 : 0);
     }
 }

@@ -5,42 +5,42 @@ internal static class FrameControlFlagsComparer
 {
     internal static int CompareFrameFlagsHigh(PacketData.Model.FrameControlFlags @this, PacketData.Model.FrameControlFlags other, Unit unit)
     {
-        int num = @this.be.CompareTo(other.be);
+        int num = @this.powerManagement.CompareTo(other.powerManagement);
         if (num != 0)
         {
             return num;
         }
 
-        int num2 = @this.bf.CompareTo(other.bf);
+        int num2 = @this.moreData.CompareTo(other.moreData);
         if (num2 != 0)
         {
             return num2;
         }
 
-        int num3 = @this.bg.CompareTo(other.bg);
+        int num3 = @this.protectedFrame.CompareTo(other.protectedFrame);
         if (num3 != 0)
         {
             return num3;
         }
 
-        return @this.bh.CompareTo(other.bh);
+        return @this.order.CompareTo(other.order);
     }
 
     internal static int CompareFrameFlagsLow(PacketData.Model.FrameControlFlags @this, PacketData.Model.FrameControlFlags other, Unit unit)
     {
-        int num = @this.bb.CompareTo(other.bb);
+        int num = @this.fromDs.CompareTo(other.fromDs);
         if (num != 0)
         {
             return num;
         }
 
-        int num2 = @this.bc.CompareTo(other.bc);
+        int num2 = @this.moreFragments.CompareTo(other.moreFragments);
         if (num2 != 0)
         {
             return num2;
         }
 
-        int num3 = @this.bd.CompareTo(other.bd);
+        int num3 = @this.retry.CompareTo(other.retry);
         if (num3 != 0)
         {
             return num3;
@@ -51,25 +51,25 @@ internal static class FrameControlFlagsComparer
 
     internal static int CompareFrameFlagsAlt(PacketData.Model.FrameControlFlags @this, PacketData.Model.FrameControlFlags other, Unit unit)
     {
-        int num = @this.be.CompareTo(other.be);
+        int num = @this.powerManagement.CompareTo(other.powerManagement);
         if (num != 0)
         {
             return num;
         }
 
-        int num2 = @this.bf.CompareTo(other.bf);
+        int num2 = @this.moreData.CompareTo(other.moreData);
         if (num2 != 0)
         {
             return num2;
         }
 
-        int num3 = @this.bg.CompareTo(other.bg);
+        int num3 = @this.protectedFrame.CompareTo(other.protectedFrame);
         if (num3 != 0)
         {
             return num3;
         }
 
-        return @this.bh.CompareTo(other.bh);
+        return @this.order.CompareTo(other.order);
     }
 
     internal static int CompareFrameFlagsFrom(PacketData.Model.FrameControlFlags @this, PacketData.Model.FrameControlFlags other, int previous, Unit unit)
@@ -79,19 +79,19 @@ internal static class FrameControlFlagsComparer
             return previous;
         }
 
-        int num = @this.bb.CompareTo(other.bb);
+        int num = @this.fromDs.CompareTo(other.fromDs);
         if (num != 0)
         {
             return num;
         }
 
-        int num2 = @this.bc.CompareTo(other.bc);
+        int num2 = @this.moreFragments.CompareTo(other.moreFragments);
         if (num2 != 0)
         {
             return num2;
         }
 
-        int num3 = @this.bd.CompareTo(other.bd);
+        int num3 = @this.retry.CompareTo(other.retry);
         if (num3 != 0)
         {
             return num3;
@@ -107,13 +107,13 @@ internal static class FrameControlFlagsComparer
         {
             return false;
         }
-        return @this.ba == flags.ba
-            && @this.bb == flags.bb
-            && @this.bc == flags.bc
-            && @this.bd == flags.bd
-            && @this.be == flags.be
-            && @this.bf == flags.bf
-            && @this.bg == flags.bg
-            && @this.bh == flags.bh;
+        return @this.toDs == flags.toDs
+            && @this.fromDs == flags.fromDs
+            && @this.moreFragments == flags.moreFragments
+            && @this.retry == flags.retry
+            && @this.powerManagement == flags.powerManagement
+            && @this.moreData == flags.moreData
+            && @this.protectedFrame == flags.protectedFrame
+            && @this.order == flags.order;
     }
 }

@@ -33,224 +33,224 @@ internal static class HeaderComparison
         return -1640531527 + (value + ((hash << 6) + (hash >> 2)));
     }
 
-    internal static int CompareFlagsApToAt(Header x, Header y, Unit unit)
+    internal static int CompareFlagsGreenfieldToShortGuard(Header x, Header y, Unit unit)
     {
-        int result = Compare(x.ap, y.ap);
+        int result = Compare(x._greenfield, y._greenfield);
         if (result != 0)
             return result;
-        result = Compare(x.aq, y.aq);
+        result = Compare(x._retransmit, y._retransmit);
         if (result != 0)
             return result;
-        result = Compare(x.ar, y.ar);
+        result = Compare(x._channel40MHz, y._channel40MHz);
         if (result != 0)
             return result;
-        return Compare(x.at, y.at);
+        return Compare(x._shortGuard, y._shortGuard);
     }
 
-    internal static int CompareFlagsAmToAo(Header x, Header y, Unit unit)
+    internal static int CompareFlagsCckToFiveGhz(Header x, Header y, Unit unit)
     {
-        int result = Compare(x.am, y.am);
+        int result = Compare(x._cck, y._cck);
         if (result != 0)
             return result;
-        result = Compare(x.an, y.an);
+        result = Compare(x._twoGhz, y._twoGhz);
         if (result != 0)
             return result;
-        result = Compare(x.ao, y.ao);
+        result = Compare(x._fiveGhz, y._fiveGhz);
         if (result != 0)
             return result;
-        return CompareFlagsApToAt(x, y, null);
+        return CompareFlagsGreenfieldToShortGuard(x, y, null);
     }
 
-    internal static int CompareAjToAl(Header x, Header y, Unit unit)
+    internal static int CompareAntSignalToOfdm(Header x, Header y, Unit unit)
     {
-        int result = Compare(x.aj, y.aj);
+        int result = Compare(x._antSignal, y._antSignal);
         if (result != 0)
             return result;
-        result = Compare(x.ak, y.ak);
+        result = Compare(x._antNoise, y._antNoise);
         if (result != 0)
             return result;
-        result = Compare(x.al, y.al);
+        result = Compare(x._ofdm, y._ofdm);
         if (result != 0)
             return result;
-        return CompareFlagsAmToAo(x, y, null);
+        return CompareFlagsCckToFiveGhz(x, y, null);
     }
 
-    internal static int CompareAgToAi(Header x, Header y, Unit unit)
+    internal static int CompareFcsValidToChannel(Header x, Header y, Unit unit)
     {
-        int result = Compare(x.ag, y.ag);
+        int result = Compare(x._fcsValid, y._fcsValid);
         if (result != 0)
             return result;
-        result = Compare(x.ah, y.ah);
+        result = Compare(x._dataRate, y._dataRate);
         if (result != 0)
             return result;
-        result = Compare(x.ai, y.ai);
+        result = Compare(x._channel, y._channel);
         if (result != 0)
             return result;
-        return CompareAjToAl(x, y, null);
+        return CompareAntSignalToOfdm(x, y, null);
     }
 
-    internal static int CompareAdToAf(Header x, Header y, Unit unit)
+    internal static int CompareLengthToFcsPresent(Header x, Header y, Unit unit)
     {
-        int result = Compare(x.ad, y.ad);
+        int result = Compare(x._length, y._length);
         if (result != 0)
             return result;
-        result = Compare(x.ae, y.ae);
+        result = Compare(x._linkType, y._linkType);
         if (result != 0)
             return result;
-        result = Compare(x.af, y.af);
+        result = Compare(x._fcsPresent, y._fcsPresent);
         if (result != 0)
             return result;
-        return CompareAgToAi(x, y, null);
+        return CompareFcsValidToChannel(x, y, null);
     }
 
-    internal static int CompareFlagsApToAtOrdered(Header x, Header y, Unit unit)
+    internal static int CompareFlagsGreenfieldToShortGuardOrdered(Header x, Header y, Unit unit)
     {
-        int result = Compare(x.ap, y.ap);
+        int result = Compare(x._greenfield, y._greenfield);
         if (result != 0)
             return result;
-        result = Compare(x.aq, y.aq);
+        result = Compare(x._retransmit, y._retransmit);
         if (result != 0)
             return result;
-        result = Compare(x.ar, y.ar);
+        result = Compare(x._channel40MHz, y._channel40MHz);
         if (result != 0)
             return result;
-        return Compare(x.at, y.at);
+        return Compare(x._shortGuard, y._shortGuard);
     }
 
-    internal static int CompareFlagsAmToAoOrdered(Header x, Header y, int previous, Unit unit)
+    internal static int CompareFlagsCckToFiveGhzOrdered(Header x, Header y, int previous, Unit unit)
     {
         if (previous > 0)
             return previous;
-        int result = Compare(x.am, y.am);
+        int result = Compare(x._cck, y._cck);
         if (result != 0)
             return result;
-        result = Compare(x.an, y.an);
+        result = Compare(x._twoGhz, y._twoGhz);
         if (result != 0)
             return result;
-        result = Compare(x.ao, y.ao);
+        result = Compare(x._fiveGhz, y._fiveGhz);
         if (result != 0)
             return result;
-        return CompareFlagsApToAtOrdered(x, y, null);
+        return CompareFlagsGreenfieldToShortGuardOrdered(x, y, null);
     }
 
-    internal static int CompareAiToAl(Header x, Header y, Unit unit)
+    internal static int CompareChannelToOfdm(Header x, Header y, Unit unit)
     {
-        int result = Compare(x.ai, y.ai);
+        int result = Compare(x._channel, y._channel);
         if (result != 0)
             return result;
-        result = Compare(x.aj, y.aj);
+        result = Compare(x._antSignal, y._antSignal);
         if (result != 0)
             return result;
-        result = Compare(x.ak, y.ak);
+        result = Compare(x._antNoise, y._antNoise);
         if (result != 0)
             return result;
-        result = Compare(x.al, y.al);
+        result = Compare(x._ofdm, y._ofdm);
         if (result < 0)
             return result;
-        return CompareFlagsAmToAoOrdered(x, y, result, null);
+        return CompareFlagsCckToFiveGhzOrdered(x, y, result, null);
     }
 
-    internal static int CompareAfToAh(Header x, Header y, int previous, Unit unit)
+    internal static int CompareFcsPresentToDataRate(Header x, Header y, int previous, Unit unit)
     {
         if (previous > 0)
             return previous;
-        int result = Compare(x.af, y.af);
+        int result = Compare(x._fcsPresent, y._fcsPresent);
         if (result != 0)
             return result;
-        result = Compare(x.ag, y.ag);
+        result = Compare(x._fcsValid, y._fcsValid);
         if (result != 0)
             return result;
-        result = Compare(x.ah, y.ah);
+        result = Compare(x._dataRate, y._dataRate);
         if (result != 0)
             return result;
-        return CompareAiToAl(x, y, null);
+        return CompareChannelToOfdm(x, y, null);
     }
 
-    internal static int CompareAbToAe(Header x, Header y, Unit unit)
+    internal static int CompareVersionToLinkType(Header x, Header y, Unit unit)
     {
-        int result = Compare(x.ab, y.ab);
+        int result = Compare(x._version, y._version);
         if (result != 0)
             return result;
-        result = Compare(x.ac, y.ac);
+        result = Compare(x._aligned, y._aligned);
         if (result != 0)
             return result;
-        result = Compare(x.ad, y.ad);
+        result = Compare(x._length, y._length);
         if (result != 0)
             return result;
-        result = Compare(x.ae, y.ae);
+        result = Compare(x._linkType, y._linkType);
         if (result < 0)
             return result;
-        return CompareAfToAh(x, y, result, null);
+        return CompareFcsPresentToDataRate(x, y, result, null);
     }
 
     internal static int ComputeHeaderHash(IEqualityComparer comparer, Header obj, Unit unit)
     {
         int hash = 0;
-        hash = Combine(hash, obj.at ? 1 : 0);
-        hash = Combine(hash, obj.ar ? 1 : 0);
-        hash = Combine(hash, obj.aq ? 1 : 0);
-        hash = Combine(hash, obj.ap ? 1 : 0);
-        hash = Combine(hash, obj.ao ? 1 : 0);
-        hash = Combine(hash, obj.an ? 1 : 0);
-        hash = Combine(hash, obj.am ? 1 : 0);
-        hash = Combine(hash, obj.al ? 1 : 0);
-        hash = Combine(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<short>(comparer, obj.ak));
-        hash = Combine(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<short>(comparer, obj.aj));
-        hash = Combine(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<ushort>(comparer, obj.ai));
-        hash = Combine(hash, obj.ah);
-        hash = Combine(hash, obj.ag ? 1 : 0);
-        hash = Combine(hash, obj.af ? 1 : 0);
-        hash = Combine(hash, (int)obj.ae);
-        hash = Combine(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<ushort>(comparer, obj.ad));
-        hash = Combine(hash, obj.ac ? 1 : 0);
-        hash = Combine(hash, obj.ab);
+        hash = Combine(hash, obj._shortGuard ? 1 : 0);
+        hash = Combine(hash, obj._channel40MHz ? 1 : 0);
+        hash = Combine(hash, obj._retransmit ? 1 : 0);
+        hash = Combine(hash, obj._greenfield ? 1 : 0);
+        hash = Combine(hash, obj._fiveGhz ? 1 : 0);
+        hash = Combine(hash, obj._twoGhz ? 1 : 0);
+        hash = Combine(hash, obj._cck ? 1 : 0);
+        hash = Combine(hash, obj._ofdm ? 1 : 0);
+        hash = Combine(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<short>(comparer, obj._antNoise));
+        hash = Combine(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<short>(comparer, obj._antSignal));
+        hash = Combine(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<ushort>(comparer, obj._channel));
+        hash = Combine(hash, obj._dataRate);
+        hash = Combine(hash, obj._fcsValid ? 1 : 0);
+        hash = Combine(hash, obj._fcsPresent ? 1 : 0);
+        hash = Combine(hash, (int)obj._linkType);
+        hash = Combine(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<ushort>(comparer, obj._length));
+        hash = Combine(hash, obj._aligned ? 1 : 0);
+        hash = Combine(hash, obj._version);
         return hash;
     }
 
-    internal static bool EqualFlagsAkToAt(Header x, Header y, Unit unit)
+    internal static bool EqualFlagsAntNoiseToShortGuard(Header x, Header y, Unit unit)
     {
-        if ((x.ak != y.ak) ||
-            (x.al != y.al) ||
-            (x.am != y.am) ||
-            (x.an != y.an) ||
-            (x.ao != y.ao) ||
-            (x.ap != y.ap) ||
-            (x.aq != y.aq) ||
-            (x.ar != y.ar))
+        if ((x._antNoise != y._antNoise) ||
+            (x._ofdm != y._ofdm) ||
+            (x._cck != y._cck) ||
+            (x._twoGhz != y._twoGhz) ||
+            (x._fiveGhz != y._fiveGhz) ||
+            (x._greenfield != y._greenfield) ||
+            (x._retransmit != y._retransmit) ||
+            (x._channel40MHz != y._channel40MHz))
             return false;
         else
-            return x.at == y.at;
+            return x._shortGuard == y._shortGuard;
     }
 
-    internal static bool EqualFieldsAbToAj(Header x, Header y, Unit unit)
+    internal static bool EqualFieldsVersionToAntSignal(Header x, Header y, Unit unit)
     {
-        if ((x.ab != y.ab) ||
-            (x.ac != y.ac) ||
-            (x.ad != y.ad) ||
-            (x.ae != y.ae) ||
-            (x.af != y.af) ||
-            (x.ag != y.ag) ||
-            (x.ah != y.ah) ||
-            (x.ai != y.ai) ||
-            (x.aj != y.aj))
+        if ((x._version != y._version) ||
+            (x._aligned != y._aligned) ||
+            (x._length != y._length) ||
+            (x._linkType != y._linkType) ||
+            (x._fcsPresent != y._fcsPresent) ||
+            (x._fcsValid != y._fcsValid) ||
+            (x._dataRate != y._dataRate) ||
+            (x._channel != y._channel) ||
+            (x._antSignal != y._antSignal))
             return false;
         else
-            return EqualFlagsAkToAt(x, y, null);
+            return EqualFlagsAntNoiseToShortGuard(x, y, null);
     }
 
-    internal static bool EqualFieldsAjToAt(Header x, Header y, Unit unit)
+    internal static bool EqualFieldsAntSignalToShortGuard(Header x, Header y, Unit unit)
     {
-        if ((x.aj != y.aj) ||
-            (x.ak != y.ak) ||
-            (x.al != y.al) ||
-            (x.am != y.am) ||
-            (x.an != y.an) ||
-            (x.ao != y.ao) ||
-            (x.ap != y.ap) ||
-            (x.aq != y.aq) ||
-            (x.ar != y.ar))
+        if ((x._antSignal != y._antSignal) ||
+            (x._antNoise != y._antNoise) ||
+            (x._ofdm != y._ofdm) ||
+            (x._cck != y._cck) ||
+            (x._twoGhz != y._twoGhz) ||
+            (x._fiveGhz != y._fiveGhz) ||
+            (x._greenfield != y._greenfield) ||
+            (x._retransmit != y._retransmit) ||
+            (x._channel40MHz != y._channel40MHz))
             return false;
         else
-            return x.at == y.at;
+            return x._shortGuard == y._shortGuard;
     }
 }

@@ -5,47 +5,47 @@ internal static class MacAddressesComparer
 {
     internal static int CompareMacAddresses(PacketData.Model.MacAddresses @this, PacketData.Model.MacAddresses other, Unit unit)
     {
-        int num = @this.aw.CompareTo(other.aw);
+        int num = @this.address1.CompareTo(other.address1);
         if (num != 0)
         {
             return num;
         }
 
-        int num2 = @this.ax.CompareTo(other.ax);
+        int num2 = @this.address2.CompareTo(other.address2);
         if (num2 != 0)
         {
             return num2;
         }
 
-        int num3 = @this.ay.CompareTo(other.ay);
+        int num3 = @this.address3.CompareTo(other.address3);
         if (num3 != 0)
         {
             return num3;
         }
 
-        return @this.az.CompareTo(other.az);
+        return @this.address4.CompareTo(other.address4);
     }
 
     internal static int CompareMacAddressesAlt(PacketData.Model.MacAddresses @this, PacketData.Model.MacAddresses other, Unit unit)
     {
-        int num = @this.aw.CompareTo(other.aw);
+        int num = @this.address1.CompareTo(other.address1);
         if (num != 0)
         {
             return num;
         }
 
-        int num2 = @this.ax.CompareTo(other.ax);
+        int num2 = @this.address2.CompareTo(other.address2);
         if (num2 != 0)
         {
             return num2;
         }
 
-        int num3 = @this.ay.CompareTo(other.ay);
+        int num3 = @this.address3.CompareTo(other.address3);
         if (num3 != 0)
         {
             return num3;
         }
 
-        return @this.az.CompareTo(other.az);
+        return @this.address4.CompareTo(other.address4);
     }
 }

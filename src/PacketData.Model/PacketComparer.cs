@@ -8,10 +8,10 @@ internal static class PacketComparer
   internal static int ComparePreviousStates(PreviousPacketState first, PreviousPacketState second, Unit unused)
   {
     int typeRes;
-    if (first.dm < second.dm) {
+    if (first.channel < second.channel) {
       typeRes = -1;
     } else {
-      typeRes = first.dm > second.dm ? 1 : 0;
+      typeRes = first.channel > second.channel ? 1 : 0;
     }
     int frameRes;
     if (typeRes < 0) {
@@ -21,10 +21,10 @@ internal static class PacketComparer
         frameRes = typeRes;
       } else {
         int intRes;
-        if (first.dn < second.dn) {
+        if (first.superFrame < second.superFrame) {
           intRes = -1;
         } else {
-          intRes = first.dn > second.dn ? 1 : 0;
+          intRes = first.superFrame > second.superFrame ? 1 : 0;
         }
         int frameRes0;
         if (intRes < 0) {
@@ -34,10 +34,10 @@ internal static class PacketComparer
             frameRes0 = intRes;
           } else {
             int intRes0;
-            if (first.dp < second.dp) {
+            if (first.nav < second.nav) {
               intRes0 = -1;
             } else {
-              intRes0 = first.dp > second.dp ? 1 : 0;
+              intRes0 = first.nav > second.nav ? 1 : 0;
             }
             int frameRes1;
             if (intRes0 < 0) {
@@ -46,10 +46,10 @@ internal static class PacketComparer
               if (intRes0 > 0) {
                 frameRes1 = intRes0;
               } else {
-                if (first.dq < second.dq) {
+                if (first.abaAccumulator < second.abaAccumulator) {
                   frameRes1 = -1;
                 } else {
-                  frameRes1 = first.dq > second.dq ? 1 : 0;
+                  frameRes1 = first.abaAccumulator > second.abaAccumulator ? 1 : 0;
                 }
               }
             }
@@ -64,8 +64,8 @@ internal static class PacketComparer
   internal static int ComparePreviousStatesByValue(PreviousPacketState first, PreviousPacketState second, Unit unused)
   {
     int typeRes;
-    if (first.dm >= second.dm) {
-      typeRes = first.dm > second.dm ? 1 : 0;
+    if (first.channel >= second.channel) {
+      typeRes = first.channel > second.channel ? 1 : 0;
     } else {
       typeRes = -1;
     }
@@ -77,8 +77,8 @@ internal static class PacketComparer
         frameRes = typeRes;
       } else {
         int frameRes2;
-        if (first.dn >= second.dn) {
-          frameRes2 = first.dn > second.dn ? 1 : 0;
+        if (first.superFrame >= second.superFrame) {
+          frameRes2 = first.superFrame > second.superFrame ? 1 : 0;
         } else {
           frameRes2 = -1;
         }
@@ -90,8 +90,8 @@ internal static class PacketComparer
             frameRes3 = frameRes2;
           } else {
             int frameRes4;
-            if (first.dp >= second.dp) {
-              frameRes4 = first.dp > second.dp ? 1 : 0;
+            if (first.nav >= second.nav) {
+              frameRes4 = first.nav > second.nav ? 1 : 0;
             } else {
               frameRes4 = -1;
             }
@@ -102,10 +102,10 @@ internal static class PacketComparer
               if (frameRes4 > 0) {
                 frameRes5 = frameRes4;
               } else {
-                if (first.dq < second.dq) {
+                if (first.abaAccumulator < second.abaAccumulator) {
                   frameRes5 = -1;
                 } else {
-                  frameRes5 = first.dq > second.dq ? 1 : 0;
+                  frameRes5 = first.abaAccumulator > second.abaAccumulator ? 1 : 0;
                 }
               }
             }

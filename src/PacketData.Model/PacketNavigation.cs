@@ -208,7 +208,7 @@ namespace PacketData.Model
                     return false;
                 }
                 
-                return previousPacketStates.Equals((object)other.previousPacketStates, comp);
+                return previousPacketStates.Equals(other.previousPacketStates, comp);
             }
             
             return obj == null;

@@ -19,27 +19,27 @@ namespace PacketData.Model
             Vlan = vlan;
             MultiCasting = multiCasting;
             DuplicatedPackets = duplicatedPackets;
-            Flag5 = fcsPresent;
-            Value6 = dataRateBps;
-            Value7 = rssi;
-            Value8 = noise;
-            Flag9 = fcsBad;
-            Flag10 = shortPreamble;
-            Flag11 = shortGuardInterval;
-            Flag12 = ht40;
-            Flag13 = twoGhz;
-            Flag14 = fiveGhz;
-            Flag15 = cck;
-            Flag16 = ofdm;
-            Value17 = mcs;
-            Value18 = spatialStreams;
-            Flag19 = greenfield;
-            Flag20 = retransmit;
-            Value21 = channelFrequency;
-            Value22 = channelNumber;
-            Value23 = channelWidthMHz;
-            Flag24 = vht;
-            Value25 = antenna;
+            FcsPresent = fcsPresent;
+            DataRateBps = dataRateBps;
+            Rssi = rssi;
+            Noise = noise;
+            FcsBad = fcsBad;
+            ShortPreamble = shortPreamble;
+            ShortGuardInterval = shortGuardInterval;
+            Ht40 = ht40;
+            TwoGhz = twoGhz;
+            FiveGhz = fiveGhz;
+            Cck = cck;
+            Ofdm = ofdm;
+            Mcs = mcs;
+            SpatialStreams = spatialStreams;
+            Greenfield = greenfield;
+            Retransmit = retransmit;
+            ChannelFrequency = channelFrequency;
+            ChannelNumber = channelNumber;
+            ChannelWidthMHz = channelWidthMHz;
+            Vht = vht;
+            Antenna = antenna;
             Value26 = value26;
             Value27 = value27;
             Value28 = value28;
@@ -49,40 +49,34 @@ namespace PacketData.Model
         public bool Vlan { get; }
         public bool MultiCasting { get; }
         public bool DuplicatedPackets { get; }
-        public bool Flag5 { get; }
-        public int Value6 { get; }
-        public int Value7 { get; }
-        public int Value8 { get; }
-        public bool Flag9 { get; }
-        public bool Flag10 { get; }
-        public bool Flag11 { get; }
-        public bool Flag12 { get; }
-        public bool Flag13 { get; }
-        public bool Flag14 { get; }
-        public bool Flag15 { get; }
-        public bool Flag16 { get; }
-        public int Value17 { get; }
-        public int Value18 { get; }
-        public bool Flag19 { get; }
-        public bool Flag20 { get; }
-        public int Value21 { get; }
-        public int Value22 { get; }
-        public int Value23 { get; }
-        public bool Flag24 { get; }
-        public int Value25 { get; }
+        public bool FcsPresent { get; }
+        public int DataRateBps { get; }
+        public int Rssi { get; }
+        public int Noise { get; }
+        public bool FcsBad { get; }
+        public bool ShortPreamble { get; }
+        public bool ShortGuardInterval { get; }
+        public bool Ht40 { get; }
+        public bool TwoGhz { get; }
+        public bool FiveGhz { get; }
+        public bool Cck { get; }
+        public bool Ofdm { get; }
+        public int Mcs { get; }
+        public int SpatialStreams { get; }
+        public bool Greenfield { get; }
+        public bool Retransmit { get; }
+        public int ChannelFrequency { get; }
+        public int ChannelNumber { get; }
+        public int ChannelWidthMHz { get; }
+        public bool Vht { get; }
+        public int Antenna { get; }
         public int Value26 { get; }
         public int Value27 { get; }
         public int Value28 { get; }
 
-        public bool FcsPresent => Flag5;
-        public int DataRateBps => Value6;
-        public int Rssi => Value7;
-        public bool FcsBad => Flag9;
-        public int ChannelNumber => Value22;
-
-        public int CompareTo(PlcpInfo other) => other == null ? 1 : PlcpInfoComparison.CompareCjToCl(this, other, null);
+        public int CompareTo(PlcpInfo other) => other == null ? 1 : PlcpInfoComparison.CompareEtherCrcErrorToMultiCasting(this, other, null);
         public int CompareTo(object obj) => CompareTo(obj as PlcpInfo);
-        public bool Equals(PlcpInfo other) => other != null && PlcpInfoComparison.EqualsCjToCr(this, other, null);
+        public bool Equals(PlcpInfo other) => other != null && PlcpInfoComparison.EqualsEtherCrcErrorToFcsBad(this, other, null);
         public override bool Equals(object obj) => Equals(obj as PlcpInfo);
         public override int GetHashCode() => PlcpInfoComparison.ComputeHashCode(this, null);
     }

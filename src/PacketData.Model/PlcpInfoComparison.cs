@@ -3,9 +3,9 @@ using PacketData.Model;
 
 internal static class PlcpInfoComparison
 {
-  internal static int CompareDhToDk(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static int CompareAntennaToValue28(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    int result = self.Value25.CompareTo(other.Value25);
+    int result = self.Antenna.CompareTo(other.Antenna);
     if (result != 0)
     {
       return result;
@@ -23,147 +23,147 @@ internal static class PlcpInfoComparison
     return self.Value28.CompareTo(other.Value28);
   }
 
-  internal static int CompareDeToDg(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static int CompareChannelNumberToVht(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    int result = self.Value22.CompareTo(other.Value22);
+    int result = self.ChannelNumber.CompareTo(other.ChannelNumber);
     if (result != 0)
     {
       return result;
     }
-    result = self.Value23.CompareTo(other.Value23);
+    result = self.ChannelWidthMHz.CompareTo(other.ChannelWidthMHz);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag24.CompareTo(other.Flag24);
+    result = self.Vht.CompareTo(other.Vht);
     if (result != 0)
     {
       return result;
     }
-    return CompareDhToDk(self, other, null);
+    return CompareAntennaToValue28(self, other, null);
   }
 
-  internal static int CompareDbToDd(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static int CompareGreenfieldToChannelFrequency(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    int result = self.Flag19.CompareTo(other.Flag19);
+    int result = self.Greenfield.CompareTo(other.Greenfield);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag20.CompareTo(other.Flag20);
+    result = self.Retransmit.CompareTo(other.Retransmit);
     if (result != 0)
     {
       return result;
     }
-    result = self.Value21.CompareTo(other.Value21);
+    result = self.ChannelFrequency.CompareTo(other.ChannelFrequency);
     if (result != 0)
     {
       return result;
     }
-    return CompareDeToDg(self, other, null);
+    return CompareChannelNumberToVht(self, other, null);
   }
 
-  internal static int CompareCyToDa(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static int CompareOfdmToSpatialStreams(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    int result = self.Flag16.CompareTo(other.Flag16);
+    int result = self.Ofdm.CompareTo(other.Ofdm);
     if (result != 0)
     {
       return result;
     }
-    result = self.Value17.CompareTo(other.Value17);
+    result = self.Mcs.CompareTo(other.Mcs);
     if (result != 0)
     {
       return result;
     }
-    result = self.Value18.CompareTo(other.Value18);
+    result = self.SpatialStreams.CompareTo(other.SpatialStreams);
     if (result != 0)
     {
       return result;
     }
-    return CompareDbToDd(self, other, null);
+    return CompareGreenfieldToChannelFrequency(self, other, null);
   }
 
-  internal static int CompareCvToCx(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static int CompareTwoGhzToCck(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    int result = self.Flag13.CompareTo(other.Flag13);
+    int result = self.TwoGhz.CompareTo(other.TwoGhz);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag14.CompareTo(other.Flag14);
+    result = self.FiveGhz.CompareTo(other.FiveGhz);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag15.CompareTo(other.Flag15);
+    result = self.Cck.CompareTo(other.Cck);
     if (result != 0)
     {
       return result;
     }
-    return CompareCyToDa(self, other, null);
+    return CompareOfdmToSpatialStreams(self, other, null);
   }
 
-  internal static int CompareCsToCu(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static int CompareShortPreambleToHt40(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    int result = self.Flag10.CompareTo(other.Flag10);
+    int result = self.ShortPreamble.CompareTo(other.ShortPreamble);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag11.CompareTo(other.Flag11);
+    result = self.ShortGuardInterval.CompareTo(other.ShortGuardInterval);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag12.CompareTo(other.Flag12);
+    result = self.Ht40.CompareTo(other.Ht40);
     if (result != 0)
     {
       return result;
     }
-    return CompareCvToCx(self, other, null);
+    return CompareTwoGhzToCck(self, other, null);
   }
 
-  internal static int CompareCpToCr(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static int CompareRssiToFcsBad(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    int result = self.Value7.CompareTo(other.Value7);
+    int result = self.Rssi.CompareTo(other.Rssi);
     if (result != 0)
     {
       return result;
     }
-    result = self.Value8.CompareTo(other.Value8);
+    result = self.Noise.CompareTo(other.Noise);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag9.CompareTo(other.Flag9);
+    result = self.FcsBad.CompareTo(other.FcsBad);
     if (result != 0)
     {
       return result;
     }
-    return CompareCsToCu(self, other, null);
+    return CompareShortPreambleToHt40(self, other, null);
   }
 
-  internal static int CompareCmToCo(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static int CompareDuplicatedPacketsToDataRateBps(PlcpInfo self, PlcpInfo other, Unit unused)
   {
     int result = self.DuplicatedPackets.CompareTo(other.DuplicatedPackets);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag5.CompareTo(other.Flag5);
+    result = self.FcsPresent.CompareTo(other.FcsPresent);
     if (result != 0)
     {
       return result;
     }
-    result = self.Value6.CompareTo(other.Value6);
+    result = self.DataRateBps.CompareTo(other.DataRateBps);
     if (result != 0)
     {
       return result;
     }
-    return CompareCpToCr(self, other, null);
+    return CompareRssiToFcsBad(self, other, null);
   }
 
-  internal static int CompareCjToCl(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static int CompareEtherCrcErrorToMultiCasting(PlcpInfo self, PlcpInfo other, Unit unused)
   {
     int result = self.EtherCrcError.CompareTo(other.EtherCrcError);
     if (result != 0)
@@ -180,12 +180,12 @@ internal static class PlcpInfoComparison
     {
       return result;
     }
-    return CompareCmToCo(self, other, null);
+    return CompareDuplicatedPacketsToDataRateBps(self, other, null);
   }
 
-  internal static int CompareDhToDkFields(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static int CompareAntennaToValue28Fields(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    int result = self.Value25.CompareTo(other.Value25);
+    int result = self.Antenna.CompareTo(other.Antenna);
     if (result != 0)
     {
       return result;
@@ -203,154 +203,154 @@ internal static class PlcpInfoComparison
     return self.Value28.CompareTo(other.Value28);
   }
 
-  internal static int CompareDeToDgAfter(PlcpInfo self, PlcpInfo other, int previous, Unit unused)
+  internal static int CompareChannelNumberToVhtAfter(PlcpInfo self, PlcpInfo other, int previous, Unit unused)
   {
     if (previous > 0)
     {
       return previous;
     }
-    int result = self.Value22.CompareTo(other.Value22);
+    int result = self.ChannelNumber.CompareTo(other.ChannelNumber);
     if (result != 0)
     {
       return result;
     }
-    result = self.Value23.CompareTo(other.Value23);
+    result = self.ChannelWidthMHz.CompareTo(other.ChannelWidthMHz);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag24.CompareTo(other.Flag24);
+    result = self.Vht.CompareTo(other.Vht);
     if (result != 0)
     {
       return result;
     }
-    return CompareDhToDkFields(self, other, null);
+    return CompareAntennaToValue28Fields(self, other, null);
   }
 
-  internal static int CompareDaToDd(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static int CompareSpatialStreamsToChannelFrequency(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    int result = self.Value18.CompareTo(other.Value18);
+    int result = self.SpatialStreams.CompareTo(other.SpatialStreams);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag19.CompareTo(other.Flag19);
+    result = self.Greenfield.CompareTo(other.Greenfield);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag20.CompareTo(other.Flag20);
+    result = self.Retransmit.CompareTo(other.Retransmit);
     if (result != 0)
     {
       return result;
     }
-    result = self.Value21.CompareTo(other.Value21);
+    result = self.ChannelFrequency.CompareTo(other.ChannelFrequency);
     if (result < 0)
     {
       return result;
     }
-    return CompareDeToDgAfter(self, other, result, null);
+    return CompareChannelNumberToVhtAfter(self, other, result, null);
   }
 
-  internal static int CompareCxToCz(PlcpInfo self, PlcpInfo other, int previous, Unit unused)
+  internal static int CompareCckToMcs(PlcpInfo self, PlcpInfo other, int previous, Unit unused)
   {
     if (previous > 0)
     {
       return previous;
     }
-    int result = self.Flag15.CompareTo(other.Flag15);
+    int result = self.Cck.CompareTo(other.Cck);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag16.CompareTo(other.Flag16);
+    result = self.Ofdm.CompareTo(other.Ofdm);
     if (result != 0)
     {
       return result;
     }
-    result = self.Value17.CompareTo(other.Value17);
+    result = self.Mcs.CompareTo(other.Mcs);
     if (result != 0)
     {
       return result;
     }
-    return CompareDaToDd(self, other, null);
+    return CompareSpatialStreamsToChannelFrequency(self, other, null);
   }
 
-  internal static int CompareCtToCw(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static int CompareShortGuardIntervalToFiveGhz(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    int result = self.Flag11.CompareTo(other.Flag11);
+    int result = self.ShortGuardInterval.CompareTo(other.ShortGuardInterval);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag12.CompareTo(other.Flag12);
+    result = self.Ht40.CompareTo(other.Ht40);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag13.CompareTo(other.Flag13);
+    result = self.TwoGhz.CompareTo(other.TwoGhz);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag14.CompareTo(other.Flag14);
+    result = self.FiveGhz.CompareTo(other.FiveGhz);
     if (result < 0)
     {
       return result;
     }
-    return CompareCxToCz(self, other, result, null);
+    return CompareCckToMcs(self, other, result, null);
   }
 
-  internal static int CompareCqToCs(PlcpInfo self, PlcpInfo other, int previous, Unit unused)
+  internal static int CompareNoiseToShortPreamble(PlcpInfo self, PlcpInfo other, int previous, Unit unused)
   {
     if (previous > 0)
     {
       return previous;
     }
-    int result = self.Value8.CompareTo(other.Value8);
+    int result = self.Noise.CompareTo(other.Noise);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag9.CompareTo(other.Flag9);
+    result = self.FcsBad.CompareTo(other.FcsBad);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag10.CompareTo(other.Flag10);
+    result = self.ShortPreamble.CompareTo(other.ShortPreamble);
     if (result != 0)
     {
       return result;
     }
-    return CompareCtToCw(self, other, null);
+    return CompareShortGuardIntervalToFiveGhz(self, other, null);
   }
 
-  internal static int CompareCmToCp(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static int CompareDuplicatedPacketsToRssi(PlcpInfo self, PlcpInfo other, Unit unused)
   {
     int result = self.DuplicatedPackets.CompareTo(other.DuplicatedPackets);
     if (result != 0)
     {
       return result;
     }
-    result = self.Flag5.CompareTo(other.Flag5);
+    result = self.FcsPresent.CompareTo(other.FcsPresent);
     if (result != 0)
     {
       return result;
     }
-    result = self.Value6.CompareTo(other.Value6);
+    result = self.DataRateBps.CompareTo(other.DataRateBps);
     if (result != 0)
     {
       return result;
     }
-    result = self.Value7.CompareTo(other.Value7);
+    result = self.Rssi.CompareTo(other.Rssi);
     if (result < 0)
     {
       return result;
     }
-    return CompareCqToCs(self, other, result, null);
+    return CompareNoiseToShortPreamble(self, other, result, null);
   }
 
-  internal static int EqualsAsObject(PlcpInfo self, object obj, PlcpInfo other, Unit unused)
+  internal static int CompareToObject(PlcpInfo self, object obj, PlcpInfo other, Unit unused)
   {
     if ((PlcpInfo)obj == null)
     {
@@ -371,7 +371,7 @@ internal static class PlcpInfoComparison
     {
       return result;
     }
-    return CompareCmToCp(self, other, null);
+    return CompareDuplicatedPacketsToRssi(self, other, null);
   }
 
   internal static int ComputeHashCode(PlcpInfo self, Unit unused)
@@ -380,27 +380,27 @@ internal static class PlcpInfoComparison
     num = -1640531527 + (self.Value28 + ((num << 6) + (num >> 2)));
     num = -1640531527 + (self.Value27 + ((num << 6) + (num >> 2)));
     num = -1640531527 + (self.Value26 + ((num << 6) + (num >> 2)));
-    num = -1640531527 + (self.Value25 + ((num << 6) + (num >> 2)));
-    num = -1640531527 + ((self.Flag24 ? 1 : 0) + ((num << 6) + (num >> 2)));
-    num = -1640531527 + (self.Value23 + ((num << 6) + (num >> 2)));
-    num = -1640531527 + (self.Value22 + ((num << 6) + (num >> 2)));
-    num = -1640531527 + (self.Value21 + ((num << 6) + (num >> 2)));
-    num = -1640531527 + ((self.Flag20 ? 1 : 0) + ((num << 6) + (num >> 2)));
-    num = -1640531527 + ((self.Flag19 ? 1 : 0) + ((num << 6) + (num >> 2)));
-    num = -1640531527 + (self.Value18 + ((num << 6) + (num >> 2)));
-    num = -1640531527 + (self.Value17 + ((num << 6) + (num >> 2)));
-    num = -1640531527 + ((self.Flag16 ? 1 : 0) + ((num << 6) + (num >> 2)));
-    num = -1640531527 + ((self.Flag15 ? 1 : 0) + ((num << 6) + (num >> 2)));
-    num = -1640531527 + ((self.Flag14 ? 1 : 0) + ((num << 6) + (num >> 2)));
-    num = -1640531527 + ((self.Flag13 ? 1 : 0) + ((num << 6) + (num >> 2)));
-    num = -1640531527 + ((self.Flag12 ? 1 : 0) + ((num << 6) + (num >> 2)));
-    num = -1640531527 + ((self.Flag11 ? 1 : 0) + ((num << 6) + (num >> 2)));
-    num = -1640531527 + ((self.Flag10 ? 1 : 0) + ((num << 6) + (num >> 2)));
-    num = -1640531527 + ((self.Flag9 ? 1 : 0) + ((num << 6) + (num >> 2)));
-    num = -1640531527 + (self.Value8 + ((num << 6) + (num >> 2)));
-    num = -1640531527 + (self.Value7 + ((num << 6) + (num >> 2)));
-    num = -1640531527 + (self.Value6 + ((num << 6) + (num >> 2)));
-    num = -1640531527 + ((self.Flag5 ? 1 : 0) + ((num << 6) + (num >> 2)));
+    num = -1640531527 + (self.Antenna + ((num << 6) + (num >> 2)));
+    num = -1640531527 + ((self.Vht ? 1 : 0) + ((num << 6) + (num >> 2)));
+    num = -1640531527 + (self.ChannelWidthMHz + ((num << 6) + (num >> 2)));
+    num = -1640531527 + (self.ChannelNumber + ((num << 6) + (num >> 2)));
+    num = -1640531527 + (self.ChannelFrequency + ((num << 6) + (num >> 2)));
+    num = -1640531527 + ((self.Retransmit ? 1 : 0) + ((num << 6) + (num >> 2)));
+    num = -1640531527 + ((self.Greenfield ? 1 : 0) + ((num << 6) + (num >> 2)));
+    num = -1640531527 + (self.SpatialStreams + ((num << 6) + (num >> 2)));
+    num = -1640531527 + (self.Mcs + ((num << 6) + (num >> 2)));
+    num = -1640531527 + ((self.Ofdm ? 1 : 0) + ((num << 6) + (num >> 2)));
+    num = -1640531527 + ((self.Cck ? 1 : 0) + ((num << 6) + (num >> 2)));
+    num = -1640531527 + ((self.FiveGhz ? 1 : 0) + ((num << 6) + (num >> 2)));
+    num = -1640531527 + ((self.TwoGhz ? 1 : 0) + ((num << 6) + (num >> 2)));
+    num = -1640531527 + ((self.Ht40 ? 1 : 0) + ((num << 6) + (num >> 2)));
+    num = -1640531527 + ((self.ShortGuardInterval ? 1 : 0) + ((num << 6) + (num >> 2)));
+    num = -1640531527 + ((self.ShortPreamble ? 1 : 0) + ((num << 6) + (num >> 2)));
+    num = -1640531527 + ((self.FcsBad ? 1 : 0) + ((num << 6) + (num >> 2)));
+    num = -1640531527 + (self.Noise + ((num << 6) + (num >> 2)));
+    num = -1640531527 + (self.Rssi + ((num << 6) + (num >> 2)));
+    num = -1640531527 + (self.DataRateBps + ((num << 6) + (num >> 2)));
+    num = -1640531527 + ((self.FcsPresent ? 1 : 0) + ((num << 6) + (num >> 2)));
     num = -1640531527 + ((self.DuplicatedPackets ? 1 : 0) + ((num << 6) + (num >> 2)));
     num = -1640531527 + ((self.MultiCasting ? 1 : 0) + ((num << 6) + (num >> 2)));
     num = -1640531527 + ((self.Vlan ? 1 : 0) + ((num << 6) + (num >> 2)));
@@ -408,98 +408,98 @@ internal static class PlcpInfoComparison
     return num;
   }
 
-  internal static bool EqualsDcToDk(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static bool EqualsRetransmitToValue28(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    return self.Flag20 == other.Flag20
-      && self.Value21 == other.Value21
-      && self.Value22 == other.Value22
-      && self.Value23 == other.Value23
-      && self.Flag24 == other.Flag24
-      && self.Value25 == other.Value25
+    return self.Retransmit == other.Retransmit
+      && self.ChannelFrequency == other.ChannelFrequency
+      && self.ChannelNumber == other.ChannelNumber
+      && self.ChannelWidthMHz == other.ChannelWidthMHz
+      && self.Vht == other.Vht
+      && self.Antenna == other.Antenna
       && self.Value26 == other.Value26
       && self.Value27 == other.Value27
       && self.Value28 == other.Value28;
   }
 
-  internal static bool EqualsCtToDb(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static bool EqualsShortGuardIntervalToGreenfield(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    if (self.Flag11 != other.Flag11
-      || self.Flag12 != other.Flag12
-      || self.Flag13 != other.Flag13
-      || self.Flag14 != other.Flag14
-      || self.Flag15 != other.Flag15
-      || self.Flag16 != other.Flag16
-      || self.Value17 != other.Value17
-      || self.Value18 != other.Value18
-      || self.Flag19 != other.Flag19)
+    if (self.ShortGuardInterval != other.ShortGuardInterval
+      || self.Ht40 != other.Ht40
+      || self.TwoGhz != other.TwoGhz
+      || self.FiveGhz != other.FiveGhz
+      || self.Cck != other.Cck
+      || self.Ofdm != other.Ofdm
+      || self.Mcs != other.Mcs
+      || self.SpatialStreams != other.SpatialStreams
+      || self.Greenfield != other.Greenfield)
     {
       return false;
     }
-    return EqualsDcToDk(self, other, null);
+    return EqualsRetransmitToValue28(self, other, null);
   }
 
-  internal static bool EqualsCkToCs(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static bool EqualsVlanToShortPreamble(PlcpInfo self, PlcpInfo other, Unit unused)
   {
     if (self.Vlan != other.Vlan
       || self.MultiCasting != other.MultiCasting
       || self.DuplicatedPackets != other.DuplicatedPackets
-      || self.Flag5 != other.Flag5
-      || self.Value6 != other.Value6
-      || self.Value7 != other.Value7
-      || self.Value8 != other.Value8
-      || self.Flag9 != other.Flag9
-      || self.Flag10 != other.Flag10)
+      || self.FcsPresent != other.FcsPresent
+      || self.DataRateBps != other.DataRateBps
+      || self.Rssi != other.Rssi
+      || self.Noise != other.Noise
+      || self.FcsBad != other.FcsBad
+      || self.ShortPreamble != other.ShortPreamble)
     {
       return false;
     }
-    return EqualsCtToDb(self, other, null);
+    return EqualsShortGuardIntervalToGreenfield(self, other, null);
   }
 
-  internal static bool EqualsDbToDk(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static bool EqualsGreenfieldToValue28(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    return self.Flag19 == other.Flag19
-      && self.Flag20 == other.Flag20
-      && self.Value21 == other.Value21
-      && self.Value22 == other.Value22
-      && self.Value23 == other.Value23
-      && self.Flag24 == other.Flag24
-      && self.Value25 == other.Value25
+    return self.Greenfield == other.Greenfield
+      && self.Retransmit == other.Retransmit
+      && self.ChannelFrequency == other.ChannelFrequency
+      && self.ChannelNumber == other.ChannelNumber
+      && self.ChannelWidthMHz == other.ChannelWidthMHz
+      && self.Vht == other.Vht
+      && self.Antenna == other.Antenna
       && self.Value26 == other.Value26
       && self.Value27 == other.Value27
       && self.Value28 == other.Value28;
   }
 
-  internal static bool EqualsCsToDa(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static bool EqualsShortPreambleToSpatialStreams(PlcpInfo self, PlcpInfo other, Unit unused)
   {
-    if (self.Flag10 != other.Flag10
-      || self.Flag11 != other.Flag11
-      || self.Flag12 != other.Flag12
-      || self.Flag13 != other.Flag13
-      || self.Flag14 != other.Flag14
-      || self.Flag15 != other.Flag15
-      || self.Flag16 != other.Flag16
-      || self.Value17 != other.Value17
-      || self.Value18 != other.Value18)
+    if (self.ShortPreamble != other.ShortPreamble
+      || self.ShortGuardInterval != other.ShortGuardInterval
+      || self.Ht40 != other.Ht40
+      || self.TwoGhz != other.TwoGhz
+      || self.FiveGhz != other.FiveGhz
+      || self.Cck != other.Cck
+      || self.Ofdm != other.Ofdm
+      || self.Mcs != other.Mcs
+      || self.SpatialStreams != other.SpatialStreams)
     {
       return false;
     }
-    return EqualsDbToDk(self, other, null);
+    return EqualsGreenfieldToValue28(self, other, null);
   }
 
-  internal static bool EqualsCjToCr(PlcpInfo self, PlcpInfo other, Unit unused)
+  internal static bool EqualsEtherCrcErrorToFcsBad(PlcpInfo self, PlcpInfo other, Unit unused)
   {
     if (self.EtherCrcError != other.EtherCrcError
       || self.Vlan != other.Vlan
       || self.MultiCasting != other.MultiCasting
       || self.DuplicatedPackets != other.DuplicatedPackets
-      || self.Flag5 != other.Flag5
-      || self.Value6 != other.Value6
-      || self.Value7 != other.Value7
-      || self.Value8 != other.Value8
-      || self.Flag9 != other.Flag9)
+      || self.FcsPresent != other.FcsPresent
+      || self.DataRateBps != other.DataRateBps
+      || self.Rssi != other.Rssi
+      || self.Noise != other.Noise
+      || self.FcsBad != other.FcsBad)
     {
       return false;
     }
-    return EqualsCsToDa(self, other, null);
+    return EqualsShortPreambleToSpatialStreams(self, other, null);
   }
 }

@@ -7,28 +7,28 @@ namespace PacketData.Model
     [Serializable]
     public sealed class PreviousPacketState : IEquatable<PreviousPacketState>, IComparable<PreviousPacketState>, IComparable
     {
-        internal readonly int dm;
-        internal readonly FrameSuperType dn;
-        internal readonly uint dp;
-        internal readonly uint dq;
+        internal readonly int channel;
+        internal readonly FrameSuperType superFrame;
+        internal readonly uint nav;
+        internal readonly uint abaAccumulator;
 
         public PreviousPacketState(int channel, FrameSuperType superFrame, uint nav, uint abaAccumulator)
         {
-            dm = channel;
-            dn = superFrame;
-            dp = nav;
-            dq = abaAccumulator;
+            this.channel = channel;
+            this.superFrame = superFrame;
+            this.nav = nav;
+            this.abaAccumulator = abaAccumulator;
         }
 
-        public int Channel => dm;
-        public FrameSuperType SuperFrame => dn;
-        public uint Nav => dp;
-        public uint AbaAccumulator => dq;
+        public int Channel => channel;
+        public FrameSuperType SuperFrame => superFrame;
+        public uint Nav => nav;
+        public uint AbaAccumulator => abaAccumulator;
 
         public int CompareTo(PreviousPacketState other) => other == null ? 1 : PacketComparer.ComparePreviousStates(this, other, null);
         public int CompareTo(object obj) => CompareTo(obj as PreviousPacketState);
         public bool Equals(PreviousPacketState other) => other != null && PacketComparer.ComparePreviousStates(this, other, null) == 0;
         public override bool Equals(object obj) => Equals(obj as PreviousPacketState);
-        public override int GetHashCode() => dm ^ ((int)dn << 8) ^ (int)(dp << 16) ^ (int)dq;
+        public override int GetHashCode() => channel ^ ((int)superFrame << 8) ^ (int)(nav << 16) ^ (int)abaAccumulator;
     }
 }

@@ -6,29 +6,29 @@ namespace PacketData.Model
     [Serializable]
     public sealed class SequenceControl : IEquatable<SequenceControl>, IComparable<SequenceControl>, IComparable
     {
-        internal readonly uint bi;
-        internal readonly uint bj;
+        internal readonly uint fragmentNumber;
+        internal readonly uint sequenceNumber;
 
         public SequenceControl(uint fragmentNumber, uint sequenceNumber)
         {
-            bi = fragmentNumber;
-            bj = sequenceNumber;
+            this.fragmentNumber = fragmentNumber;
+            this.sequenceNumber = sequenceNumber;
         }
 
-        public uint FragmentNumber => bi;
-        public uint SequenceNumber => bj;
+        public uint FragmentNumber => fragmentNumber;
+        public uint SequenceNumber => sequenceNumber;
 
         public int CompareTo(SequenceControl other)
         {
             if (other == null)
                 return 1;
-            int result = bi.CompareTo(other.bi);
-            return result != 0 ? result : bj.CompareTo(other.bj);
+            int result = fragmentNumber.CompareTo(other.fragmentNumber);
+            return result != 0 ? result : sequenceNumber.CompareTo(other.sequenceNumber);
         }
 
         public int CompareTo(object obj) => CompareTo(obj as SequenceControl);
-        public bool Equals(SequenceControl other) => other != null && bi == other.bi && bj == other.bj;
+        public bool Equals(SequenceControl other) => other != null && fragmentNumber == other.fragmentNumber && sequenceNumber == other.sequenceNumber;
         public override bool Equals(object obj) => Equals(obj as SequenceControl);
-        public override int GetHashCode() => (int)(bi | (bj << 4));
+        public override int GetHashCode() => (int)(fragmentNumber | (sequenceNumber << 4));
     }
 }

@@ -26,15 +26,15 @@ namespace PacketData.Parser
             PlcpInfo plcp = pd.PlcpInfo;
             int rate = plcp.DataRateBps;
             bool dsssRate = rate == 1000000 || rate == 2000000 || rate == 5500000 || rate == 11000000;
-            if (plcp.Flag24)
+            if (plcp.Vht)
                 pd.PhyType = PhyType.Ac;
-            else if (plcp.Value18 > 0)
+            else if (plcp.SpatialStreams > 0)
                 pd.PhyType = PhyType.N;
-            else if (plcp.Flag14)
+            else if (plcp.FiveGhz)
                 pd.PhyType = PhyType.A;
-            else if (plcp.Flag15 || (dsssRate && !plcp.Flag16))
+            else if (plcp.Cck || (dsssRate && !plcp.Ofdm))
                 pd.PhyType = PhyType.B;
-            else if (plcp.Flag16 || rate > 0)
+            else if (plcp.Ofdm || rate > 0)
                 pd.PhyType = PhyType.G;
             else
                 pd.PhyType = PhyType.Unknown;
@@ -44,12 +44,12 @@ namespace PacketData.Parser
         public static PacketDescriptor parseChannel(PacketDescriptor pd)
         {
             PlcpInfo p = pd.PlcpInfo;
-            int channel = ChannelFromFrequency(p.Value21, p.ChannelNumber);
+            int channel = ChannelFromFrequency(p.ChannelFrequency, p.ChannelNumber);
             if (channel != p.ChannelNumber)
             {
-                pd.PlcpInfo = new PlcpInfo(p.EtherCrcError, p.Vlan, p.MultiCasting, p.DuplicatedPackets, p.Flag5, p.Value6, p.Value7, p.Value8,
-                                           p.Flag9, p.Flag10, p.Flag11, p.Flag12, p.Flag13, p.Flag14, p.Flag15, p.Flag16, p.Value17, p.Value18,
-                                           p.Flag19, p.Flag20, p.Value21, channel, p.Value23, p.Flag24, p.Value25, p.Value26, p.Value27, p.Value28);
+                pd.PlcpInfo = new PlcpInfo(p.EtherCrcError, p.Vlan, p.MultiCasting, p.DuplicatedPackets, p.FcsPresent, p.DataRateBps, p.Rssi, p.Noise,
+                                           p.FcsBad, p.ShortPreamble, p.ShortGuardInterval, p.Ht40, p.TwoGhz, p.FiveGhz, p.Cck, p.Ofdm, p.Mcs, p.SpatialStreams,
+                                           p.Greenfield, p.Retransmit, p.ChannelFrequency, channel, p.ChannelWidthMHz, p.Vht, p.Antenna, p.Value26, p.Value27, p.Value28);
             }
             return pd;
         }
