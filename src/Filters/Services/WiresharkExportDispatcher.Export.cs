@@ -9,11 +9,6 @@ using RalnoVan.UnilyticsLogger.Interfaces;
 
 namespace Filters.Services
 {
-    /// <summary>Asks for the current packets to be opened in Wireshark with the current filters.</summary>
-    public class WiresharkExportRequestedEvent : PubSubEvent<object>
-    {
-    }
-
     internal partial class WiresharkExportDispatcher
     {
         private string captureFile;

@@ -8,13 +8,4 @@ namespace Filters.Views
             initialized = true;
         }
     }
-
-    public partial class PrimaryFiltersView
-    {
-        public PrimaryFiltersView()
-        {
-            InitializeComponent();
-            initialized = true;
-        }
-    }
 }

@@ -1,0 +1,11 @@
+namespace Filters.Views
+{
+    public partial class PrimaryFiltersView
+    {
+        public PrimaryFiltersView()
+        {
+            InitializeComponent();
+            initialized = true;
+        }
+    }
+}
