@@ -1,0 +1,10 @@
+namespace RalnoVan.Analyzer.Models
+{
+    public partial class ObservationSolutionReport
+    {
+        public ObservationSolutionReport()
+        {
+            ItsObservationType = ObservationType.Solution;
+        }
+    }
+}
