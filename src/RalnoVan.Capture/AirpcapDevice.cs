@@ -6,7 +6,7 @@ using System.Text;
 namespace RalnoVan.Capture
 {
     /// <summary>One AirPcap adapter: its name, description and, once opened, its handles.</summary>
-    public partial class AirpcapDevice
+    public class AirpcapDevice
     {
         public AirpcapDevice(string name, string description)
         {
@@ -47,13 +47,7 @@ namespace RalnoVan.Capture
             }
             return devices;
         }
-    }
-}
 
-namespace RalnoVan.Capture
-{
-    public partial class AirpcapDevice
-    {
         /// <summary>The AirPcap link type that adds a radiotap header to each frame.</summary>
         public const int LinkType80211PlusRadio = 2;
 

@@ -12,63 +12,63 @@ namespace RalnoVan.Capture
 		[DllImport("kernel32", EntryPoint="LoadLibrary", CharSet=CharSet.Auto)]
 		public static extern IntPtr LoadLibrary(string lpLibFileName);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapClose", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern void AirpcapClose(IntPtr p0);
+		internal static extern void AirpcapClose(IntPtr adapterHandle);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapConvertFrequencyToChannel", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern void AirpcapConvertFrequencyToChannel(uint p0, ref uint p1, ref uint p2);
+		internal static extern void AirpcapConvertFrequencyToChannel(uint frequency, ref uint channel, ref uint band);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapConvertChannelToFrequency", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern void AirpcapConvertChannelToFrequency(uint p0, ref uint p1);
+		internal static extern void AirpcapConvertChannelToFrequency(uint channel, ref uint frequency);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapFreeDeviceList", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern void AirpcapFreeDeviceList(IntPtr p0);
+		internal static extern void AirpcapFreeDeviceList(IntPtr deviceList);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapGetDeviceList", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern bool AirpcapGetDeviceList(ref IntPtr p0, StringBuilder p1);
+		internal static extern bool AirpcapGetDeviceList(ref IntPtr deviceList, StringBuilder errorBuffer);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapGetReadEvent", CharSet=CharSet.Ansi, ExactSpelling=false)]
-		internal static extern bool AirpcapGetReadEvent(IntPtr p0, ref IntPtr p1);
+		internal static extern bool AirpcapGetReadEvent(IntPtr adapterHandle, ref IntPtr readEvent);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapOpen", CharSet=CharSet.Ansi, ExactSpelling=false)]
-		internal static extern IntPtr AirpcapOpen(string p0, StringBuilder p1);
+		internal static extern IntPtr AirpcapOpen(string deviceName, StringBuilder errorBuffer);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapSetDeviceChannel", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern void AirpcapSetDeviceChannel(IntPtr p0, int p1);
+		internal static extern void AirpcapSetDeviceChannel(IntPtr adapterHandle, int channel);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapSetDeviceChannelEx", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern void AirpcapSetDeviceChannelEx(IntPtr p0, ChannelSettings p1);
+		internal static extern void AirpcapSetDeviceChannelEx(IntPtr adapterHandle, ChannelSettings channelInfo);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapGetDeviceChannelEx", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern bool AirpcapGetDeviceChannelEx(IntPtr p0, ref ChannelSettings p1);
+		internal static extern bool AirpcapGetDeviceChannelEx(IntPtr adapterHandle, ref ChannelSettings channelInfo);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapSetFcsPresence", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern bool AirpcapSetFcsPresence(IntPtr p0, bool p1);
+		internal static extern bool AirpcapSetFcsPresence(IntPtr adapterHandle, bool fcsPresent);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapSetLinkType", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern bool AirpcapSetLinkType(IntPtr p0, int p1);
+		internal static extern bool AirpcapSetLinkType(IntPtr adapterHandle, int linkType);
 		[DllImport("airpcap.dll", EntryPoint="AirpcapStoreCurConfigAsAdapterDefault", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern bool AirpcapStoreCurConfigAsAdapterDefault(IntPtr p0);
+		internal static extern bool AirpcapStoreCurConfigAsAdapterDefault(IntPtr adapterHandle);
 		[DllImport("wpcap.dll", EntryPoint="pcap_close", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern void PcapClose(IntPtr p0);
+		internal static extern void PcapClose(IntPtr pcapHandle);
 		[DllImport("wpcap.dll", EntryPoint="pcap_dump", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern void PcapDump(IntPtr p0, IntPtr p1, IntPtr p2);
+		internal static extern void PcapDump(IntPtr dumper, IntPtr header, IntPtr data);
 		[DllImport("wpcap.dll", EntryPoint="pcap_dump_close", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern void PcapDumpClose(IntPtr p0);
+		internal static extern void PcapDumpClose(IntPtr dumper);
 		[DllImport("wpcap.dll", EntryPoint="pcap_dump_flush", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern int PcapDumpFlush(IntPtr p0);
+		internal static extern int PcapDumpFlush(IntPtr dumper);
 		[DllImport("wpcap.dll", EntryPoint="pcap_dump_open", CharSet=CharSet.Ansi, ExactSpelling=false)]
-		internal static extern IntPtr PcapDumpOpen(IntPtr p0, string p1);
+		internal static extern IntPtr PcapDumpOpen(IntPtr pcapHandle, string fileName);
 		[DllImport("wpcap.dll", EntryPoint="pcap_findalldevs", CharSet=CharSet.Ansi, ExactSpelling=false)]
-		private static extern int PcapFindAllDevs(ref IntPtr p0, StringBuilder p1);
+		private static extern int PcapFindAllDevs(ref IntPtr deviceList, StringBuilder errorBuffer);
 		[DllImport("wpcap.dll", EntryPoint="pcap_freealldevs", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern void PcapFreeAllDevs(IntPtr p0);
+		internal static extern void PcapFreeAllDevs(IntPtr deviceList);
 		[DllImport("wpcap.dll", EntryPoint="pcap_get_airpcap_handle", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern IntPtr PcapGetAirpcapHandle(IntPtr p0);
+		internal static extern IntPtr PcapGetAirpcapHandle(IntPtr pcapHandle);
 		[DllImport("wpcap.dll", EntryPoint="pcap_lib_version", CharSet=CharSet.Ansi, ExactSpelling=false)]
 		internal static extern IntPtr PcapLibVersion();
 		[DllImport("wpcap.dll", EntryPoint="pcap_next_ex", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern int PcapNextEx(IntPtr p0, ref IntPtr p1, ref IntPtr p2);
+		internal static extern int PcapNextEx(IntPtr pcapHandle, ref IntPtr header, ref IntPtr data);
 		[DllImport("wpcap.dll", EntryPoint="pcap_open", CharSet=CharSet.Ansi, ExactSpelling=false)]
-		internal static extern IntPtr PcapOpen(string p0, int p1, short p2, short p3, IntPtr p4, StringBuilder p5);
+		internal static extern IntPtr PcapOpen(string source, int snapLength, short flags, short readTimeout, IntPtr authentication, StringBuilder errorBuffer);
 		[DllImport("wpcap.dll", EntryPoint="pcap_open_dead", CharSet=CharSet.None, ExactSpelling=false)]
-		internal static extern IntPtr PcapOpenDead(int p0, int p1);
+		internal static extern IntPtr PcapOpenDead(int linkType, int snapLength);
 		[DllImport("wpcap.dll", EntryPoint="pcap_open_live", CharSet=CharSet.Ansi, ExactSpelling=false)]
-		internal static extern IntPtr PcapOpenLive(string p0, int p1, short p2, short p3, StringBuilder p4);
+		internal static extern IntPtr PcapOpenLive(string device, int snapLength, short promiscuous, short timeoutMilliseconds, StringBuilder errorBuffer);
 		[DllImport("wpcap.dll", EntryPoint="pcap_perror", CharSet=CharSet.Ansi, ExactSpelling=false)]
-		internal static extern void PcapPerror(IntPtr p0, StringBuilder p1);
+		internal static extern void PcapPerror(IntPtr pcapHandle, StringBuilder prefix);
 		[DllImport("wpcap.dll", EntryPoint="pcap_set_datalink", CharSet=CharSet.Ansi, ExactSpelling=false)]
-		internal static extern int PcapSetDatalink(IntPtr p0, int p1);
+		internal static extern int PcapSetDatalink(IntPtr pcapHandle, int linkType);
 		[DllImport("kernel32", EntryPoint="WaitForSingleObject", CharSet=CharSet.None, ExactSpelling=false, SetLastError=true)]
-		internal static extern uint WaitForSingleObject(IntPtr p0, uint p1);
+		internal static extern uint WaitForSingleObject(IntPtr handle, uint milliseconds);
 
 		// Nested Types
 		public struct HEADER
