@@ -33,7 +33,7 @@ namespace RalnoVan.Shared.CoreWiFi
         private uint itsSecurityModeInt;
         private List<string> itsSsidList;
         private bool itsIsSsidFlag;
-        private static Converter<byte, int> Getter;
+        private static Converter<byte, int> ChannelConverter;
         // ReSharper restore InconsistentNaming
         #endregion
 
@@ -143,7 +143,7 @@ namespace RalnoVan.Shared.CoreWiFi
         {
             get
             {
-                return itsChannels = itsChannelList?.ConvertAll(Getter);
+                return itsChannels = itsChannelList?.ConvertAll(ChannelConverter);
             }
         }
 

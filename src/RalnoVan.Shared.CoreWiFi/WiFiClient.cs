@@ -16,7 +16,7 @@ namespace RalnoVan.Shared.CoreWiFi
         // to communicate with more than one in the future
         private List<float> itsSupportedRates;
         
-        private static Converter<byte, int> Getter;
+        private static Converter<byte, int> ChannelConverter;
         #endregion 
     
         #region Properties
@@ -44,7 +44,7 @@ namespace RalnoVan.Shared.CoreWiFi
         {
             get
             {
-                return itsChannels = itsChannelList?.ConvertAll(Getter);
+                return itsChannels = itsChannelList?.ConvertAll(ChannelConverter);
             }
         }
 

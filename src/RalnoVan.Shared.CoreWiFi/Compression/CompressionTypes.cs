@@ -25,9 +25,9 @@ namespace Compression
         public object Payload;
     }
 
-    internal struct Range
+    internal struct SymbolCode
     {
-        public int Min;
-        public int Max;
+        public int Code;
+        public int Length;
     }
 }
