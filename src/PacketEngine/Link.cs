@@ -1,4 +1,4 @@
-/// <summary>One end of a SlotPair (the pair has no caller; this only lets it compile).</summary>
+/// <summary>One end of a SlotPair.</summary>
 internal sealed class Link
 {
 }
