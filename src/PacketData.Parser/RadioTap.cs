@@ -44,6 +44,6 @@ namespace PacketData
 
 internal static class RadioTapDefaults
 {
-  internal static readonly PacketData.Parser.RadioTapHeader.HeaderFields2 DefaultHeader =
-    new PacketData.Parser.RadioTapHeader.HeaderFields2(0, 0, 0, 0, 0u, 0, false, 0u, 0u, false, 0u, 0u, 0u, 0u, false, 0u, 0u, 0u, false, 0u, 0u, 0u, 0u);
+  internal static readonly PacketData.Parser.RadioTapHeader.HeaderFields DefaultHeader =
+    new PacketData.Parser.RadioTapHeader.HeaderFields(0, 0, 0, 0, 0u, 0, false, 0u, 0u, false, 0u, 0u, 0u, 0u, false, 0u, 0u, 0u, false, 0u, 0u, 0u, 0u);
 }

@@ -11,7 +11,7 @@ namespace PacketData.Parser {
 
         [Serializable]
         [CompilationMapping(SourceConstructFlags.RecordType)]
-        public sealed class HeaderFields2 : IEquatable<HeaderFields2>, IStructuralEquatable, IComparable<HeaderFields2>, IComparable, IStructuralComparable {
+        public sealed class HeaderFields : IEquatable<HeaderFields>, IStructuralEquatable, IComparable<HeaderFields>, IComparable, IStructuralComparable {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal int alignment;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -128,7 +128,7 @@ namespace PacketData.Parser {
             [CompilationMapping(SourceConstructFlags.Field, 22)]
             public uint vhtBandwidth => vhtBandwidthValue;
 
-            public HeaderFields2(int radiotapAlignment, int radiotapFixedLength, int radiotapTotalLength, byte radiotapFlags, uint dataRateBps, int rssi, bool channelPresent, uint channelFrequency, uint channelFlags, bool xChannelPresent, uint xChannelNumber, uint xChannelFrequency, uint xChannelFlags, uint xChannelMaxPower, bool htPresent, uint htKnown, uint htFlags, uint htMcs, bool vhtPresent, uint vhtKnown, uint vhtFlags, uint vhtMcsNss, uint vhtBandwidth) {
+            public HeaderFields(int radiotapAlignment, int radiotapFixedLength, int radiotapTotalLength, byte radiotapFlags, uint dataRateBps, int rssi, bool channelPresent, uint channelFrequency, uint channelFlags, bool xChannelPresent, uint xChannelNumber, uint xChannelFrequency, uint xChannelFlags, uint xChannelMaxPower, bool htPresent, uint htKnown, uint htFlags, uint htMcs, bool vhtPresent, uint vhtKnown, uint vhtFlags, uint vhtMcsNss, uint vhtBandwidth) {
                 this.alignment = radiotapAlignment;
                 this.fixedLength = radiotapFixedLength;
                 this.totalLength = radiotapTotalLength;
@@ -154,7 +154,7 @@ namespace PacketData.Parser {
                 this.vhtBandwidthValue = vhtBandwidth;
             }
 
-            public int CompareTo(HeaderFields2 obj) {
+            public int CompareTo(HeaderFields obj) {
                 if (this != null) {
                     if (!(obj == null)) {
                         int x = alignment;
@@ -170,13 +170,13 @@ namespace PacketData.Parser {
             }
 
             public int CompareTo(object obj) {
-                return CompareTo((HeaderFields2)obj);
+                return CompareTo((HeaderFields)obj);
             }
 
             public int CompareTo(object obj, IComparer comp) {
-                HeaderFields2 other = (HeaderFields2)obj;
+                HeaderFields other = (HeaderFields)obj;
                 if (this != null) {
-                    if (!((HeaderFields2)obj == null)) {
+                    if (!((HeaderFields)obj == null)) {
                         int c = 1 * (alignment < other.alignment ? -1 : (alignment > other.alignment ? 1 : 0));
                         if (c != 0) {
                             return c;
@@ -187,7 +187,7 @@ namespace PacketData.Parser {
                         return 1;
                     }
                 } else {
-                    return (HeaderFields2)obj == null ? 0 : -1;
+                    return (HeaderFields)obj == null ? 0 : -1;
                 }
             }
 
@@ -201,86 +201,86 @@ namespace PacketData.Parser {
 
             public bool Equals(object obj, IEqualityComparer comp) {
                 if (this != null) {
-                    HeaderFields2 a = obj as HeaderFields2;
+                    HeaderFields a = obj as HeaderFields;
                     return a != null && alignment == (a).alignment && fixedLength == (a).fixedLength && totalLength == (a).totalLength && flagsByte == (a).flagsByte && dataRateValue == (a).dataRateValue && EqualsXChannel(this, a, null);
                 } else {
                     return obj == null;
                 }
             }
 
-            public bool Equals(HeaderFields2 obj) {
+            public bool Equals(HeaderFields obj) {
                 return this != null ? (obj != null && alignment == obj.alignment && fixedLength == obj.fixedLength && totalLength == obj.totalLength && flagsByte == obj.flagsByte && (EqualsRadiotap(this, obj, null))) : obj == null;
             }
 
             public override bool Equals(object obj) {
-                return Equals(obj as HeaderFields2);
+                return Equals(obj as HeaderFields);
             }
         }
 
         [CompilationMapping(SourceConstructFlags.Value)]
-        public static HeaderFields2 DefaultHeader {
+        public static HeaderFields DefaultHeader {
             get {
                 return RadioTapDefaults.DefaultHeader;
             }
         }
 
-        internal static int CompareVht(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static int CompareVht(HeaderFields left, HeaderFields right, Unit unitVar) {
             int c = 1 * (left.vhtKnownValue < right.vhtKnownValue ? -1 : (left.vhtKnownValue > right.vhtKnownValue ? 1 : 0));
             int c2 = c != 0 ? c : (1 * (left.vhtFlagsValue < right.vhtFlagsValue ? -1 : (left.vhtFlagsValue > right.vhtFlagsValue ? 1 : 0)));
             int c3 = c2 != 0 ? c2 : (1 * (left.vhtMcsNssValue < right.vhtMcsNssValue ? -1 : (left.vhtMcsNssValue > right.vhtMcsNssValue ? 1 : 0)));
             return c3 != 0 ? c3 : (1 * (left.vhtBandwidthValue < right.vhtBandwidthValue ? -1 : (left.vhtBandwidthValue > right.vhtBandwidthValue ? 1 : 0)));
         }
 
-        internal static int CompareHt(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static int CompareHt(HeaderFields left, HeaderFields right, Unit unitVar) {
             int c = 1 * (left.htFlagsValue < right.htFlagsValue ? -1 : (left.htFlagsValue > right.htFlagsValue ? 1 : 0));
             int c2 = c != 0 ? c : (1 * (left.htMcsValue < right.htMcsValue ? -1 : (left.htMcsValue > right.htMcsValue ? 1 : 0)));
             int c3 = c2 != 0 ? c2 : (1 * (left.vhtPresentFlag.CompareTo(right.vhtPresentFlag) < 0 ? -1 : (left.vhtPresentFlag.CompareTo(right.vhtPresentFlag) > 0 ? 1 : 0)));
             return c3 != 0 ? c3 : (CompareVht(left, right, null));
         }
 
-        internal static int CompareXChannelTail(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static int CompareXChannelTail(HeaderFields left, HeaderFields right, Unit unitVar) {
             int c = 1 * (left.xChannelPowerValue < right.xChannelPowerValue ? -1 : (left.xChannelPowerValue > right.xChannelPowerValue ? 1 : 0));
             int c2 = c != 0 ? c : (1 * (left.htPresentFlag.CompareTo(right.htPresentFlag) < 0 ? -1 : (left.htPresentFlag.CompareTo(right.htPresentFlag) > 0 ? 1 : 0)));
             int c3 = c2 != 0 ? c2 : (1 * (left.htKnownValue < right.htKnownValue ? -1 : (left.htKnownValue > right.htKnownValue ? 1 : 0)));
             return c3 != 0 ? c3 : (CompareHt(left, right, null));
         }
 
-        internal static int CompareXChannel(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static int CompareXChannel(HeaderFields left, HeaderFields right, Unit unitVar) {
             int c = 1 * (left.xChannelNumberValue < right.xChannelNumberValue ? -1 : (left.xChannelNumberValue > right.xChannelNumberValue ? 1 : 0));
             int c2 = c != 0 ? c : (1 * (left.xChannelFreqValue < right.xChannelFreqValue ? -1 : (left.xChannelFreqValue > right.xChannelFreqValue ? 1 : 0)));
             int c3 = c2 != 0 ? c2 : (1 * (left.xChannelFlagsValue < right.xChannelFlagsValue ? -1 : (left.xChannelFlagsValue > right.xChannelFlagsValue ? 1 : 0)));
             return c3 != 0 ? c3 : (CompareXChannelTail(left, right, null));
         }
 
-        internal static int CompareChannelTail(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static int CompareChannelTail(HeaderFields left, HeaderFields right, Unit unitVar) {
             int c = 1 * (left.channelFreqValue < right.channelFreqValue ? -1 : (left.channelFreqValue > right.channelFreqValue ? 1 : 0));
             int c2 = c != 0 ? c : (1 * (left.channelFlagsValue < right.channelFlagsValue ? -1 : (left.channelFlagsValue > right.channelFlagsValue ? 1 : 0)));
             int c3 = c2 != 0 ? c2 : (1 * (left.xChannelPresentFlag.CompareTo(right.xChannelPresentFlag) < 0 ? -1 : (left.xChannelPresentFlag.CompareTo(right.xChannelPresentFlag) > 0 ? 1 : 0)));
             return c3 != 0 ? c3 : (CompareXChannel(left, right, null));
         }
 
-        internal static int CompareChannel(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static int CompareChannel(HeaderFields left, HeaderFields right, Unit unitVar) {
             int c = 1 * (left.dataRateValue < right.dataRateValue ? -1 : (left.dataRateValue > right.dataRateValue ? 1 : 0));
             int c2 = c != 0 ? c : (1 * (left.rssiValue < right.rssiValue ? -1 : (left.rssiValue > right.rssiValue ? 1 : 0)));
             int c3 = c2 != 0 ? c2 : (1 * (left.channelPresentFlag.CompareTo(right.channelPresentFlag) < 0 ? -1 : (left.channelPresentFlag.CompareTo(right.channelPresentFlag) > 0 ? 1 : 0)));
             return c3 != 0 ? c3 : (CompareChannelTail(left, right, null));
         }
 
-        internal static int CompareRadiotapBase(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static int CompareRadiotapBase(HeaderFields left, HeaderFields right, Unit unitVar) {
             int c = 1 * (left.fixedLength < right.fixedLength ? -1 : (left.fixedLength > right.fixedLength ? 1 : 0));
             int c2 = c != 0 ? c : (1 * (left.totalLength < right.totalLength ? -1 : (left.totalLength > right.totalLength ? 1 : 0)));
             int c3 = c2 != 0 ? c2 : (1 * (left.flagsByte < right.flagsByte ? -1 : (left.flagsByte > right.flagsByte ? 1 : 0)));
             return c3 != 0 ? c3 : (CompareChannel(left, right, null));
         }
 
-        internal static int CompareVhtBlock(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static int CompareVhtBlock(HeaderFields left, HeaderFields right, Unit unitVar) {
             int c = 1 * (left.vhtKnownValue < right.vhtKnownValue ? -1 : (left.vhtKnownValue > right.vhtKnownValue ? 1 : 0));
             int c2 = c != 0 ? c : (1 * (left.vhtFlagsValue < right.vhtFlagsValue ? -1 : (left.vhtFlagsValue > right.vhtFlagsValue ? 1 : 0)));
             int c3 = c2 != 0 ? c2 : (1 * (left.vhtMcsNssValue < right.vhtMcsNssValue ? -1 : (left.vhtMcsNssValue > right.vhtMcsNssValue ? 1 : 0)));
             return c3 != 0 ? c3 : (1 * (left.vhtBandwidthValue < right.vhtBandwidthValue ? -1 : (left.vhtBandwidthValue > right.vhtBandwidthValue ? 1 : 0)));
         }
 
-        internal static int CompareHtBlock(HeaderFields2 left, HeaderFields2 right, int i, Unit unitVar) {
+        internal static int CompareHtBlock(HeaderFields left, HeaderFields right, int i, Unit unitVar) {
             if (i > 0) {
                 return i;
             }
@@ -290,7 +290,7 @@ namespace PacketData.Parser {
             return c3 != 0 ? c3 : (CompareVhtBlock(left, right, null));
         }
 
-        internal static int CompareXChannelBlock(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static int CompareXChannelBlock(HeaderFields left, HeaderFields right, Unit unitVar) {
             int c = 1 * (left.xChannelFlagsValue < right.xChannelFlagsValue ? -1 : (left.xChannelFlagsValue > right.xChannelFlagsValue ? 1 : 0));
             int c2 = c != 0 ? c : (1 * (left.xChannelPowerValue < right.xChannelPowerValue ? -1 : (left.xChannelPowerValue > right.xChannelPowerValue ? 1 : 0)));
             int c3 = c2 != 0 ? c2 : (1 * (left.htPresentFlag.CompareTo(right.htPresentFlag) < 0 ? -1 : (left.htPresentFlag.CompareTo(right.htPresentFlag) > 0 ? 1 : 0)));
@@ -301,7 +301,7 @@ namespace PacketData.Parser {
             return c4 < 0 ? c4 : (CompareHtBlock(left, right, c4, null));
         }
 
-        internal static int CompareXChannelBlockTail(HeaderFields2 left, HeaderFields2 right, int i, Unit unitVar) {
+        internal static int CompareXChannelBlockTail(HeaderFields left, HeaderFields right, int i, Unit unitVar) {
             if (i > 0) {
                 return i;
             }
@@ -311,7 +311,7 @@ namespace PacketData.Parser {
             return c3 != 0 ? c3 : (CompareXChannelBlock(left, right, null));
         }
 
-        internal static int CompareChannelBlock(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static int CompareChannelBlock(HeaderFields left, HeaderFields right, Unit unitVar) {
             int c = 1 * (left.rssiValue < right.rssiValue ? -1 : (left.rssiValue > right.rssiValue ? 1 : 0));
             int c2 = c != 0 ? c : (1 * (left.channelPresentFlag.CompareTo(right.channelPresentFlag) < 0 ? -1 : (left.channelPresentFlag.CompareTo(right.channelPresentFlag) > 0 ? 1 : 0)));
             int c3 = c2 != 0 ? c2 : (1 * (left.channelFreqValue < right.channelFreqValue ? -1 : (left.channelFreqValue > right.channelFreqValue ? 1 : 0)));
@@ -322,7 +322,7 @@ namespace PacketData.Parser {
             return c4 < 0 ? c4 : (CompareXChannelBlockTail(left, right, c4, null));
         }
 
-        internal static int CompareRadiotapBlock(HeaderFields2 left, HeaderFields2 right, int i, Unit unitVar) {
+        internal static int CompareRadiotapBlock(HeaderFields left, HeaderFields right, int i, Unit unitVar) {
             if (i > 0) {
                 return i;
             }
@@ -332,7 +332,7 @@ namespace PacketData.Parser {
             return c3 != 0 ? c3 : (CompareChannelBlock(left, right, null));
         }
 
-        internal static int ComputeHash(HeaderFields2 header, Unit unitVar) {
+        internal static int ComputeHash(HeaderFields header, Unit unitVar) {
             int hash = 0;
             hash = (-1640531527 + ((int)header.vhtBandwidthValue + ((hash << 6) + (hash >> 2))));
             hash = (-1640531527 + ((int)header.vhtMcsNssValue + ((hash << 6) + (hash >> 2))));
@@ -360,19 +360,19 @@ namespace PacketData.Parser {
             return hash;
         }
 
-        internal static bool EqualsVht(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static bool EqualsVht(HeaderFields left, HeaderFields right, Unit unitVar) {
             return left.htPresentFlag == right.htPresentFlag && (left.htKnownValue == right.htKnownValue && (left.htFlagsValue == right.htFlagsValue && (left.htMcsValue == right.htMcsValue && (left.vhtPresentFlag == right.vhtPresentFlag && (left.vhtKnownValue == right.vhtKnownValue && (left.vhtFlagsValue == right.vhtFlagsValue && (left.vhtMcsNssValue == right.vhtMcsNssValue && (left.vhtBandwidthValue == right.vhtBandwidthValue))))))));
         }
 
-        internal static bool EqualsXChannel(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static bool EqualsXChannel(HeaderFields left, HeaderFields right, Unit unitVar) {
             return left.rssiValue == right.rssiValue && (left.channelPresentFlag == right.channelPresentFlag && (left.channelFreqValue == right.channelFreqValue && (left.channelFlagsValue == right.channelFlagsValue && (left.xChannelPresentFlag == right.xChannelPresentFlag && (left.xChannelNumberValue == right.xChannelNumberValue && (left.xChannelFreqValue == right.xChannelFreqValue && (left.xChannelFlagsValue == right.xChannelFlagsValue && (left.xChannelPowerValue == right.xChannelPowerValue && EqualsVht(left, right, null)))))))));
         }
 
-        internal static bool EqualsVhtTail(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static bool EqualsVhtTail(HeaderFields left, HeaderFields right, Unit unitVar) {
             return left.xChannelPowerValue == right.xChannelPowerValue && (left.htPresentFlag == right.htPresentFlag && (left.htKnownValue == right.htKnownValue && (left.htFlagsValue == right.htFlagsValue && (left.htMcsValue == right.htMcsValue && (left.vhtPresentFlag == right.vhtPresentFlag && (left.vhtKnownValue == right.vhtKnownValue && (left.vhtFlagsValue == right.vhtFlagsValue && (left.vhtMcsNssValue == right.vhtMcsNssValue && (left.vhtBandwidthValue == right.vhtBandwidthValue)))))))));
         }
 
-        internal static bool EqualsRadiotap(HeaderFields2 left, HeaderFields2 right, Unit unitVar) {
+        internal static bool EqualsRadiotap(HeaderFields left, HeaderFields right, Unit unitVar) {
             return left.dataRateValue == right.dataRateValue && (left.rssiValue == right.rssiValue && (left.channelPresentFlag == right.channelPresentFlag && (left.channelFreqValue == right.channelFreqValue && (left.channelFlagsValue == right.channelFlagsValue && (left.xChannelPresentFlag == right.xChannelPresentFlag && (left.xChannelNumberValue == right.xChannelNumberValue && (left.xChannelFreqValue == right.xChannelFreqValue && (left.xChannelFlagsValue == right.xChannelFlagsValue && EqualsVhtTail(left, right, null)))))))));
         }
     }

@@ -44,7 +44,7 @@ namespace PacketData.Parser
             return new Tuple<PacketDescriptor, IByteReader>(pd, source);
         }
 
-        internal static RadioTapHeader.HeaderFields2 Read(byte[] header, int length)
+        internal static RadioTapHeader.HeaderFields Read(byte[] header, int length)
         {
             var d = RadioTapHeader.DefaultHeader;
             byte flags = d.radiotapFlags;
@@ -102,12 +102,12 @@ namespace PacketData.Parser
                 offset += size;
             }
 
-            return new RadioTapHeader.HeaderFields2(8, fixedLength, length, flags, rate, rssi, channelPresent, channelFrequency, channelFlags,
+            return new RadioTapHeader.HeaderFields(8, fixedLength, length, flags, rate, rssi, channelPresent, channelFrequency, channelFlags,
                                                     xChannelPresent, xNumber, xFrequency, xFlags, xPower, htPresent, htKnown, htFlags, htMcs,
                                                     vhtPresent, vhtKnown, vhtFlags, vhtMcsNss, vhtBandwidth);
         }
 
-        internal static PlcpInfo ToPlcpInfo(RadioTapHeader.HeaderFields2 h)
+        internal static PlcpInfo ToPlcpInfo(RadioTapHeader.HeaderFields h)
         {
             uint frequency = h.channelPresent ? h.channelFrequency : h.xChannelFrequency;
             uint channelFlags = h.channelPresent ? h.channelFlags : h.xChannelFlags;

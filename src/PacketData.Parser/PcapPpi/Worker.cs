@@ -32,7 +32,7 @@ namespace PacketData
                 break;
               default:
                 int nextEnd = pseudoHeader_endAt + PacketData.Parser.Ppi.Constants.PPI_FIELD_HDR_LEN + field.data.Length;
-                pseudoHeader_endAt = (ushort)Math.Min(nextEnd, (int)ushort.MaxValue);
+                pseudoHeader_endAt = (ushort)Math.Min(nextEnd, ushort.MaxValue);
                 break;
             }
             Helpers.seekToAlign(pseudoHeader_endAt, source);
@@ -89,8 +89,8 @@ namespace PacketData
             details.version, details.aligned, details.length, details.linkType,
             fcsPresent, fcsValid, dataRate,
             ByteConverters.bytesToUInt16(ArrayModule.GetSubArray<byte>(field.data, 12, 2)),
-            (short)(sbyte)ArrayModule.GetSubArray<byte>(field.data, 18, 1)[0],
-            (short)(sbyte)ArrayModule.GetSubArray<byte>(field.data, 19, 1)[0],
+            (sbyte)ArrayModule.GetSubArray<byte>(field.data, 18, 1)[0],
+            (sbyte)ArrayModule.GetSubArray<byte>(field.data, 19, 1)[0],
             (field.data[14] & 0x40) == 0x40,
             (field.data[14] & 0x20) == 0x20,
             (field.data[14] & 0x80) == 0x80,
