@@ -146,7 +146,7 @@ internal static class PacketDescriptorBuilder
         }
         else
         {
-            result = ((ulong)packet.ItsMacAddress2 == (ulong)mpd.ItsReceiverMacAddress.ItsUlongValue);
+            result = ((ulong)packet.ItsMacAddress2 == mpd.ItsReceiverMacAddress.ItsUlongValue);
         }
         return result;
     }
@@ -233,7 +233,7 @@ internal static class PacketDescriptorBuilder
     
     internal static void SetBssidFromAddress3(ManagedPacketDescriptor packet, Unit unitVar)
     {
-        packet.ItsBssidMacAddress = new RalnoVan.WiFi.Models.MacAddress(packet.ItsAddresses[(ushort)3]);
+        packet.ItsBssidMacAddress = new RalnoVan.WiFi.Models.MacAddress(packet.ItsAddresses[3]);
         packet.ItsSourceMacAddress = packet.ItsTransmitterMacAddress;
         packet.ItsDestinationMacAddress = packet.ItsReceiverMacAddress;
         packet.ItsClientMacAddress = packet.ItsSourceMacAddress;
@@ -242,7 +242,7 @@ internal static class PacketDescriptorBuilder
     internal static void SetDestinationFromAddress3(ManagedPacketDescriptor packet, Unit unitVar)
     {
         packet.ItsBssidMacAddress = packet.ItsReceiverMacAddress;
-        packet.ItsDestinationMacAddress = new RalnoVan.WiFi.Models.MacAddress(packet.ItsAddresses[(ushort)3]);
+        packet.ItsDestinationMacAddress = new RalnoVan.WiFi.Models.MacAddress(packet.ItsAddresses[3]);
         packet.ItsSourceMacAddress = packet.ItsTransmitterMacAddress;
         packet.ItsClientMacAddress = packet.ItsSourceMacAddress;
     }
@@ -251,15 +251,15 @@ internal static class PacketDescriptorBuilder
     {
         packet.ItsBssidMacAddress = packet.ItsTransmitterMacAddress;
         packet.ItsDestinationMacAddress = packet.ItsReceiverMacAddress;
-        packet.ItsSourceMacAddress = new RalnoVan.WiFi.Models.MacAddress(packet.ItsAddresses[(ushort)3]);
+        packet.ItsSourceMacAddress = new RalnoVan.WiFi.Models.MacAddress(packet.ItsAddresses[3]);
         packet.ItsClientMacAddress = packet.ItsReceiverMacAddress;
     }
     
     internal static void SetDestinationAndSourceFromAddresses(ManagedPacketDescriptor packet, Unit unitVar)
     {
         packet.ItsBssidMacAddress = packet.ItsTransmitterMacAddress;
-        packet.ItsDestinationMacAddress = new RalnoVan.WiFi.Models.MacAddress(packet.ItsAddresses[(ushort)3]);
-        packet.ItsSourceMacAddress = new RalnoVan.WiFi.Models.MacAddress(packet.ItsAddresses[(ushort)4]);
+        packet.ItsDestinationMacAddress = new RalnoVan.WiFi.Models.MacAddress(packet.ItsAddresses[3]);
+        packet.ItsSourceMacAddress = new RalnoVan.WiFi.Models.MacAddress(packet.ItsAddresses[4]);
         packet.ItsClientMacAddress = packet.ItsReceiverMacAddress;
     }
     
@@ -297,13 +297,13 @@ internal static class PacketDescriptorBuilder
     {
         ManagedPacketDescriptor packet = new ManagedPacketDescriptor();
         uint itsAirTimeUs = p.ItsAirTimeUs;
-        packet.ItsAirTimeMs = (double)itsAirTimeUs / 1000.0;
+        packet.ItsAirTimeMs = itsAirTimeUs / 1000.0;
         itsAirTimeUs = (uint)p.ItsArbitrationUs;
-        packet.ItsArbitrationTimeMs = (double)itsAirTimeUs / 1000.0;
+        packet.ItsArbitrationTimeMs = itsAirTimeUs / 1000.0;
         packet.ItsByteCount = (uint)p.ItsPacketBytes.Length;
         packet.ItsChannel = (uint)p.ItsPlcpChannelNumber;
         itsAirTimeUs = (uint)p.ItsDataRateBps;
-        packet.ItsDataRate = (double)itsAirTimeUs / 1000.0 / 1000.0;
+        packet.ItsDataRate = itsAirTimeUs / 1000.0 / 1000.0;
         packet.ItsDuration = p.ItsDuration;
         packet.ItsFrameType = (uint)p.ItsType;
         packet.ItsFrameSubtype = (uint)p.ItsSubType * 16U;
@@ -314,7 +314,7 @@ internal static class PacketDescriptorBuilder
         packet.ItsTimeStamp = dateTime.ToLocalTime();
         packet.ItsPacketCount = (uint)p.ItsId;
         packet.ItsPhyType = (RalnoVan.WiFi.Enums.PhyTypeEnum)p.ItsPhyType;
-        packet.ItsRssi = (int)(sbyte)(p.ItsRssi & 255);
+        packet.ItsRssi = (sbyte)(p.ItsRssi & 255);
         packet.ItsRetryFlag = p.ItsRetryFlag;
         packet.ItsReceiverMacAddress = new RalnoVan.WiFi.Models.MacAddress((ulong)p.ItsMacAddress1);
         if (p.ItsValidFlag)
@@ -341,10 +341,10 @@ internal static class PacketDescriptorBuilder
         packet.ItsClientMacAddress = RalnoVan.WiFi.Models.MacAddress.Unresolved();
         packet.ItsSourceMacAddress = RalnoVan.WiFi.Models.MacAddress.Unresolved();
         packet.ItsDestinationMacAddress = RalnoVan.WiFi.Models.MacAddress.Unresolved();
-        packet.ItsAddresses[(ushort)1] = (ulong)p.ItsMacAddress1;
-        packet.ItsAddresses[(ushort)2] = (ulong)p.ItsMacAddress2;
-        packet.ItsAddresses[(ushort)3] = (ulong)p.ItsMacAddress3;
-        packet.ItsAddresses[(ushort)4] = (ulong)p.ItsMacAddress4;
+        packet.ItsAddresses[1] = (ulong)p.ItsMacAddress1;
+        packet.ItsAddresses[2] = (ulong)p.ItsMacAddress2;
+        packet.ItsAddresses[3] = (ulong)p.ItsMacAddress3;
+        packet.ItsAddresses[4] = (ulong)p.ItsMacAddress4;
         return packet;
     }
     

@@ -159,7 +159,7 @@ namespace PacketData.Postprocessor
 
         public void Close()
         {
-            ((IDisposable)this.retriever).Dispose();
+            this.retriever.Dispose();
         }
     }
 }
@@ -227,7 +227,7 @@ internal static class MonitorWorkflows
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            double bssidPercentProgress = (double)AccessPointConverter.AccessPointCount / (double)AccessPointConverter.LastBssidCount;
+            double bssidPercentProgress = (double)AccessPointConverter.AccessPointCount / AccessPointConverter.LastBssidCount;
             FSharpAsyncBuilder asyncBuilder = ExtraTopLevelOperators.DefaultAsyncBuilder;
 
             FSharpAsync<Unit> uAsync;
@@ -311,7 +311,7 @@ internal static class MonitorWorkflows
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            double packetPercentProgress = (double)PacketDescriptorBuilder.ProcessedCount / (double)PacketDescriptorBuilder.ProcessingPhase;
+            double packetPercentProgress = (double)PacketDescriptorBuilder.ProcessedCount / PacketDescriptorBuilder.ProcessingPhase;
             FSharpAsyncBuilder asyncBuilder = ExtraTopLevelOperators.DefaultAsyncBuilder;
             FSharpAsync<Unit> uAsync;
 
