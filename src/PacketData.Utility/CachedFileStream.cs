@@ -146,7 +146,7 @@ namespace PacketData.Utility
             long num = this.remaining;
             long num2 = this.active.Remaining.Invoke(null) + this.inactive.Remaining.Invoke(null);
             long num3 = (this.totalBytes - num) - num2;
-            return (Math.Abs((((double) num3) / ((double) this.totalBytes)) * 100.0));
+            return (Math.Abs((((double) num3) / this.totalBytes) * 100.0));
         }
 
         internal void ConsumeRemaining(long v)
@@ -196,9 +196,9 @@ namespace PacketData.Utility
 
         internal void RestoreBuffers<T1, T2>(Tuple<T1, int> v, Tuple<T2, int> b) where T1: SwingBuffer where T2: SwingBuffer
         {
-            this.active = (SwingBuffer) v.Item1;
+            this.active = v.Item1;
             this.active.index = v.Item2;
-            this.inactive = (SwingBuffer) b.Item1;
+            this.inactive = b.Item1;
             this.inactive.index = b.Item2;
         }
 

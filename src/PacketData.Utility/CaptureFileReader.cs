@@ -16,7 +16,7 @@ namespace PacketData.Utility
 
         byte[] IByteReader.ReadBytes(int numBytes, int offset, bool applyByteOrder)
         {
-            IFileStream fileStream = this.AdvanceStream(offset, this.fileStream);
+            this.AdvanceStream(offset, this.fileStream);
             byte[] bytes = this.fileStream.Read(numBytes);
             EndiannessType endianness = ((IByteReader) this).Endianness;
             return this.ApplyEndianness(endianness, applyByteOrder, bytes);
@@ -24,7 +24,7 @@ namespace PacketData.Utility
 
         byte[] IByteReader.PeekBytes(int numBytes, int offset, bool applyByteOrder)
         {
-            IFileStream fileStream = this.AdvanceStream(offset, this.fileStream);
+            this.AdvanceStream(offset, this.fileStream);
             byte[] bytes = this.fileStream.Peek(numBytes);
             EndiannessType endianness = ((IByteReader) this).Endianness;
             return this.ApplyEndianness(endianness, applyByteOrder, bytes);
@@ -35,7 +35,7 @@ namespace PacketData.Utility
         {
             if (v > 0)
             {
-                long num = a.Seek(v);
+                a.Seek(v);
             }
             return a;
         }
@@ -45,8 +45,7 @@ namespace PacketData.Utility
         {
             if (applyByteOrder)
             {
-                EndiannessType type = EndiannessType.BigEndian;
-                if (endianness.Equals(type))
+                if (endianness.Equals(EndiannessType.BigEndian))
                 {
                     return ArrayModule.Reverse<byte>(bytes);
                 }

@@ -28,7 +28,7 @@ namespace PacketData.Utility
             {
                 try
                 {
-                    return ((((((double) base.Position) / ((double) base.Length)) * 100.0) * this.MAX_PROGRESS_MODIFIER));
+                    return ((((((double) base.Position) / base.Length) * 100.0) * this.MAX_PROGRESS_MODIFIER));
                 }
                 catch (ObjectDisposedException)
                 {
@@ -38,7 +38,7 @@ namespace PacketData.Utility
         }
 
         long IFileStream.Seek(int v) => 
-            base.Seek((long) v, SeekOrigin.Current);
+            base.Seek(v, SeekOrigin.Current);
 
         byte[] IFileStream.Peek(int v)
         {
@@ -47,7 +47,7 @@ namespace PacketData.Utility
                 return new byte[0];
             }
             byte[] buffer = ((IFileStream) this).Read(v);
-            long num = ((IFileStream) this).Seek(-1 * buffer.Length);
+            ((IFileStream) this).Seek(-1 * buffer.Length);
             return buffer;
         }
 
