@@ -99,31 +99,31 @@ namespace PacketData.Utility
             }
         }
 
-        byte[] IFileStream.Peek(int v)
+        byte[] IFileStream.Peek(int numBytes)
         {
             if (Volatile.Read(ref this.initCounter) < 1)
             {
                 LanguagePrimitives.IntrinsicFunctions.FailInit();
             }
-            return this.PeekBytes(v);
+            return this.PeekBytes(numBytes);
         }
 
-        byte[] IFileStream.Read(int v)
+        byte[] IFileStream.Read(int numBytes)
         {
             if (Volatile.Read(ref this.initCounter) < 1)
             {
                 LanguagePrimitives.IntrinsicFunctions.FailInit();
             }
-            return this.ReadBytes(v);
+            return this.ReadBytes(numBytes);
         }
 
-        long IFileStream.Seek(int v)
+        long IFileStream.Seek(int offset)
         {
             if (Volatile.Read(ref this.initCounter) < 1)
             {
                 LanguagePrimitives.IntrinsicFunctions.FailInit();
             }
-            return this.Read(v).Length;
+            return this.Read(offset).Length;
         }
 
         void IFileStream.Close()
@@ -135,9 +135,9 @@ namespace PacketData.Utility
             base.Close();
         }
 
-        internal T ThrowTooLarge<T>(long v)
+        internal T ThrowTooLarge<T>(long byteCount)
         {
-            string message = string.Format("Can not read more than {0} bytes", v);
+            string message = string.Format("Can not read more than {0} bytes", byteCount);
             throw new ArgumentException(message);
         }
 
@@ -149,9 +149,9 @@ namespace PacketData.Utility
             return (Math.Abs((((double) num3) / this.totalBytes) * 100.0));
         }
 
-        internal void ConsumeRemaining(long v)
+        internal void ConsumeRemaining(long count)
         {
-            this.remaining -= v;
+            this.remaining -= count;
         }
 
         internal bool IsExhausted()
@@ -168,10 +168,10 @@ namespace PacketData.Utility
             return bothEmpty ? (this.remaining == 0L) : false;
         }
 
-        internal byte[] ReadBytes(int v)
+        internal byte[] ReadBytes(int numBytes)
         {
             long num = this.READ_AHEAD_SIZE * 2L;
-            if (v > num)
+            if (numBytes > num)
             {
                 this.ThrowTooLarge<Unit>(num);
             }
@@ -180,9 +180,9 @@ namespace PacketData.Utility
                 return new byte[0];
             }
             int remaining = this.active.Remaining.Invoke(null);
-            if (remaining >= v)
+            if (remaining >= numBytes)
             {
-                return this.active.TakeBytes(v);
+                return this.active.TakeBytes(numBytes);
             }
             byte[] array = this.ReadBytes(remaining);
             LanguagePrimitives.IntrinsicFunctions.CheckThis<CachedFileStream>(this.@this.contents).SwapBuffers();
@@ -191,23 +191,23 @@ namespace PacketData.Utility
                 // Nothing came in (a peek reads no further ahead): what there was is all there is.
                 return array;
             }
-            return ArrayModule.Append<byte>(array, this.ReadBytes(v - array.Length));
+            return ArrayModule.Append<byte>(array, this.ReadBytes(numBytes - array.Length));
         }
 
-        internal void RestoreBuffers<T1, T2>(Tuple<T1, int> v, Tuple<T2, int> b) where T1: SwingBuffer where T2: SwingBuffer
+        internal void RestoreBuffers<T1, T2>(Tuple<T1, int> active, Tuple<T2, int> inactive) where T1: SwingBuffer where T2: SwingBuffer
         {
-            this.active = v.Item1;
-            this.active.index = v.Item2;
-            this.inactive = b.Item1;
-            this.inactive.index = b.Item2;
+            this.active = active.Item1;
+            this.active.index = active.Item2;
+            this.inactive = inactive.Item1;
+            this.inactive.index = inactive.Item2;
         }
 
-        internal byte[] PeekBytes(int v)
+        internal byte[] PeekBytes(int numBytes)
         {
             this.peekFlag = true;
             Tuple<SwingBuffer, int> first = new Tuple<SwingBuffer, int>(this.active, this.active.index);
             Tuple<SwingBuffer, int> b = new Tuple<SwingBuffer, int>(this.inactive, this.inactive.index);
-            byte[] buffer = this.ReadBytes(v);
+            byte[] buffer = this.ReadBytes(numBytes);
             this.peekFlag = false;
             this.RestoreBuffers<SwingBuffer, SwingBuffer>(first, b);
             return buffer;

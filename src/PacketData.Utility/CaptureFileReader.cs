@@ -31,13 +31,13 @@ namespace PacketData.Utility
         }
 
         [CompilationArgumentCounts(new int[] { 1, 1 })]
-        internal IFileStream AdvanceStream(int v, IFileStream a)
+        internal IFileStream AdvanceStream(int offset, IFileStream stream)
         {
-            if (v > 0)
+            if (offset > 0)
             {
-                a.Seek(v);
+                stream.Seek(offset);
             }
-            return a;
+            return stream;
         }
 
         [CompilationArgumentCounts(new int[] { 2, 1 })]

@@ -37,29 +37,29 @@ namespace PacketData.Utility
             }
         }
 
-        long IFileStream.Seek(int v) => 
-            base.Seek(v, SeekOrigin.Current);
+        long IFileStream.Seek(int offset) => 
+            base.Seek(offset, SeekOrigin.Current);
 
-        byte[] IFileStream.Peek(int v)
+        byte[] IFileStream.Peek(int numBytes)
         {
             if (this.AtEnd)
             {
                 return new byte[0];
             }
-            byte[] buffer = ((IFileStream) this).Read(v);
+            byte[] buffer = ((IFileStream) this).Read(numBytes);
             ((IFileStream) this).Seek(-1 * buffer.Length);
             return buffer;
         }
 
-        byte[] IFileStream.Read(int v)
+        byte[] IFileStream.Read(int numBytes)
         {
             if (this.AtEnd)
             {
                 return new byte[0];
             }
-            byte[] buffer = ArrayModule.ZeroCreate<byte>(v);
-            int num = base.Read(buffer, 0, v);
-            return num == v ? buffer : ArrayModule.Truncate<byte>(num, buffer);
+            byte[] buffer = ArrayModule.ZeroCreate<byte>(numBytes);
+            int num = base.Read(buffer, 0, numBytes);
+            return num == numBytes ? buffer : ArrayModule.Truncate<byte>(num, buffer);
         }
 
         void IFileStream.Close()

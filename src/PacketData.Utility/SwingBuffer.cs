@@ -25,14 +25,14 @@ namespace PacketData.Utility
         internal int UnreadCount() =>
             (this.length - this.index);
 
-        internal byte[] TakeBytes(int v)
+        internal byte[] TakeBytes(int numBytes)
         {
-            if (v > this.UnreadCount())
+            if (numBytes > this.UnreadCount())
             {
                 throw new Exception("Boooo!");
             }
-            byte[] subArray = ArrayModule.GetSubArray<byte>(this.buffer, this.index, v);
-            this.index += v;
+            byte[] subArray = ArrayModule.GetSubArray<byte>(this.buffer, this.index, numBytes);
+            this.index += numBytes;
             return subArray;
         }
     }
