@@ -1,5 +1,3 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
@@ -8,33 +6,10 @@ using System.Threading.Tasks;
 using Infrastructure.Services;
 using ParserLibInterface;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Shared.CoreWiFi;
 using RalnoVan.WiFi.Services;
 
 namespace PacketModel
 {
-    public partial class PacketCollection
-    {
-        public PacketCollection(IList<IPacketDescriptor> packets)
-        {
-            SetPackets(packets);
-        }
-
-        /// <summary>Replaces the packets, keeps the start and end time, and tells the subscribers.</summary>
-        internal void SetPackets(IList<IPacketDescriptor> packets)
-        {
-            ItsPackets = packets ?? new List<IPacketDescriptor>();
-            ItsStartTime = ItsPackets.Count == 0 ? DateTime.MinValue : ItsPackets.Min(p => p.ItsTimeStamp);
-            ItsEndTime = ItsPackets.Count == 0 ? DateTime.MinValue : ItsPackets.Max(p => p.ItsTimeStamp);
-        }
-
-        internal void RaiseCollectionUpdated() => CollectionUpdatedEvent?.Invoke(this, EventArgs.Empty);
-
-        public IEnumerator<IPacketDescriptor> GetEnumerator() => ItsPackets.GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-    }
-
     public partial class PacketCollectionContainer
     {
         private CancellationTokenSource itsPendingTask = new CancellationTokenSource();
@@ -117,27 +92,5 @@ namespace PacketModel
             itsPendingTask.Cancel();
             itsPendingTask = new CancellationTokenSource();
         }
-    }
-
-    public partial class WiFiAccessPointContainer
-    {
-        public WiFiAccessPointContainer()
-        {
-            ItsWiFiAccessPoints = new List<WiFiAccessPoint>();
-            ItsWiFiClients = new List<WiFiClient>();
-            ItsUniqueChannelList = new List<int>();
-        }
-
-        /// <summary>Takes the access points of a parsed capture.</summary>
-        public void Initialize(IEnumerable<IWiFiAccessPoint> accessPoints)
-        {
-            ItsWiFiAccessPoints = accessPoints.OfType<WiFiAccessPoint>().ToList();
-            ItsWiFiClients = ItsWiFiAccessPoints.Where(ap => ap.ItsClients != null).SelectMany(ap => ap.ItsClients).ToList();
-            ItsUniqueChannelList = ItsWiFiAccessPoints.Where(ap => ap.ItsChannelList != null)
-                                                      .SelectMany(ap => ap.ItsChannelList).Select(c => (int)c).Distinct().OrderBy(c => c).ToList();
-            ContainerUpdatedEvent?.Invoke(this, EventArgs.Empty);
-        }
-
-        internal void RaiseContainerUpdated() => ContainerUpdatedEvent?.Invoke(this, EventArgs.Empty);
     }
 }

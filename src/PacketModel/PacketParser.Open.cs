@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.Composition;
-using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Practices.Prism.Commands;
@@ -104,14 +103,6 @@ namespace PacketModel
             Cancel();
             if (_subscriptionToken != null)
                 _eventAggregator.GetEvent<OpenFileEvent>().Unsubscribe(_subscriptionToken);
-        }
-    }
-
-    public partial class PacketModelModuleDefinition
-    {
-        /// <summary>Importing the parser and the tree has created them; the parser listens for File → Open.</summary>
-        public void Initialize()
-        {
         }
     }
 }
