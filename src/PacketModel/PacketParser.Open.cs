@@ -67,7 +67,7 @@ namespace PacketModel
         {
             _wrapper = new Wrapper(_filePath);
             _progressNotifier?.Report(0f);
-            int count = _wrapper.parseFile(_progressNotifier == null ? null : new FsharpProgressNotifier(_progressNotifier));
+            _wrapper.parseFile(_progressNotifier == null ? null : new FsharpProgressNotifier(_progressNotifier));
             if (token.IsCancellationRequested || _isCancelled)
             {
                 // A newer parse that cancelled this one owns the state now.

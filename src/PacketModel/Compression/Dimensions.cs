@@ -1,9 +1,0 @@
-namespace Compression
-{
-    internal struct Dimensions
-    {
-        public int Width;
-
-        public int Height;
-    }
-}

@@ -1,0 +1,9 @@
+namespace Compression
+{
+    internal struct SymbolCode
+    {
+        public int Code;
+
+        public int Length;
+    }
+}
