@@ -1,0 +1,10 @@
+namespace PacketsModule.Views
+{
+    public partial class MiniTreepieView
+    {
+        public MiniTreepieView()
+        {
+            InitializeComponent();
+        }
+    }
+}
