@@ -197,15 +197,15 @@ internal sealed class ReflectionBinder : Binder
 
 internal sealed class PointerTypeName : TypeWrapper
 {
-    public PointerTypeName(TypeName c) : base(c)
+    public PointerTypeName(TypeName elementType) : base(elementType)
     {
     }
 
-    public override Stage Kind
+    public override TypeNameKind Kind
     {
         get
         {
-            return Stage.Pointer;
+            return TypeNameKind.Pointer;
         }
     }
 
@@ -228,15 +228,15 @@ internal sealed class PointerTypeName : TypeWrapper
 
 internal sealed class ByRefTypeName : TypeWrapper
 {
-    public ByRefTypeName(TypeName c) : base(c)
+    public ByRefTypeName(TypeName elementType) : base(elementType)
     {
     }
 
-    public override Stage Kind
+    public override TypeNameKind Kind
     {
         get
         {
-            return Stage.ByRef;
+            return TypeNameKind.ByRef;
         }
     }
 
@@ -267,9 +267,9 @@ internal class ElementTypeTable
     public TypeName defaultType;
     public int flags;
 
-    internal static int GetSizeCode(int c)
+    internal static int GetSizeCode(int code)
     {
-        switch (c)
+        switch (code)
         {
             case 38:
                 return -19;
@@ -303,11 +303,11 @@ internal class TypeName : RecordBase
     private string qualifiedName;
     public int Position;
 
-    public virtual Stage Kind
+    public virtual TypeNameKind Kind
     {
         get
         {
-            return Stage.Simple;
+            return TypeNameKind.Simple;
         }
     }
 
@@ -315,7 +315,7 @@ internal class TypeName : RecordBase
     {
         get
         {
-            return Kind == Stage.Simple;
+            return Kind == TypeNameKind.Simple;
         }
     }
 
@@ -323,7 +323,7 @@ internal class TypeName : RecordBase
     {
         get
         {
-            return Kind == Stage.Generic;
+            return Kind == TypeNameKind.Generic;
         }
     }
 
@@ -331,7 +331,7 @@ internal class TypeName : RecordBase
     {
         get
         {
-            return Kind == Stage.Array;
+            return Kind == TypeNameKind.Array;
         }
     }
 
@@ -360,7 +360,7 @@ internal class TypeName : RecordBase
         }
     }
 
-    public TypeName(string c) : base(c)
+    public TypeName(string name) : base(name)
     {
     }
 }
@@ -372,36 +372,36 @@ internal sealed class TypeResolver
         AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(OnAssemblyResolve);
     }
 
-    internal static Type ResolveType(TypeName c)
+    internal static Type ResolveType(TypeName typeName)
     {
-        Type type = Type.GetType(c.QualifiedName);
+        Type type = Type.GetType(typeName.QualifiedName);
         if (type == null)
         {
-            type = Type.GetType(c.BaseName);
-            if (type == null && c.BaseName != "<Module>")
+            type = Type.GetType(typeName.BaseName);
+            if (type == null && typeName.BaseName != "<Module>")
             {
-                throw new InvalidOperationException(string.Format("No Type: {0}", c.QualifiedName));
+                throw new InvalidOperationException(string.Format("No Type: {0}", typeName.QualifiedName));
             }
         }
 
         return type;
     }
 
-    internal static Type[] ResolveTypes(TypeName[] c)
+    internal static Type[] ResolveTypes(TypeName[] typeNames)
     {
-        Type[] types = new Type[c.Length];
-        for (int i = 0; i < c.Length; i++)
+        Type[] types = new Type[typeNames.Length];
+        for (int i = 0; i < typeNames.Length; i++)
         {
-            types[i] = ResolveType(c[i]);
+            types[i] = ResolveType(typeNames[i]);
         }
 
         return types;
     }
 
-    private static Assembly OnAssemblyResolve(object c, ResolveEventArgs e)
+    private static Assembly OnAssemblyResolve(object sender, ResolveEventArgs args)
     {
-        Assembly assembly = typeof(DynamicMethodBuilder).Assembly;
-        if (e.Name == assembly.FullName)
+        Assembly assembly = typeof(AssemblyMarker).Assembly;
+        if (args.Name == assembly.FullName)
         {
             return assembly;
         }
@@ -409,9 +409,9 @@ internal sealed class TypeResolver
         return null;
     }
 
-    internal static int MapElementCode(int c)
+    internal static int MapElementCode(int code)
     {
-        switch (c)
+        switch (code)
         {
             case 68:
                 return -17;
@@ -467,9 +467,9 @@ internal abstract class TypeWrapper : TypeName
         }
     }
 
-    internal TypeWrapper(TypeName c) : base(string.Empty)
+    internal TypeWrapper(TypeName typeName) : base(string.Empty)
     {
-        wrappedType = c;
+        wrappedType = typeName;
     }
 }
 
@@ -485,16 +485,16 @@ internal sealed class GenericTypeName : TypeWrapper
         }
     }
 
-    public GenericTypeName(TypeName c, int e) : base(c)
+    public GenericTypeName(TypeName typeName, int arity) : base(typeName)
     {
-        argumentCount = e;
+        argumentCount = arity;
     }
 
-    public override Stage Kind
+    public override TypeNameKind Kind
     {
         get
         {
-            return Stage.Generic;
+            return TypeNameKind.Generic;
         }
     }
 
@@ -516,17 +516,17 @@ internal sealed class GenericTypeName : TypeWrapper
 
     private string BuildArgumentList()
     {
-        System.Text.StringBuilder c = new System.Text.StringBuilder();
-        c.Append("[");
+        System.Text.StringBuilder builder = new System.Text.StringBuilder();
+        builder.Append("[");
         for (int i = 0; i < argumentCount; i++)
         {
             if (i < argumentCount - 1)
             {
-                c.Append(",");
+                builder.Append(",");
             }
         }
 
-        c.Append("]");
-        return c.ToString();
+        builder.Append("]");
+        return builder.ToString();
     }
 }

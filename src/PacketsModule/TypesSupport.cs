@@ -1,5 +1,5 @@
 /// <summary>What kind of type name a TypeName is.</summary>
-internal enum Stage
+internal enum TypeNameKind
 {
     Simple,
     Generic,
@@ -36,6 +36,6 @@ internal class Permission
 }
 
 /// <summary>Marks this assembly for TypeResolver's assembly resolution.</summary>
-internal static class DynamicMethodBuilder
+internal static class AssemblyMarker
 {
 }
