@@ -17,7 +17,7 @@ namespace PacketsModule.Views
             InitializeComponent();
             _appSettingsAccessor = appSettingsAccessor;
             _columnsDataDictionary = new Dictionary<string, PacketsTableColumnData>();
-            var menuItems = ((ContextMenu)PacketGrid.ContextMenu).Items.OfType<MenuItem>().ToDictionary(m => (string)m.Header);
+            var menuItems = PacketGrid.ContextMenu.Items.OfType<MenuItem>().ToDictionary(m => (string)m.Header);
             foreach (DataGridColumn column in PacketGrid.Columns)
             {
                 string header = (string)column.Header;
