@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -10,11 +9,6 @@ using PacketEngine.Services;
 
 namespace ParserLibWrapper
 {
-    /// <summary>The unmanaged parser state the native ParserLib kept; the managed engine needs none.</summary>
-    internal struct Parser
-    {
-    }
-
     public partial class Wrapper
     {
         public const string PcapFileType = "pcap";

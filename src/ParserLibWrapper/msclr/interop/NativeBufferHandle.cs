@@ -9,7 +9,7 @@ namespace msclr.interop
 
         private unsafe void FreeBuffer()
         {
-            Module1.amx(_ptr);
+            NativeHeap.Free(_ptr);
         }
 
         [HandleProcessCorruptedStateExceptions]

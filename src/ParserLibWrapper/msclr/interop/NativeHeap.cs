@@ -4,9 +4,9 @@ using System.Runtime.InteropServices;
 namespace msclr.interop
 {
     /// <summary>The C runtime helper the C++/CLI marshalling called: frees a buffer from the global heap.</summary>
-    internal static class Module1
+    internal static class NativeHeap
     {
-        internal static unsafe void amx(sbyte* buffer)
+        internal static unsafe void Free(sbyte* buffer)
         {
             if (buffer != null)
                 Marshal.FreeHGlobal((IntPtr)buffer);
