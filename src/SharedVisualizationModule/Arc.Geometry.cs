@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using Infrastructure.Enums;
@@ -79,54 +77,5 @@ namespace SharedVisualizationModule
             geometry.Figures.Add(figure);
             return geometry;
         }
-    }
-
-    /// <summary>The arc of one node.</summary>
-    public class NodeArc : Arc
-    {
-        private readonly Node node;
-
-        public NodeArc(Node node, TreepieTypeEnum type)
-        {
-            this.node = node;
-            SetData(node, type);
-        }
-
-        public override Node ItsNode => node;
-
-        public override Color ItsColor => node.ItsColor;
-
-        public override bool ItsDrawFlag => ItsWedgeAngle > 0;
-
-        public override bool ItsIsSelectableFlag => node.ItsChildrenCount > 0;
-
-        public override bool ItsHasTorchInLineageFlag => node.ItsHasTheTorchFlag;
-
-        public override double CalculateStartAngle() => node.ItsStartAngle[ItsTreepieType];
-
-        public override double CalculateWedgeAngle() => node.ItsWedgeAngle[ItsTreepieType];
-    }
-
-    /// <summary>One arc for nodes too small to draw alone (each under TINY_CHUNK_ANGLE).</summary>
-    public partial class AggregateArc
-    {
-        private readonly List<Node> nodes;
-
-        public AggregateArc(IEnumerable<Node> nodes, TreepieTypeEnum type)
-        {
-            this.nodes = nodes.ToList();
-            itsTreepieType = type;
-            itsColor = itsSelectedGroupsColor == default(Color) ? Colors.Gray : itsSelectedGroupsColor;
-            SetData(this.nodes[0], type);
-            ToolTip = $"{this.nodes.Count} more ({this.nodes.Sum(n => n.ItsPercentageOfParent[type]):0.#}%)";
-        }
-
-        public override Node ItsNode => nodes[0];
-
-        public IList<Node> ItsNodes => nodes;
-
-        public override double CalculateStartAngle() => nodes.Min(n => n.ItsStartAngle[itsTreepieType]);
-
-        public override double CalculateWedgeAngle() => nodes.Sum(n => n.ItsWedgeAngle[itsTreepieType]);
     }
 }

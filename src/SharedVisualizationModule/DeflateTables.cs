@@ -1,19 +1,3 @@
-/// <summary>A node of a decoding tree: a leaf (aah) holds a symbol (aai); aaj is the 0 branch, aak the 1 branch.</summary>
-internal sealed class HuffmanNode
-{
-    internal bool aah;
-    internal int aai;
-    internal HuffmanNode aaj;
-    internal HuffmanNode aak;
-}
-
-/// <summary>The literal/length (aal) and distance (aam) trees of a block.</summary>
-internal sealed class HuffmanTables
-{
-    internal HuffmanNode aal;
-    internal HuffmanNode aam;
-}
-
 /// <summary>
 /// The deflate tables and Huffman-tree building that Inflater uses. A HuffmanCode holds one symbol's
 /// code length in Symbol and, once codes are assigned, its canonical code in Length.

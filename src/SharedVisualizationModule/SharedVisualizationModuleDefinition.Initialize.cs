@@ -1,8 +1,5 @@
 using System.ComponentModel.Composition;
-using System.Linq;
 using System.Windows;
-using Filters.Models;
-using Microsoft.Practices.Prism.Regions;
 using RalnoVan.Infrastructure.Events;
 using RalnoVan.WiFi.Interfaces;
 using SharedVisualizationModule.Events;
@@ -39,30 +36,6 @@ namespace SharedVisualizationModule
         {
             if (editAliasToken != null)
                 eventAggregator.GetEvent<EditApAliasEvent>().Unsubscribe(editAliasToken);
-        }
-    }
-
-    public partial class SharedViewsDistributor
-    {
-        [Import]
-        private ParentActiveSelectionViewModel itsActiveSelectionViewModel;
-
-        public ParentActiveSelectionViewModel ItsActiveSelectionViewModel => itsActiveSelectionViewModel;
-
-        /// <summary>The breadcrumb heads the filter tabs.</summary>
-        public void AttachHeader()
-        {
-            if (!ItsFilterTabHandler.ContainsTab(itsHeaderTabElement))
-                ItsFilterTabHandler.InsertTab(0, itsHeaderTabElement);
-        }
-
-        /// <summary>Puts the shared views into a dashboard's regions.</summary>
-        public void Distribute(IRegionManager regionManager, string filtersRegion, string progressRegion, string slidieComboRegion, string activeSelectionRegion)
-        {
-            regionManager.AddToRegion(filtersRegion, ItsFiltersView)
-                         .AddToRegion(progressRegion, ItsProgressView)
-                         .AddToRegion(slidieComboRegion, ItsSlidieComboView)
-                         .AddToRegion(activeSelectionRegion, ItsActiveSelectionView);
         }
     }
 }

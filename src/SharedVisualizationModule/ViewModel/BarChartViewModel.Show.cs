@@ -1,11 +1,9 @@
-using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using PacketModel;
 using RalnoVan.Infrastructure.Events;
 using SharedVisualizationModule.Events;
 using SharedVisualizationModule.View;
@@ -51,26 +49,6 @@ namespace SharedVisualizationModule.ViewModel
             ItsMinLabel = itsMinLabel = bars.Count == 0 ? string.Empty : bars.First().ItsKey.ToString("0.#");
             ItsMaxLabel = itsMaxLabel = bars.Count == 0 ? string.Empty : bars.Last().ItsKey.ToString("0.#");
             RaisePropertyChanged("ItsDisplayableDataCollection", "ItsMinLabel", "ItsMaxLabel");
-        }
-    }
-}
-
-namespace SharedVisualizationModule.View
-{
-    public partial class BarChartView
-    {
-        static BarChartView()
-        {
-            DataDictionaryProperty = DependencyProperty.Register("DataDictionary", typeof(Dictionary<double, double>), typeof(BarChartView));
-            DisplayableDataCollectionProperty = DependencyProperty.Register("DisplayableDataCollection", typeof(ObservableCollection<BarChartBar>), typeof(BarChartView));
-            GraphTitleProperty = DependencyProperty.Register("GraphTitle", typeof(string), typeof(BarChartView));
-            ShowAsPercentageProperty = DependencyProperty.Register("ShowAsPercentage", typeof(bool), typeof(BarChartView));
-            UnitLabelProperty = DependencyProperty.Register("UnitLabel", typeof(string), typeof(BarChartView));
-        }
-
-        public BarChartView()
-        {
-            InitializeComponent();
         }
     }
 }

@@ -1,17 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
-using System.Windows.Input;
-using Filters.Models.RadioGroups;
 using Filters.Services;
-using Microsoft.Practices.Prism.Commands;
 using PacketModel;
-using PacketModel.Interfaces;
 using PacketModel.Services;
 using RalnoVan.Infrastructure.Events;
-using RalnoVan.Shared.CoreWiFi;
-using RalnoVan.WiFi.Interfaces;
 using SharedVisualizationModule.Events;
 
 namespace SharedVisualizationModule.ViewModel
@@ -61,71 +54,6 @@ namespace SharedVisualizationModule.ViewModel
         {
             itsEventAggregator.GetEvent<TreepieCurrentNodeChangedEvent>().Unsubscribe(itsWifiApCollectionContainerSelectionChangedPublishedSubscriptionToken);
             _bucketsGenerator.PacketBucketsAvailableEvent -= OnBucketsAvailable;
-        }
-    }
-
-    public partial class RootNodeViewModel
-    {
-        internal void Update(DateRange dateRange, bool airTimeIsInvalid)
-        {
-            ItsDateRange = itsDateRange = dateRange;
-            ItsAirTimeIsInvalid = itsAirTimeIsInvalidFlag = airTimeIsInvalid;
-        }
-    }
-
-    public partial class SelectedNodeViewModel
-    {
-        public SelectedNodeViewModel(IEventAggregator eventAggregator, SelectedGroupTypeSynchronizer synchronizer)
-        {
-            itsEventAggregator = eventAggregator;
-            _selectedGroupTypeSynchronizer = synchronizer;
-            ItsSelectApCommand = itsSelectApCommand = new DelegateCommand(
-                () => itsEventAggregator.GetEvent<EditApAliasEvent>().Publish(ItsAccessPoint.ItsMacAddress), () => ItsAccessPoint != null);
-        }
-
-        public Node ItsNode { get; private set; }
-
-        internal void Show(Node node, WiFiAccessPoint accessPoint)
-        {
-            ItsNode = node;
-            ItsAccessPoint = accessPoint;
-            ItsSelectionEnabledFlag = itsSelectionEnabledFlag = accessPoint != null;
-            ItsSelectedGroupType = itsGroupType = node == null || node.ItsDepth <= Node.BssidGroupDepth ? GroupType.Ssid
-                                                : node.ItsDepth == Node.BssidDepth ? GroupType.Bssid : GroupType.Client;
-            _selectedGroupTypeSynchronizer.ItsSelectedGroupType = ItsSelectedGroupType;
-            ((DelegateCommand)itsSelectApCommand).RaiseCanExecuteChanged();
-            RaisePropertyChanged("ItsNode", "ItsAccessPoint", "ItsSelectionEnabledFlag", "ItsSelectedGroupType");
-        }
-    }
-
-    public partial class AliasWindowViewModel
-    {
-        [ImportingConstructor]
-        public AliasWindowViewModel(ApAliasService apAliasService)
-        {
-            _apAliasService = apAliasService;
-            ItsFinishedAliasEditingCommand = _finishedAliasEditingCommand = new DelegateCommand(Save);
-            ItsEditCompletedCommandHandler = _editCompletedCommandHandler = new DelegateCommand(() => Closed?.Invoke(this, EventArgs.Empty));
-        }
-
-        /// <summary>The window should close (saved or cancelled).</summary>
-        public event EventHandler Closed;
-
-        /// <summary>Starts editing the alias of this access point.</summary>
-        public void Edit(IMacAddress bssid)
-        {
-            ItsBssid = _bssid = bssid;
-            ItsCurrentAlias = _currentAlias = _apAliasService.GetAlias(bssid.ItsUlongValue) ?? string.Empty;
-            ItsNewAlias = _newAlias = ItsCurrentAlias;
-            RaisePropertyChanged("ItsBssid", "ItsCurrentAlias", "ItsNewAlias");
-        }
-
-        /// <summary>Saves the new alias (an empty one removes it) through the alias service.</summary>
-        private void Save()
-        {
-            _apAliasService.SetAlias(ItsBssid.ItsUlongValue, ItsNewAlias);
-            ItsCurrentAlias = _currentAlias = ItsNewAlias;
-            Closed?.Invoke(this, EventArgs.Empty);
         }
     }
 }

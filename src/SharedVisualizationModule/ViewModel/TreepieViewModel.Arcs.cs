@@ -1,10 +1,6 @@
-using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Linq;
-using System.Windows;
-using System.Windows.Data;
 using Infrastructure.Enums;
 using Infrastructure.Services;
 using Microsoft.Practices.Prism.Commands;
@@ -130,83 +126,6 @@ namespace SharedVisualizationModule.ViewModel
         {
             itsEventAggregator.GetEvent<TreeBuildCompletedEvent>().Unsubscribe(itsTreepieUpdatedToken);
             itsEventAggregator.GetEvent<TreepieTypeSelectedEvent>().Unsubscribe(itsSwitchToTreepieToken);
-        }
-    }
-
-    public partial class TreepieBaseViewModel
-    {
-        /// <summary>The node whose children this treepie shows.</summary>
-        public Node ItsNode => ItsArcList?.FirstOrDefault()?.ItsNode?.ItsParent;
-    }
-
-    public partial class TreepieSelectorViewModel
-    {
-        [ImportingConstructor]
-        public TreepieSelectorViewModel(IEventAggregator eventAggregator, IAppSettingsAccessor appSettingsAccessor)
-        {
-            itsEventAggregator = eventAggregator;
-            ItsBytesCheckedHandler = new DelegateCommand(() => Select(TreepieTypeEnum.BytesPerSecond));
-            ItsPacketsCheckedHandler = new DelegateCommand(() => Select(TreepieTypeEnum.PacketsPerSecond));
-            ItsTimeCheckedHandler = new DelegateCommand(() => Select(TreepieTypeEnum.PercentUtilization));
-            SetFlags(appSettingsAccessor.GetValue(SharedVisualizationModuleMagicStrings.Settings.FIRST_TREEPIE_TYPE_KEY, TreepieTypeEnum.BytesPerSecond));
-            itsSelectorsEnabledToken = eventAggregator.GetEvent<PacketsReadyEvent>().Subscribe(_ => ItsSelectorsEnabledFlag = true);
-        }
-
-        /// <summary>The treepie type the checked flag stands for.</summary>
-        public TreepieTypeEnum ItsSelectedType =>
-            ItsPacketsCheckedFlag == true ? TreepieTypeEnum.PacketsPerSecond
-            : ItsTimeCheckedFlag == true ? TreepieTypeEnum.PercentUtilization
-            : TreepieTypeEnum.BytesPerSecond;
-
-        private void SetFlags(TreepieTypeEnum type)
-        {
-            ItsBytesCheckedFlag = type == TreepieTypeEnum.BytesPerSecond;
-            ItsPacketsCheckedFlag = type == TreepieTypeEnum.PacketsPerSecond;
-            ItsTimeCheckedFlag = type == TreepieTypeEnum.PercentUtilization;
-        }
-
-        public void Select(TreepieTypeEnum type)
-        {
-            SetFlags(type);
-            itsEventAggregator.GetEvent<TreepieTypeSelectedEvent>().Publish(type);
-        }
-
-        public void Dispose()
-        {
-            itsEventAggregator.GetEvent<PacketsReadyEvent>().Unsubscribe(itsSelectorsEnabledToken);
-        }
-    }
-
-    partial class SubscribedCollectionViewModel
-    {
-        private readonly List<Node> path = new List<Node>();
-
-        /// <summary>The breadcrumb: the nodes from the root to the treepie's node.</summary>
-        [ImportingConstructor]
-        public SubscribedCollectionViewModel(IEventAggregator eventAggregator, TreepieViewModel treepieViewModel)
-        {
-            m_eventAggregator = eventAggregator;
-            m_clientCollection = CollectionViewSource.GetDefaultView(path);
-            ItsGoToCommand = new DelegateCommand<Node>(node => treepieViewModel.ItsSwitchCommand.Execute(node));
-            m_displayUpdateSubscription = eventAggregator.GetEvent<TreepieCurrentNodeChangedEvent>().Subscribe(node =>
-            {
-                path.Clear();
-                for (Node level = node; level != null; level = level.ItsParent)
-                    path.Insert(0, level);
-                m_clientCollection.Refresh();
-                RaisePropertyChanged("ItsPath", "ItsTitle");
-            });
-        }
-
-        public ICollectionView ItsPath => m_clientCollection;
-
-        public string ItsTitle => string.Join(" › ", path.Select(n => n.ItsName));
-
-        public System.Windows.Input.ICommand ItsGoToCommand { get; }
-
-        public void Dispose()
-        {
-            m_eventAggregator.GetEvent<TreepieCurrentNodeChangedEvent>().Unsubscribe(m_displayUpdateSubscription);
         }
     }
 }

@@ -1,0 +1,11 @@
+namespace SharedVisualizationModule.View
+{
+    public partial class BreadcrumbUserControl
+    {
+        public BreadcrumbUserControl()
+        {
+            InitializeComponent();
+            ItsTag = "Breadcrumb";
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace SharedVisualizationModule.View
+{
+    public partial class EssidActiveSelectionView
+    {
+        public EssidActiveSelectionView()
+        {
+            InitializeComponent();
+        }
+    }
+}

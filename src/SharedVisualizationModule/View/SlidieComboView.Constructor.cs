@@ -1,0 +1,10 @@
+namespace SharedVisualizationModule.View
+{
+    public partial class SlidieComboView
+    {
+        public SlidieComboView()
+        {
+            InitializeComponent();
+        }
+    }
+}
