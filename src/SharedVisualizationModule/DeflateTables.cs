@@ -1,24 +1,24 @@
 /// <summary>
-/// The deflate tables and Huffman-tree building that Inflater uses. A HuffmanCode holds one symbol's
-/// code length in Symbol and, once codes are assigned, its canonical code in Length.
+/// The deflate tables and Huffman-tree building that DeflateDecompressor uses. A HuffmanCode holds one symbol's
+/// code length and, once codes are assigned, its canonical code.
 /// </summary>
-internal static class StateMachineHelper
+internal static class DeflateTables
 {
     /// <summary>Distance base values for distance codes 0–29.</summary>
-    internal static readonly int[] zm =
+    internal static readonly int[] DistanceBase =
     {
         1, 2, 3, 4, 5, 7, 9, 13, 17, 25, 33, 49, 65, 97, 129, 193, 257, 385, 513, 769,
         1025, 1537, 2049, 3073, 4097, 6145, 8193, 12289, 16385, 24577
     };
 
     /// <summary>Extra bits for distance codes 0–29.</summary>
-    internal static readonly int[] zn =
+    internal static readonly int[] DistanceExtraBits =
     {
         0, 0, 0, 0, 1, 1, 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 7, 7, 8, 8, 9, 9, 10, 10, 11, 11, 12, 12, 13, 13
     };
 
     /// <summary>The order in which code-length code lengths are stored.</summary>
-    internal static readonly int[] zj = { 16, 17, 18, 0, 8, 7, 9, 6, 10, 5, 11, 4, 12, 3, 13, 2, 14, 1, 15 };
+    internal static readonly int[] CodeLengthOrder = { 16, 17, 18, 0, 8, 7, 9, 6, 10, 5, 11, 4, 12, 3, 13, 2, 14, 1, 15 };
 
     private static readonly int[] LengthBase =
     {
@@ -31,10 +31,10 @@ internal static class StateMachineHelper
     };
 
     /// <summary>The fixed literal/length and distance trees.</summary>
-    internal static readonly HuffmanTables zi = BuildFixed();
+    internal static readonly HuffmanTables FixedTables = BuildFixed();
 
     /// <summary>Base length and extra bits of length symbol 257–285.</summary>
-    internal static void zq(int symbol, out int baseLength, out int extraBits)
+    internal static void DecodeLengthCode(int symbol, out int baseLength, out int extraBits)
     {
         int index = symbol - 257;
         if (index < 0 || index >= LengthBase.Length)
@@ -43,26 +43,26 @@ internal static class StateMachineHelper
         extraBits = LengthExtra[index];
     }
 
-    /// <summary>Ranges for code lengths, with their canonical codes assigned.</summary>
-    internal static HuffmanCode[] zq(int[] lengths)
+    /// <summary>Huffman codes for code lengths, with their canonical codes assigned.</summary>
+    internal static HuffmanCode[] BuildCodes(int[] lengths)
     {
-        var ranges = new HuffmanCode[lengths.Length];
+        var codes = new HuffmanCode[lengths.Length];
         for (int i = 0; i < lengths.Length; i++)
-            ranges[i].Symbol = lengths[i];
-        zq(ranges);
-        return ranges;
+            codes[i].Length = lengths[i];
+        AssignCodes(codes);
+        return codes;
     }
 
-    /// <summary>Assigns canonical Huffman codes (RFC 1951, 3.2.2) from the lengths in Symbol.</summary>
-    internal static void zq(HuffmanCode[] ranges)
+    /// <summary>Assigns canonical Huffman codes (RFC 1951, 3.2.2) from their lengths.</summary>
+    internal static void AssignCodes(HuffmanCode[] codes)
     {
         int maxBits = 0;
-        foreach (var range in ranges)
-            if (range.Symbol > maxBits)
-                maxBits = range.Symbol;
+        foreach (var huffmanCode in codes)
+            if (huffmanCode.Length > maxBits)
+                maxBits = huffmanCode.Length;
         var count = new int[maxBits + 1];
-        foreach (var range in ranges)
-            count[range.Symbol]++;
+        foreach (var huffmanCode in codes)
+            count[huffmanCode.Length]++;
         count[0] = 0;
         var next = new int[maxBits + 2];
         int code = 0;
@@ -71,38 +71,38 @@ internal static class StateMachineHelper
             code = (code + count[bits - 1]) << 1;
             next[bits] = code;
         }
-        for (int i = 0; i < ranges.Length; i++)
-            if (ranges[i].Symbol != 0)
-                ranges[i].Length = next[ranges[i].Symbol]++;
+        for (int i = 0; i < codes.Length; i++)
+            if (codes[i].Length != 0)
+                codes[i].Code = next[codes[i].Length]++;
     }
 
     /// <summary>The literal/length and distance trees of a dynamic block.</summary>
-    internal static HuffmanTables zq(HuffmanCode[] literalRanges, HuffmanCode[] distanceRanges) =>
-        new HuffmanTables { aal = afi(literalRanges), aam = afi(distanceRanges) };
+    internal static HuffmanTables BuildTables(HuffmanCode[] literalCodes, HuffmanCode[] distanceCodes) =>
+        new HuffmanTables { LiteralRoot = BuildTree(literalCodes), DistanceRoot = BuildTree(distanceCodes) };
 
     /// <summary>Builds a decoding tree: codes are read most significant bit first, 1 goes right.</summary>
-    internal static HuffmanNode afi(HuffmanCode[] ranges)
+    internal static HuffmanNode BuildTree(HuffmanCode[] codes)
     {
         var root = new HuffmanNode();
-        for (int symbol = 0; symbol < ranges.Length; symbol++)
+        for (int symbol = 0; symbol < codes.Length; symbol++)
         {
-            int length = ranges[symbol].Symbol;
+            int length = codes[symbol].Length;
             if (length == 0)
                 continue;
             var node = root;
             for (int bit = length - 1; bit >= 0; bit--)
             {
-                bool one = ((ranges[symbol].Length >> bit) & 1) == 1;
-                var child = one ? node.aak : node.aaj;
+                bool one = ((codes[symbol].Code >> bit) & 1) == 1;
+                var child = one ? node.Right : node.Left;
                 if (child == null)
                 {
                     child = new HuffmanNode();
-                    if (one) node.aak = child; else node.aaj = child;
+                    if (one) node.Right = child; else node.Left = child;
                 }
                 node = child;
             }
-            node.aah = true;
-            node.aai = symbol;
+            node.IsLeaf = true;
+            node.Value = symbol;
         }
         return root;
     }
@@ -115,6 +115,6 @@ internal static class StateMachineHelper
         var distances = new int[30];
         for (int i = 0; i < 30; i++)
             distances[i] = 5;
-        return zq(zq(literals), zq(distances));
+        return BuildTables(BuildCodes(literals), BuildCodes(distances));
     }
 }

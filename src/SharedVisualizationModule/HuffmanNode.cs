@@ -1,8 +1,8 @@
-/// <summary>A node of a decoding tree: a leaf (aah) holds a symbol (aai); aaj is the 0 branch, aak the 1 branch.</summary>
+/// <summary>A node of a decoding tree: a leaf holds a symbol (Value); Left is the 0 branch, Right the 1 branch.</summary>
 internal sealed class HuffmanNode
 {
-    internal bool aah;
-    internal int aai;
-    internal HuffmanNode aaj;
-    internal HuffmanNode aak;
+    internal bool IsLeaf;
+    internal int Value;
+    internal HuffmanNode Left;
+    internal HuffmanNode Right;
 }

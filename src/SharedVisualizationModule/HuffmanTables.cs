@@ -1,6 +1,6 @@
-/// <summary>The literal/length (aal) and distance (aam) trees of a block.</summary>
+/// <summary>The literal/length and distance trees of a block.</summary>
 internal sealed class HuffmanTables
 {
-    internal HuffmanNode aal;
-    internal HuffmanNode aam;
+    internal HuffmanNode LiteralRoot;
+    internal HuffmanNode DistanceRoot;
 }

@@ -77,6 +77,6 @@ internal struct TaggedValue
 
 internal struct HuffmanCode
 {
+    public int Code;
     public int Length;
-    public int Symbol;
 }
