@@ -36,7 +36,7 @@ namespace Compression
         internal static readonly HuffmanTree FixedTrees = BuildFixed();
 
         /// <summary>Base length and extra bits of length symbol 257–285.</summary>
-        internal static void LengthBaseAndExtraBits(int symbol, out int baseLength, out int extraBits)
+        internal static void DecodeLengthCode(int symbol, out int baseLength, out int extraBits)
         {
             int index = symbol - 257;
             if (index < 0 || index >= LengthBase.Length)
@@ -46,7 +46,7 @@ namespace Compression
         }
 
         /// <summary>Symbol codes for code lengths, with their canonical codes assigned.</summary>
-        internal static SymbolCode[] CodesFromLengths(int[] lengths)
+        internal static SymbolCode[] BuildCodes(int[] lengths)
         {
             var codes = new SymbolCode[lengths.Length];
             for (int i = 0; i < lengths.Length; i++)
@@ -117,7 +117,7 @@ namespace Compression
             var distances = new int[30];
             for (int i = 0; i < 30; i++)
                 distances[i] = 5;
-            return BuildTrees(CodesFromLengths(literals), CodesFromLengths(distances));
+            return BuildTrees(BuildCodes(literals), BuildCodes(distances));
         }
     }
 }
