@@ -45,7 +45,7 @@ namespace PacketModel
                 }
             }
             ItsDeAuthSpooferList = packets
-                .Where(p => p.ItsFrameType == 0 && p.ItsFrameSubtype == (uint)IEEE80211FrameSubtypeEnumeration.CmDeauthentication
+                .Where(p => p.ItsFrameType == (uint)IEEE80211FrameTypeEnumeration.Management && p.ItsFrameSubtype == (uint)IEEE80211FrameSubtypeEnumeration.CmDeauthentication
                             && p.ItsBssidMacAddress != null && p.ItsTransmitterMacAddress != null
                             && p.ItsBssidMacAddress.ItsUlongValue != InvalidMacAddress
                             && p.ItsTransmitterMacAddress.ItsUlongValue != p.ItsBssidMacAddress.ItsUlongValue)

@@ -63,7 +63,7 @@ namespace PacketsModule.ViewModels
                 case PacketDescriptorValueEnum.Invalid: return packet.ItsProblemFlags != 0;
                 case PacketDescriptorValueEnum.InvalidInverted: return packet.ItsProblemFlags == 0;
                 case PacketDescriptorValueEnum.DataRateColor: return packet.ItsDataRate >= 24 ? "ForestGreen" : packet.ItsDataRate >= 6 ? "DarkOrange" : "Firebrick";
-                case PacketDescriptorValueEnum.SubframeTypeColor: return packet.ItsFrameType == 0 ? "SteelBlue" : packet.ItsFrameType == 1 ? "DimGray" : "Black";
+                case PacketDescriptorValueEnum.SubframeTypeColor: return packet.ItsFrameType == (uint)IEEE80211FrameTypeEnumeration.Management ? "SteelBlue" : packet.ItsFrameType == (uint)IEEE80211FrameTypeEnumeration.Control ? "DimGray" : "Black";
                 case PacketDescriptorValueEnum.ApAlias:
                     return packet.ItsBssidMacAddress == null ? string.Empty : aliasOf?.Invoke(packet.ItsBssidMacAddress.ItsUlongValue) ?? string.Empty;
                 default: return null;
