@@ -10,7 +10,6 @@ namespace PacketModel
 {
     public partial class Node
     {
-        private static readonly TreepieTypeEnum[] Measures = { TreepieTypeEnum.PacketsPerSecond, TreepieTypeEnum.BytesPerSecond, TreepieTypeEnum.PercentUtilization };
         private int itsPacketCount;
         private int itsRetryCount;
         private int itsInvalidCount;

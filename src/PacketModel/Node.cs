@@ -215,6 +215,7 @@ namespace PacketModel
         public const uint ClientsDepth = 3;
         public const uint RootNodeDepth = 0;
         public const uint SubframeDepth = 4;
+        private static readonly TreepieTypeEnum[] Measures = { TreepieTypeEnum.PacketsPerSecond, TreepieTypeEnum.BytesPerSecond, TreepieTypeEnum.PercentUtilization };
         public static Node Frodo = new Node(null, new Infrastructure.Models.ManagedPacketDescriptor {SubframeType = IEEE80211FrameSupertypeEnumeration.Bad});
         public static ulong NodeCount = 0;
         private readonly Dictionary<object, Node> itsAliasChildren = new Dictionary<object, Node>();
